@@ -1,0 +1,16 @@
+namespace Fenlaro.Comun.Delta.MVVM.Utilities
+{
+    /// <summary>
+    /// tipo de navegacion
+    /// </summary>
+    public enum EnumTipoNavegacion : int
+    {
+        /// <summary>
+        /// None is 0, the value of any unset EnumTipoNavegacion.
+        /// </summary>
+        None,
+        Fcp,
+        Vm,
+        Wpf
+    }
+}
