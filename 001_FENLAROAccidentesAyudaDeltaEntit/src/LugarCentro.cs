@@ -5,7 +5,7 @@ using System.Collections;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
 
-namespace FENLARO.Accidentes.AyudaDelta.Entities
+namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
 {
     /// <summary>
     /// Where the accident happened and the work centre involved. Every setter raises

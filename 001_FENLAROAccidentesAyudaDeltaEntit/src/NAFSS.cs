@@ -1,6 +1,6 @@
 using System;
 
-namespace FENLARO.Accidentes.AyudaDelta.Entities
+namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
 {
     [Serializable()]
     [System.Runtime.Serialization.DataContract]

@@ -99,7 +99,7 @@ namespace FENLARO.Comun.Delta.Fachada.MensajesUsuario
         /// <param name="id">Id del mensaje a recuperar.</param>
         /// <param name="variables">Variables con la que reemplazar las etiquetas del texto obtenido.</param>
         /// <returns>El mensaje funcional del id facilitado si es que se encontró informacion apropiada en el fichero XML.</returns>
-        public string ObtenerMensajeFuncional(string id, string[] variables)
+        public string ObtenerMensajeFuncional(string id, params string[] variables)
         {
             return LCGeneracionDeMensajes.ObtenerMensajeFuncional(id, variables);
         }
@@ -120,7 +120,7 @@ namespace FENLARO.Comun.Delta.Fachada.MensajesUsuario
         /// <param name="id">Id del mensaje a recuperar.</param>
         /// <param name="variables">Variables con la que reemplazar las etiquetas del texto obtenido.</param>
         /// <returns>El mensaje técnico del id facilitado si es que se encontró informacion apropiada en el fichero XML.</returns>
-        public string ObtenerMensajeTecnico(string id, string[] variables)
+        public string ObtenerMensajeTecnico(string id, params string[] variables)
         {
             return LCGeneracionDeMensajes.ObtenerMensajeTecnico(id, variables);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario;
 
 namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
 {

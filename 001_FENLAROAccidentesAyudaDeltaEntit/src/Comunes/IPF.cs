@@ -175,19 +175,19 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                 {
                     switch (tipoIPF)
                     {
-                        case (int)TipoIPFEnum.NIF:
+                        case (int)Enumeraciones.TipoIPF.NIF:
                             if (ComprobarNIF())
                             {
                                 correcto = true;
                             }
                             break;
-                        case (int)TipoIPFEnum.NSS:
+                        case (int)Enumeraciones.TipoIPF.PAS:
                             // Social-security numbers are only left-padded to 10 digits, e.g.
                             // "12345" becomes "0000012345"; no check digit is verified.
                             ClaveIPF = claveIPF.PadLeft(10, '0');
                             correcto = true;
                             break;
-                        case (int)TipoIPFEnum.NIE:
+                        case (int)Enumeraciones.TipoIPF.NIE:
                             if (ComprobarNIE())
                             {
                                 correcto = true;
@@ -588,17 +588,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
 
             switch (tipoIpf)
             {
-                case (int)TipoIPFEnum.NIF:
+                case (int)Enumeraciones.TipoIPF.NIF:
                     letra = null;
                     numero = clave.Substring((clave.Length - 9), 8).TrimStart(new char[] { '0' });
                     letra2 = clave.Substring(clave.Length - 1, 1);
                     break;
-                case (int)TipoIPFEnum.NIE:
+                case (int)Enumeraciones.TipoIPF.NIE:
                     letra = clave.Substring((clave.Length - 9), 1);
                     numero = clave.Substring((clave.Length - 8), 7).TrimStart(new char[] { '0' });
                     letra2 = clave.Substring(clave.Length - 1, 1);
                     break;
-                case (int)TipoIPFEnum.NSS:
+                case (int)Enumeraciones.TipoIPF.PAS:
                     letra = null;
                     numero = clave;
                     letra2 = null;

@@ -2,18 +2,18 @@ using System.Runtime.Serialization;
 namespace FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones
 {
     /// <summary>
-    /// NIF is zero, so an unset document type reads as NIF.
+    /// Delt@ codes of the document type: NIF = 1, PAS = 2, NIE = 6.
     /// </summary>
     [DataContract]
     public enum TipoIPF
     {
         [EnumMember]
-        NIF = 0,
+        NIF = 1,
 
         [EnumMember]
-        PAS = 1,
+        PAS = 2,
 
         [EnumMember]
-        NIE = 2
+        NIE = 6
     }
 }

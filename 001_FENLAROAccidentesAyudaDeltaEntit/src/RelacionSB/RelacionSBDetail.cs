@@ -2,7 +2,6 @@ using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
