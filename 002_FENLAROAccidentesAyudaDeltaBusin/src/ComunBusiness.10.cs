@@ -7,8 +7,6 @@ using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB;
 
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
-using FENLARO.Comun.Delta.Fachada.MensajesUsuario.Entities.Enum;
-using FENLARO.Accidentes.AyudaDelta.Entities.Enum;
 
 namespace FENLARO.Accidentes.AyudaDelta.Business
 { 

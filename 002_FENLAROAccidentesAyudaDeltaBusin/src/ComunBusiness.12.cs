@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using FENLARO.Comun.Exceptions.Business;
-using FENLARO.Comun.Mensajes;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using System.Data;
 using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB;
-using FENLARO.Accidentes.AyudaDelta.Data.RelacionSB;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;

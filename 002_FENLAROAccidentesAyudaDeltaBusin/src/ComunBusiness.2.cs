@@ -2,7 +2,6 @@
 
 using System;
 using FENLARO.Accidentes.AyudaDelta.Data;
-using FENLARO.Accidentes.AyudaDelta.Data.Comun;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using System.Text;
@@ -16,7 +15,6 @@ using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using FENLARO.Comun.Exceptions.Business;
 using FENLARO.Comun.Exceptions.Data;
 using System.IO;
-using FENLARO.Accidentes.AyudaDelta.Entities.Trabajador;
 
 #endregion
 
@@ -46,7 +44,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                 switch (detalle.TipoParte)
                 {
-                    case TipoParte.PAT:
+                    case TipoParte.ParteConBaja:
 
                         lstDetallePartes = parteBusiness.ObtenerDatosRemesar(detalle.ListaPartes);
                         countPartes = lstDetallePartes.Count;
@@ -149,14 +147,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             // Grabar estado
                             foreach (var parte in listaParaFichero)
                             {
-                                GrabarEstadoPartes(parte.ClaveAccidente.CodParte, parte.CodigoRemesa, TipoParte.PAT,
-                                    EstadoParte.ARemesar);
+                                GrabarEstadoPartes(parte.ClaveAccidente.CodParte, parte.CodigoRemesa, TipoParte.ParteConBaja,
+                                    EstadoParte.Remesado);
                             }
                             firstTime = false;
                         }
                         break;
 
-                    case TipoParte.RSB:
+                    case TipoParte.RelacionSB:
 
                         lstDetalleRelaciones = relacionBusiness.ObtenerDatosRemesar(detalle.ListaRelaciones);
                         countPartes = lstDetalleRelaciones.Count;
@@ -249,8 +247,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             // Grabar estado
                             foreach (var parte in listaRSBFichero)
                             {
-                                GrabarEstadoPartes(parte.ClaveRelacion.CodParteSB, parte.CodigoRemesa, TipoParte.RSB,
-                                    EstadoParte.ARemesar);
+                                GrabarEstadoPartes(parte.ClaveRelacion.CodParteSB, parte.CodigoRemesa, TipoParte.RelacionSB,
+                                    EstadoParte.Remesado);
                             }
                             firstTime = false;
                         }
@@ -313,15 +311,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // Other part types match no case and return an empty response.
                 switch (detalle.TipoParte)
                 {
-                    case TipoParte.PAT:
+                    case TipoParte.ParteConBaja:
                         resultado = ImportacionFicherosPAT(detalle);
 
                         break;
-                    case TipoParte.RSB:
+                    case TipoParte.RelacionSB:
                         resultado = ImportacionFicherosRSB(detalle);
 
                         break;
-                    case TipoParte.TRABAJADOR:
+                    case TipoParte.PartesCSV:
                         resultado = ImportacionFicherosCSV(detalle);
 
                         break;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using System.Data.SqlClient;
-using FENLARO.Comun.Delta.FuenteDatos.Relacional;
 using FENLARO.Accidentes.AyudaDelta.Data;
-using FENLARO.Accidentes.AyudaDelta.Data.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using CEnumeraciones = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;

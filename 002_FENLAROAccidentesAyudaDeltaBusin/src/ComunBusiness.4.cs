@@ -16,11 +16,7 @@ using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 
 using Aspose.Words;
 using Aspose.Words.Reporting;
-using Aspose.Words.Tables;
-using Aspose.Words.Drawing;
-using Aspose.Words.Drawing.Charts;
 using Aspose.Words.Rendering;
-using Aspose.Cells;
 
 
 namespace FENLARO.Accidentes.AyudaDelta.Business
@@ -165,7 +161,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                 campos = new Hashtable();
 
-                if (fichero.TipoParte == TipoParte.ConBaja)
+                if (fichero.TipoParte == TipoParte.ParteConBaja)
                 {
                     // The configured template path is used when that file exists under the
                     // application base directory. Otherwise the fixed default template in the same
@@ -211,7 +207,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 documento.MailMerge.Execute(nombreCampos, valoresCampos);
 
                 //Rellenamos todos los campos con sustitución en tablas
-                if (fichero.TipoParte == TipoParte.SinBaja)
+                if (fichero.TipoParte == TipoParte.RelacionSB)
                 {
                     // Only the list report has a region for the worker rows. The rows come from
                     // the table built in SustitucionCamposSinBaja.

@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading;
 
 
-using Aspose.Words;
 
 
 using FENLARO.Accidentes.AyudaDelta.Entities;
@@ -12,7 +11,6 @@ using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 
 using FENLARO.Comun.Exceptions.Business;
 using FENLARO.Comun.Exceptions.Data;
-using Aspose.Cells;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 
 
@@ -44,7 +42,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // column in the row shifts out of line.
                 switch (tipo)
                 {
-                    case TipoParte.PRAT:
+                    case TipoParte.ParteConBaja:
                         // The PRAT header is built from the section constants in the same order as
                         // the row sections below: worker, company, place, accident, medical,
                         // economic, signature, final.
@@ -552,7 +550,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                         break;
                     // In the relations export, each relation repeats its own company header, so
                     // the file is a series of blocks rather than one table.
-                    case TipoParte.RelacionEventos:
+                    case TipoParte.RelacionSB:
                         // lstDetalleRelaciones is read here, and an empty list gives an empty
                         // result.
                         foreach (RelacionSBDetail oRSB in lstDetalleRelaciones)

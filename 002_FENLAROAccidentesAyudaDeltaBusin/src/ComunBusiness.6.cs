@@ -6,15 +6,10 @@ using FENLARO.Accidentes.AyudaDelta.Data;
 using FENLARO.Accidentes.AyudaDelta.Entities;
 using FENLARO.Comun.Exceptions.Data;
 using FENLARO.Comun.Exceptions.Business;
-using Fenlaro.Comun.Delta.FuenteDatos.Relacional.QueryGenerator;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using System.ComponentModel;
 using System.Threading;
-using System.Net.NetworkInformation;
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario;
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario.Tipos;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
-using FENLARO.Accidentes.AyudaDelta.Entities.MensajesAyuda;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
@@ -22,7 +17,7 @@ using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
 
 namespace FENLARO.Accidentes.AyudaDelta.Business
 {
-    public class ComunBusiness
+    public partial class ComunBusiness
     {
         #region Atributos
 
@@ -494,7 +489,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     //115.Firma, debe existir en una notificacion enviada a la Autoridad Laboral
                     exportacion.Append("\t");
                     //116.Codigo de la entidad o Modelo
-                    exportacion.Append((item.DatosFirma.Entidad != null && !string.IsNullOrEmpty(item.DatosFirma.Entidad.Codigo)) ? item.DatosFirma.Entidad.Codigo.ToString().PadLeft(3,'0') + (item.DatosFirma.Entidad.Tipo == TiposCodigoDescripcion.COD_MUTUA_ACCIDENTES ? "M" : "A") + "\t" : "\t");
+                    exportacion.Append((item.DatosFirma.Entidad != null && !string.IsNullOrEmpty(item.DatosFirma.Entidad.Codigo)) ? item.DatosFirma.Entidad.Codigo.ToString().PadLeft(3,'0') + (item.DatosFirma.Entidad.Tipo == TiposCodigoDescripcion.MUTUAS ? "M" : "A") + "\t" : "\t");
                     //117.Numero de expediente
                     exportacion.Append(!string.IsNullOrEmpty(item.DatosFirma.NumExpediente) ? item.DatosFirma.NumExpediente.ToString().Trim() + "\t" : "\t");
                     //118.Fecha de emision del certificado

@@ -11,7 +11,6 @@ using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
 using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
-using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB.Enum;
 
 namespace FENLARO.Accidentes.AyudaDelta.Business
 {
@@ -292,7 +291,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                     };
 
                                     //Validaciones se guardan por separado los partes que ya están tramitados y los que no.
-                                    VParteAccidente vResponse = parteBusiness.ValidarParte(p);
+                                    ResponseBase vResponse = parteBusiness.ValidarParte(p);
 
                                     // Records that fail validation are kept to return to the
                                     // caller; records that pass are only counted as ignored.

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Aspose.Cells;
-using BBV = Fenlaro.Comun.Delta.Fachada.MensajesUsuario;
 using FENLARO.Accidentes.AyudaDelta.Entities;
 using FENLARO.Accidentes.AyudaDelta.Business;
 using System.Threading;

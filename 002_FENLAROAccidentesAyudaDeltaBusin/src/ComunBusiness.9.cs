@@ -3,22 +3,12 @@ using System.Linq;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
 using FENLARO.Accidentes.AyudaDelta.Data;
-using FENLARO.Accidentes.AyudaDelta.Entities.Partes;
-using Aspose.Words;
-using FENLARO.Accidentes.AyudaDelta.Entities.GenerarFicheroTextoPlano;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
-using FENLARO.Accidentes.AyudaDelta.Entities.ICT_Partes;
-using FENLARO.Accidentes.AyudaDelta.Data.ICT_Partes;
-using FENLARO.Accidentes.AyudaDelta.Entities.RemisionPartes;
-using FENLARO.Accidentes.AyudaDelta.Entities.Agenda;
-using FENLARO.Accidentes.AyudaDelta.Data.CodigoDescripcion;
-using FENLARO.Accidentes.AyudaDelta.Entities.RemisionPolizas;
-using FENLARO.Accidentes.AyudaDelta.Entities.RolUsuario;
 
 namespace FENLARO.Accidentes.AyudaDelta.Business
 {
-    public class ComunBusiness
+    public partial class ComunBusiness
     {
         #region GenerarFicherosTextoPlano
         /// <summary>

@@ -13,8 +13,6 @@ using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB;
 using FENLARO.Accidentes.AyudaDelta.Entities.EliminarPartes;
 using FENLARO.Comun.Exceptions.Business;
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
-using Aspose.Words;
-using Aspose.Cells;
 
 namespace FENLARO.Accidentes.AyudaDelta.Business
 {
@@ -22,10 +20,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
     {
         #region RECURSOS
         /// <summary>
-        /// Relative paths, resolved against the process's current directory.
+        /// Relative paths, resolved against the program's folder (AppDomain BaseDirectory).
         /// </summary>
-        public const string RUTA_FICHERO_CON_BAJA = "Resources\\Documentos\\ConBaja.docx";
-        public const string RUTA_FICHERO_RELACION_SIN_BAJA = "Resources\\Documentos\\SinBaja.docx"; 
+        public const string RUTA_FICHERO_CON_BAJA = "Resources/Documentos/ConBaja.docx";
+        public const string RUTA_FICHERO_RELACION_SIN_BAJA = "Resources/Documentos/SinBaja.docx"; 
         /// <summary>
         /// Format pattern for the output file name: two values joined by an underscore. For
         /// example, 12 and "CB" give "12_CB.pdf".
@@ -73,7 +71,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
         private BindingList<ParteAccidenteDetail> lstDetallePartes;
         private BindingList<RelacionSBDetail> lstDetalleRelaciones;
-        private ParametrosDetail parametros;
 
         /// <summary>
         /// All business and data helpers share the same facade, so their work takes part in the
@@ -103,23 +100,23 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 if (!fachadaDatos.TransaccionAbierta)
                     fachadaDatos.Transaccion_Comenzar();
 
-                // Only PENDIENTE_DE_REMESAR and REMESADO change anything. For other states, and
-                // for types other than CON_BAJA and SIN_BAJA, nothing is written but the response
+                // Only PendienteRemesar and Remesado change anything. For other states, and
+                // for types other than ParteConBaja and RelacionSB, nothing is written but the response
                 // is still valid.
-                if (estadoParte == EstadoParte.PENDIENTE_DE_REMESAR)
+                if (estadoParte == EstadoParte.PendienteRemesar)
                 {
-                    if (tipoParte == TipoParte.CON_BAJA)
+                    if (tipoParte == TipoParte.ParteConBaja)
                         parteAccidenteData.ModificarPartePendienteRemesarConBaja(codParte, EnumMapper.DecodeEnumEstadoParte(estadoParte));
-                    else if (tipoParte == TipoParte.SIN_BAJA)
+                    else if (tipoParte == TipoParte.RelacionSB)
                         relacionSBData.ModificarPartePendienteRemesarSinBaja(codParte, EnumMapper.DecodeEnumEstadoParte(estadoParte));
                 }
-                else if (estadoParte == EstadoParte.REMESADO)
+                else if (estadoParte == EstadoParte.Remesado)
                 {
                     // codRemesa is used only in this branch. The remittance time is DateTime.Now,
                     // the local server clock.
-                    if (tipoParte == TipoParte.CON_BAJA)
+                    if (tipoParte == TipoParte.ParteConBaja)
                         parteAccidenteData.ModificarParteRemesadoConBaja(codParte, codRemesa, EnumMapper.DecodeEnumEstadoParte(estadoParte), DateTime.Now);
-                    else if (tipoParte == TipoParte.SIN_BAJA)
+                    else if (tipoParte == TipoParte.RelacionSB)
                         relacionSBData.ModificarParteRemesadoSinBaja(codParte, codRemesa, EnumMapper.DecodeEnumEstadoParte(estadoParte), DateTime.Now);
                 }
 
@@ -163,9 +160,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                 // Types other than CON_BAJA and SIN_BAJA change nothing but still return a valid
                 // response.
-                if (tipoParte == TipoParte.CON_BAJA)
+                if (tipoParte == TipoParte.ParteConBaja)
                     parteAccidenteData.ModificarParteImpreso(codParte);
-                else if (tipoParte == TipoParte.SIN_BAJA)
+                else if (tipoParte == TipoParte.RelacionSB)
                     relacionSBData.ModificarParteSBImpreso(codParte);
 
                 if (fachadaDatos.TransaccionAbierta)
@@ -210,7 +207,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     fachadaDatos.Transaccion_Comenzar();
 
                 // Any type other than CON_BAJA is deleted as a report without sick leave.
-                if (parametros.TipoParteSeleccionado == TipoParte.CON_BAJA)
+                if (parametros.TipoParteSeleccionado == TipoParte.ParteConBaja)
                 {
                     // Deletes the report head and then its seven data sections, all keyed by the
                     // same CodParte.
@@ -278,7 +275,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             BindingList<long> listaPartes = null;
             try
             {
-                if (parametros.TipoParteSeleccionado == TipoParte.CON_BAJA)
+                if (parametros.TipoParteSeleccionado == TipoParte.ParteConBaja)
                 {
                     tabla = parteAccidenteData.ConsultaPartesFecha(parametros.FechaDesde, parametros.FechaHasta);
                 }
@@ -383,7 +380,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // an earlier call left in it. GenerarCSV is given only the type, so the data
                 // reaches it through these fields. Concurrent calls on one instance would
                 // therefore overwrite each other's data.
-                if (detalle.TipoParte == TipoParte.CON_BAJA)
+                if (detalle.TipoParte == TipoParte.ParteConBaja)
                     lstDetallePartes = parteBusiness.ObtenerDatosRemesar(detalle.ListaPartes);
                 else
                     lstDetalleRelaciones = relacionBusiness.ObtenerDatosRemesar(detalle.ListaRelaciones);

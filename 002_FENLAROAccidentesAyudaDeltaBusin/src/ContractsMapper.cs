@@ -176,7 +176,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 
 
                 // Every mapped record leaves here with EstadoLogico set to Ninguna.
-                contrato.EstadoLogico = EstadoLogico.Ninguna;
+                contrato.EstadoLogico = EstadoLogico.Inalterado;
 
             return contrato;
         }
@@ -440,7 +440,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 contrato.CodigoCNAE.Codigo = row["cnae"].ToString().Trim().PadLeft(3, '0');
             }
 
-            contrato.EstadoLogico = EstadoLogico.Ninguna;
+            contrato.EstadoLogico = EstadoLogico.Inalterado;
 
             return contrato;
         }
@@ -1025,7 +1025,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             {
                 contrato.FormatoRemision = (row["formatoremesa"].ToString().Trim());
             }
-            contrato.EstadoLogico = EstadoLogico.Ninguna;
+            contrato.EstadoLogico = EstadoLogico.Inalterado;
 
             return contrato;
         }
@@ -1118,7 +1118,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 contrato.Impreso = false;
             }
 
-            contrato.EstadoLogico = EstadoLogico.Ninguna;
+            contrato.EstadoLogico = EstadoLogico.Inalterado;
 
             return contrato;
         }
@@ -1310,7 +1310,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 contrato.Lesion.Codigo = row["codlesion"].ToString().Trim();
             }
 
-            contrato.EstadoLogico = EstadoLogico.Ninguna;
+            contrato.EstadoLogico = EstadoLogico.Inalterado;
             
             return contrato;
         }
@@ -1477,11 +1477,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             }
             if (row.Table.Columns.Contains("fechahasta") && row.Table.Columns.Contains("fechahasta") && row["fechahasta"] != DBNull.Value && !string.IsNullOrWhiteSpace(row["fechahasta"].ToString()))
             {
-                contrato.FechaDesde = DateTime.Parse(row["fechahasta"].ToString().Trim());
+                contrato.FechaHasta = DateTime.Parse(row["fechahasta"].ToString().Trim());
             }
             if (row.Table.Columns.Contains("fechacreacion") && row.Table.Columns.Contains("fechacreacion") && row["fechacreacion"] != DBNull.Value && !string.IsNullOrWhiteSpace(row["fechacreacion"].ToString()))
             {
-                contrato.FechaDesde = DateTime.Parse(row["fechacreacion"].ToString().Trim());
+                contrato.FechaCreacion = DateTime.Parse(row["fechacreacion"].ToString().Trim());
             }
             
             return contrato;
@@ -1542,7 +1542,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             }
             
             //Propiedades del 'entityBase'
-            contrato.EstadoLogico = EstadoLogico.Ninguna;
+            contrato.EstadoLogico = EstadoLogico.Inalterado;
 
             return contrato;
         }
@@ -1562,7 +1562,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             contrato.Gestion = (Convert.ToInt32(row["gest"]) != 0) ? false : true;
 
             //Propiedades del 'entityBase'
-            contrato.EstadoLogico = EstadoLogico.Ninguna;
+            contrato.EstadoLogico = EstadoLogico.Inalterado;
 
             return contrato;
         }

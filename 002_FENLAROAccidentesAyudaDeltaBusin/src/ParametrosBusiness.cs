@@ -1,17 +1,11 @@
 using System;
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
 using FENLARO.Accidentes.AyudaDelta.Data;
-using FENLARO.Accidentes.AyudaDelta.Entities.MaestroCie10;
-using FENLARO.Accidentes.AyudaDelta.Entities.Municipios;
-using FENLARO.Accidentes.AyudaDelta.Entities.Provincias;
 using FENLARO.Comun.Exceptions.Business;
-using FENLARO.Comun.Mensajes;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
-using FENLARO.Accidentes.AyudaDelta.Entities.CodigosCnae;
 using System.Configuration;
 using System.Data;
 using FENLARO.Comun.Exceptions;
-using FENLARO.Accidentes.AyudaDelta.Entities.RetornoExcel;
 using System.IO;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
@@ -59,13 +53,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // With no stored parameters row, an empty ParametrosDetail is returned instead of
                 // null.
                 detail = (row != null) ? ContractsMapper.MapFromDataRowToParametros(row) : new ParametrosDetail();
-                // The auto-update flag is read only if the presentation config file sits in the
-                // application base directory. Otherwise it keeps its default. A missing
+                // The auto-update flag is read only if the config file of the running program
+                // (the one ConfigurationManager reads) exists. Otherwise it keeps its default. A missing
                 // AutoActualizacion key or a value other than true or false throws and is wrapped
                 // as a business error.
-                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "FENLARO.Accidentes.AyudaDelta.Presentation.exe.config"))
+                string ficheroConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath;
+                if (System.IO.File.Exists(ficheroConfig))
                 {
-                    System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.BaseDirectory + "FENLARO.Accidentes.AyudaDelta.Presentation.exe.config" }, ConfigurationUserLevel.None);
+                    System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = ficheroConfig }, ConfigurationUserLevel.None);
                     detail.Autoactualizacion = Boolean.Parse(config.AppSettings.Settings["AutoActualizacion"].Value);
                 }
 
@@ -108,9 +103,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // The config file is saved inside the try while the transaction is still open. If
                 // saving fails, the catch rolls back the database change, but a config file that
                 // has already been written stays written.
-                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "FENLARO.Accidentes.AyudaDelta.Presentation.exe.config"))
+                string ficheroConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath;
+                if (System.IO.File.Exists(ficheroConfig))
                 {
-                    System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.BaseDirectory + "FENLARO.Accidentes.AyudaDelta.Presentation.exe.config" }, ConfigurationUserLevel.None);
+                    System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = ficheroConfig }, ConfigurationUserLevel.None);
                     // A null switch is written as "False".
                     config.AppSettings.Settings["AutoActualizacion"].Value = detail.Autoactualizacion == null ? "False" : detail.Autoactualizacion.Value.ToString();
                     config.Save();

@@ -273,8 +273,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // holds afterwards are the same.
                 SustituirCaracteresInvalidos(detail);
 
-                // The status is Remesado when the report is saved for batch sending, and
-                // ErrorValidacionLocal otherwise. The send format defaults to "1" when empty. An
+                // The status is PendienteRemesar when the report is saved for batch sending, and
+                // PendienteValidar otherwise. The send format defaults to "1" when empty. An
                 // update in Grabar sends "" in that case instead.
                 codParte = Convert.ToInt64(this.parteAccidenteData.CrearParte(detail.DatosTrabajador.IPF != null && detail.DatosTrabajador.IPF.TipoIPF != null ? detail.DatosTrabajador.IPF.TipoIPF.ToString() : "",
                                                                               detail.DatosTrabajador.IPF != null && !String.IsNullOrEmpty(detail.DatosTrabajador.IPF.ClaveIPF) ? detail.DatosTrabajador.IPF.ClaveIPF : "",
@@ -282,7 +282,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                                                               detail.DatosAccidente.FechaAccidente,
                                                                               detail.DatosAccidente.FechaBaja,
                                                                               detail.DatosCabecera.Tipo,
-                                                                              detail.GuardarRemesar ? EnumMapper.DecodeEnumEstadoParte(EstadoParte.Remesado) : EnumMapper.DecodeEnumEstadoParte(EstadoParte.ErrorValidacionLocal),
+                                                                              detail.GuardarRemesar ? EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteRemesar) : EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteValidar),
                                                                               detail.DatosFirma.Entidad != null && !String.IsNullOrEmpty(detail.DatosFirma.Entidad.Codigo) ? detail.DatosFirma.Entidad.Codigo : "",
                                                                               !String.IsNullOrEmpty(detail.DatosCabecera.FormatoRemision) ? detail.DatosCabecera.FormatoRemision : "1",
                                                                               detail.DatosEmpresa.Cif != null && !String.IsNullOrEmpty(detail.DatosEmpresa.Cif.Numero) ? detail.DatosEmpresa.Cif.ToStringSinGuiones() : ""));
@@ -537,7 +537,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     detail.DatosAccidente.FechaAccidente,
                     detail.DatosAccidente.FechaBaja,
                     detail.DatosCabecera.Tipo,
-                    detail.GuardarRemesar ? EnumMapper.DecodeEnumEstadoParte(EstadoParte.Remesado) : EnumMapper.DecodeEnumEstadoParte(EstadoParte.ErrorValidacionLocal),
+                    detail.GuardarRemesar ? EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteRemesar) : EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteValidar),
                     detail.DatosFirma.Entidad != null && !String.IsNullOrEmpty(detail.DatosFirma.Entidad.Codigo) ? detail.DatosFirma.Entidad.Codigo : "",
                     !String.IsNullOrEmpty(detail.DatosCabecera.FormatoRemision) ? detail.DatosCabecera.FormatoRemision : "",
                     detail.DatosEmpresa.Cif != null && !String.IsNullOrEmpty(detail.DatosEmpresa.Cif.Numero) ? detail.DatosEmpresa.Cif.ToStringSinGuiones() : "");

@@ -7,7 +7,6 @@ using FENLARO.Accidentes.AyudaDelta.Data;
 using FENLARO.Accidentes.AyudaDelta.Entities;
 
 
-using FENLARO.Accidentes.AyudaDelta.Entities.Util;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB;
@@ -239,7 +238,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     {
                         // Loaded workers start as unmodified, so Grabar later skips them unless
                         // the user edits or deletes them.
-                        accidente.EstadoLogico = EstadoLogico.Sinmodificar;
+                        accidente.EstadoLogico = EstadoLogico.Inalterado;
 
                         if (accidente.ParteCuerpo != null && !string.IsNullOrEmpty(accidente.ParteCuerpo.Codigo))
                         {
@@ -511,7 +510,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 codParteSB = relacionSBData.CrearPartesSB(detail.Mes, detail.Anio, (detail.Mutua != null && !string.IsNullOrEmpty(detail.Mutua.Codigo) ? detail.Mutua.Codigo : ""), (detail.CIFEmpresa != null && detail.CIFEmpresa.Numero != null && !string.IsNullOrEmpty(detail.CIFEmpresa.Numero) ? detail.CIFEmpresa.ToStringSinGuiones() : ""), detail.RazonSocial, cccYRegimen, detail.Plantilla,
                                                           detail.ProvinciaCentro != null && !string.IsNullOrEmpty(detail.ProvinciaCentro.Codigo) ? int.Parse(detail.ProvinciaCentro.Codigo) : (int?)null, detail.MunicipioCentro != null && !string.IsNullOrEmpty(detail.MunicipioCentro.Codigo) ? int.Parse(detail.MunicipioCentro.Codigo) : (int?)null,
                                                           detail.DesCNAE, detail.CodigoCNAE != null && !string.IsNullOrEmpty(detail.CodigoCNAE.Codigo) ? detail.CodigoCNAE.Codigo : "", 
-                                                          detail.NombreCompleto, detail.EnCalidad, detail.LugarExpedicion, detail.FechaExpedicion, EnumMapper.DecodeEnumEstadoParte(EstadoParte.Sinremesar), !string.IsNullOrEmpty(detail.FormatoRemesa) ? detail.FormatoRemesa : "1");
+                                                          detail.NombreCompleto, detail.EnCalidad, detail.LugarExpedicion, detail.FechaExpedicion, EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteValidar), !string.IsNullOrEmpty(detail.FormatoRemesa) ? detail.FormatoRemesa : "1");
                 detail.ClaveRelacion = (new RelacionSBKey { CodParteSB = (long)codParteSB });
 
 
@@ -596,17 +595,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                 long? codTrab = 0;
 
-                // The report state is set on every save. GuardarRemesar marks it shipped,
-                // otherwise it reverts to not shipped. An empty shipment format is stored as ""
+                // The report state is set on every save. GuardarRemesar marks it pending shipment,
+                // otherwise it reverts to pending validation. An empty shipment format is stored as ""
                 // rather than "1".
                 relacionSBData.ModificarDatosPartesSB(detail.ClaveRelacion.CodParteSB, detail.Mes, detail.Anio, (detail.Mutua != null && !string.IsNullOrEmpty(detail.Mutua.Codigo) ? detail.Mutua.Codigo : ""), (detail.CIFEmpresa != null && detail.CIFEmpresa.Numero != null && !string.IsNullOrEmpty(detail.CIFEmpresa.Numero) ? detail.CIFEmpresa.ToStringSinGuiones() : ""), detail.RazonSocial, cccYRegimen, detail.Plantilla,
                                                           detail.ProvinciaCentro != null && !string.IsNullOrEmpty(detail.ProvinciaCentro.Codigo) ? int.Parse(detail.ProvinciaCentro.Codigo) : (int?)null, detail.MunicipioCentro != null && !string.IsNullOrEmpty(detail.MunicipioCentro.Codigo) ? int.Parse(detail.MunicipioCentro.Codigo) : (int?)null, detail.DesCNAE, 
                                                           detail.CodigoCNAE != null && !string.IsNullOrEmpty(detail.CodigoCNAE.Codigo) ? detail.CodigoCNAE.Codigo : "", detail.NombreCompleto, detail.EnCalidad, detail.LugarExpedicion, 
-                                                          detail.FechaExpedicion, (detail.GuardarRemesar == true ? EnumMapper.DecodeEnumEstadoParte(EstadoParte.Remesado) : EnumMapper.DecodeEnumEstadoParte(EstadoParte.Sinremesar)), !string.IsNullOrEmpty(detail.FormatoRemesa) ? detail.FormatoRemesa : "");
+                                                          detail.FechaExpedicion, (detail.GuardarRemesar == true ? EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteRemesar) : EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteValidar)), !string.IsNullOrEmpty(detail.FormatoRemesa) ? detail.FormatoRemesa : "");
 
                 //las filas que sean nuevas las añadimos,las modificadas las cambiamos y las eliminadas las borramos
 
-                foreach (TrabajadorSB Trabajadores in detail.Accidentados.Where(i => i.EstadoLogico != EstadoLogico.Sinmodificar).ToList())
+                foreach (TrabajadorSB Trabajadores in detail.Accidentados.Where(i => i.EstadoLogico != EstadoLogico.Inalterado).ToList())
                 {
                     // A worker added and then deleted in the same edit was never stored, so it is
                     // skipped rather than inserted or deleted.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.Data.SqlClient;
 
 using FENLARO.Comun.Exceptions.Business;
 using FENLARO.Comun.Exceptions.Data;
@@ -130,7 +129,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     // and an empty list commits with no changes.
                     switch (entities.EstadoLogico)
                     {
-                        case EstadoLogico.alta:
+                        case EstadoLogico.Nuevo:
                             seguridadData.Crear(
                                                 entities.Usuario,
                                                 entities.Nombre,
@@ -141,7 +140,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                                 );
 
                             break;
-                        case EstadoLogico.modificado:
+                        case EstadoLogico.Modificado:
                             seguridadData.Modificar(
                                                 entities.Usuario,
                                                 entities.Nombre,
@@ -151,7 +150,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                                 entities.Gestion
                                                 );
                             break;
-                        case EstadoLogico.borrado:
+                        case EstadoLogico.Borrado:
                             seguridadData.Borrar(
                                                 entities.Usuario
                                                 );

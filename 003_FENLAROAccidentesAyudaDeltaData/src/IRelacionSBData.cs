@@ -1,4 +1,3 @@
-using FENLARO.Comun.Delta.FuenteDatos.Relacional;
 using System;
 using System.Data.OleDb;
 using System.Data;

@@ -4,7 +4,6 @@ using System.Data;
 
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using System.Text;
-using attr = Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using FENLARO.Comun.Exceptions.Data;
 
 

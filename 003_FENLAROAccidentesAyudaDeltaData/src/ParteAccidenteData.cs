@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using FENLARO.Comun.Exceptions.Services;
 using FENLARO.Comun.Exceptions.Data;
 using FENLARO.Comun.Exceptions;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;

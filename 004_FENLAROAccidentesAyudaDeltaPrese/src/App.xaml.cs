@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 using Fenlaro.Comun.Delta.MVVM;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration.Unity;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel;
 using Fenlaro.Comun.Delta.MVVM.Navigation;
+using Fenlaro.Comun.Delta.MVVM.Patrones;
 using Fenlaro.Comun.Delta.MVVM.Dialogs;
 using System.IO;
 using Fenlaro.Comun.Delta.MVVM.Dialogs.FrameworkDialogs.OpenFile;
@@ -62,13 +63,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation
                 PrincipalViewModel viewModel = MVVMContainer.Current.Resolve<PrincipalViewModel>();
                 Principal main_window = new Principal(viewModel);
 
+                // La ventana principal se muestra antes que la pantalla por defecto: es la dueña de los diálogos que ésta abra
+                main_window.Topmost = true;
+                main_window.Show();
+
                 // Abrimos la pantalla por defecto
                 Dictionary<string, Action> navigationActions = new Dictionary<string, Action>();
                 navigationActions.Add("Default", viewModel.VerPantallaPorDefecto);
                 MVVMApplication.NavigateToStartupWindow(navigationActions);
-
-                main_window.Topmost = true;
-                main_window.Show();
 
                 SplashWindowAsync.CloseSplashWindowWithNoFadeout();
                 main_window.Topmost = false;
@@ -97,6 +99,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation
                 String.Format(AppDomain.CurrentDomain.BaseDirectory + "Data"));
 	    #endregion
 
+            FachadaDatosRelacionalBase fachadaDatos = FachadaDatosRelacionalFactory.GetInstance(DatabaseTypes.SqlServerCe, ConnStringSqlCe, true);
+
             MVVMContainer.Current
                 .RegisterInstance(typeof(Application),this)
                 .AddNewExtension<EnterpriseLibraryCoreExtension>()
@@ -106,7 +110,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation
                 .RegisterType<IDialogService, DialogService>().RegisterInstance<DialogService>(MVVMContainer.Current.Resolve<DialogService>())
                 .RegisterType<IOpenFileDialog, OpenFileDialogViewModel>()
                 .RegisterType<ISaveFileDialog, SaveFileDialogViewModel>()
-                .RegisterInstance<FachadaDatosRelacionalBase>(FachadaDatosRelacionalFactory.GetInstance(DatabaseTypes.SqlServerCe, ConnStringSqlCe, true));
+                .RegisterInstance<FachadaDatosRelacionalBase>(fachadaDatos)
+                // La misma fachada, con el nombre que piden las dependencias [Dependency(ClaveDatos.Relacional)]
+                .RegisterInstance<FachadaDatosRelacionalBase>(ClaveDatos.Relacional, fachadaDatos);
         }
 
         /// <summary>
@@ -118,7 +124,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation
 
             // Instanciamos accesos a datos generales
             SecurityProfile securityProfile = new SecurityProfile(MVVMContainer.Current.Resolve<FachadaDatosRelacionalBase>(), MVVMContainer.Current.Resolve<MensajesUsuario>());
-            securityProfile.identidad = String.IsNullOrEmpty(WindowsIdentity.GetCurrent().Name.Split('\\')[1]) ? WindowsIdentity.GetCurrent().Name : WindowsIdentity.GetCurrent().Name.Split('\\')[1];
+            string[] partesNombre = WindowsIdentity.GetCurrent().Name.Split('\\');
+            securityProfile.identidad = partesNombre.Length < 2 || String.IsNullOrEmpty(partesNombre[1]) ? WindowsIdentity.GetCurrent().Name : partesNombre[1];
             if (String.IsNullOrEmpty(securityProfile.identidad)) return 1;
 
             // Registramos la variable en el Contenedor para que todos puedan acceder a sus datos

@@ -1,15 +1,15 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using Infragistics.Windows.DockManager;
 using Fenlaro.Comun.Delta.MVVM;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
-using FENLARO.Accidentes.AyudaDelta.Presentation.Partes;
 using Fenlaro.Comun.Delta.MVVM.Navigation;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel;
 
@@ -30,6 +30,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation
             DataContext = viewModel;
             viewModel.RequestClose += new Action<ViewModelBase>(Principal_RequestClose);
             xamDockManager.ActivePaneChanged += new RoutedPropertyChangedEventHandler<ContentPane>(xamDockManager_ActivePaneChanged);
+            xamDockManager.AddHandler(ContentPane.ClosingEvent, new EventHandler<PaneClosingEventArgs>(xamDockManager_PaneClosing));
+            xamDockManager.AddHandler(ContentPane.ClosedEvent, new EventHandler<PaneClosedEventArgs>(xamDockManager_PaneClosed));
+            LocatorViewModel.Workspaces.CollectionChanged += Workspaces_CollectionChanged;
+            foreach (ViewModelBase workspace in LocatorViewModel.Workspaces)
+                workspace.RequestClose += Workspace_RequestClose;
             MostrarVersionDeAplicacionEnElTitulo();
         }
 
@@ -44,6 +49,47 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation
                     viewmodel.PaneActivo = (object)view;
                 }
             }
+        }
+
+        /// <summary>
+        /// Antes de cerrar una pestaña se pide confirmación; si se cancela, la pestaña sigue abierta.
+        /// </summary>
+        void xamDockManager_PaneClosing(object sender, PaneClosingEventArgs e)
+        {
+            ViewModelBase workspace = ((FrameworkElement)e.OriginalSource).DataContext as ViewModelBase;
+            PrincipalViewModel viewmodel = DataContext as PrincipalViewModel;
+            if (workspace == null || viewmodel == null) return;
+
+            viewmodel.ConfirmarCerrarWorkspaceCommand.Execute(workspace);
+            e.Cancel = viewmodel.CancelClose;
+        }
+
+        /// <summary>
+        /// La pestaña cerrada se quita de los workspaces abiertos.
+        /// </summary>
+        void xamDockManager_PaneClosed(object sender, PaneClosedEventArgs e)
+        {
+            ViewModelBase workspace = ((FrameworkElement)e.OriginalSource).DataContext as ViewModelBase;
+            if (workspace != null)
+                LocatorViewModel.Workspaces.Remove(workspace);
+        }
+
+        /// <summary>
+        /// Cada workspace abierto puede pedir su cierre (RequestClose): se atiende mientras está abierto.
+        /// </summary>
+        void Workspaces_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null)
+                foreach (ViewModelBase workspace in e.OldItems)
+                    workspace.RequestClose -= Workspace_RequestClose;
+            if (e.NewItems != null)
+                foreach (ViewModelBase workspace in e.NewItems)
+                    workspace.RequestClose += Workspace_RequestClose;
+        }
+
+        void Workspace_RequestClose(ViewModelBase workspace)
+        {
+            LocatorViewModel.Workspaces.Remove(workspace);
         }
 
         private void MostrarVersionDeAplicacionEnElTitulo()

@@ -6,7 +6,7 @@ using System.Windows.Markup;
 using System.Globalization;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Microsoft.Practices.Unity;
+using Unity;
 using Fenlaro.Comun.Delta.MVVM.Navigation;
 using Fenlaro.Comun.Delta.MVVM.Utilities;
 
@@ -20,7 +20,6 @@ namespace Fenlaro.Comun.Delta.MVVM
     using Infragistics.Windows.DataPresenter;
     using Infragistics.Windows.DataPresenter.Events;
     using Infragistics.Windows.Editors;
-    using Infragistics.Windows.Virtualization;
     /// <summary>
     /// This class will contain useful functionality on the application scope.
     /// </summary>
@@ -257,7 +256,7 @@ namespace Fenlaro.Comun.Delta.MVVM
         /// after ProcessStartupArguments, or the defaults (Wpf, no target) apply and the default
         /// action runs.
         /// </summary>
-        public static void NavigateToStartupWindow(Dictionary<string, Action> navigationActions, object objConvivencia)
+        public static void NavigateToStartupWindow(Dictionary<string, Action> navigationActions, object objConvivencia = null)
         {
             switch (MVVMApplication.TipoNavegacion)
             {
@@ -281,7 +280,7 @@ namespace Fenlaro.Comun.Delta.MVVM
             string policyName,
             string caption,
             string id,
-            string[] variables)
+            params string[] variables)
         {
             ExceptionHandler.HandleException(exceptionManager, mensajesUsuario, exceptionToHandle, policyName, caption, id, variables);
         }                

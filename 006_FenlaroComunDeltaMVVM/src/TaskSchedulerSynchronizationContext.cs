@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Microsoft.Practices.Unity;
+using Unity;
 using Fenlaro.Comun.Delta.MVVM.Utilities;
 
 namespace Fenlaro.Comun.Delta.MVVM

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 
 using FENLARO.Comun.WPF.Extensions;
+using Fenlaro.Comun.Delta.MVVM.Utilities;
 
 using System.Text.RegularExpressions;
 

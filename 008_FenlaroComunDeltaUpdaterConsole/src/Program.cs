@@ -209,6 +209,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
 
             try
             {
+                TraceConfiguration.Register();  // el log de <system.diagnostics> del fichero de configuración
                 Logger.Write(args, "Fenlaro.Comun.Delta.UpdaterConsole invocado");
 
                 if (!ParseArguments(args))
@@ -300,7 +301,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                                 {
                                     ProcessStartInfo appInfo = new ProcessStartInfo();
                                     appInfo.FileName = arguments.AppExe;
-                                    appInfo.Arguments = args.ToString();       // argumentos de entrada al servicio
+                                    appInfo.Arguments = preserveAppArguments;       // argumentos de entrada al servicio
                                     appInfo.UseShellExecute = true;     // Use the operating system shell to start the service program
                                     appInfo.WindowStyle = ProcessWindowStyle.Normal;
                                     Process.Start(appInfo);
@@ -372,7 +373,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                     {
                         ProcessStartInfo appInfo = new ProcessStartInfo();
                         appInfo.FileName = arguments.AppExe;
-                        appInfo.Arguments = args.ToString();       // argumentos de entrada al servicio
+                        appInfo.Arguments = preserveAppArguments;       // argumentos de entrada al servicio
                         appInfo.UseShellExecute = true;     // Use the operating system shell to start the service program
                         appInfo.WindowStyle = ProcessWindowStyle.Normal;
                         Process.Start(appInfo);

@@ -115,24 +115,25 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                     connection.Open();
                     transaction = connection.BeginTransaction(IsolationLevel.ReadCommitted);
 
-                    // Everything runs in one transaction in this order: schema SQL, then CSV
-                    // loads, then .dat statements, then the user row. The commit happens only if
+                    // Everything runs in one transaction in this order: SQL files sorted by name (the
+                    // schema first, then the seed files), then CSV loads, then .dat statements, then
+                    // the user row. The commit happens only if
                     // nothing escapes, and the per-file helpers log and swallow their own errors.
-                    var sqlFiles = Directory.EnumerateFiles(pathToWork + "\\", "*.*", SearchOption.AllDirectories)
-                                        .Where(f => f.EndsWith(".sql"));
+                    var sqlFiles = Directory.EnumerateFiles(pathToWork + Path.DirectorySeparatorChar, "*.*", SearchOption.AllDirectories)
+                                        .Where(f => f.EndsWith(".sql")).OrderBy(f => f, StringComparer.Ordinal);
                     foreach (var sqlFile in sqlFiles)
                     {
                         ProcessSqlFile(updaterArgs, sqlFile, connection, transaction);
                     }
 
-                    var csvFiles = Directory.EnumerateFiles(pathToWork + "\\", "*.*", SearchOption.AllDirectories)
+                    var csvFiles = Directory.EnumerateFiles(pathToWork + Path.DirectorySeparatorChar, "*.*", SearchOption.AllDirectories)
                                         .Where(f => f.EndsWith(".csv"));
                     foreach (var csvFile in csvFiles)
                     {
                         ProcessCsvFile(updaterArgs, csvFile, connection, transaction);
                     }
 
-                    var datFiles = Directory.EnumerateFiles(pathToWork + "\\", "*.*", SearchOption.AllDirectories)
+                    var datFiles = Directory.EnumerateFiles(pathToWork + Path.DirectorySeparatorChar, "*.*", SearchOption.AllDirectories)
                                      .Where(f => f.EndsWith(".dat"));
                     foreach (var datFile in datFiles)
                     {
@@ -255,7 +256,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                 {
                     // Schema scripts go to the parent of the install folder. The overwrite flag is
                     // true only when the target already exists.
-                    File.Copy(sqlSchemaFile, Path.GetDirectoryName(pathToCopy) + "\\\\" + Path.GetFileName(sqlSchemaFile), File.Exists(Path.GetDirectoryName(pathToCopy) + "\\\\" + Path.GetFileName(sqlSchemaFile)));
+                    File.Copy(sqlSchemaFile, Path.Combine(Path.GetDirectoryName(pathToCopy), Path.GetFileName(sqlSchemaFile)), File.Exists(Path.Combine(Path.GetDirectoryName(pathToCopy), Path.GetFileName(sqlSchemaFile))));
                     // Deleting the schema scripts here keeps the later ".sql" pass from executing
                     // them.
                     File.Delete(sqlSchemaFile);

@@ -28,7 +28,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
         public EntityBase()
         {
             // A new instance starts as Nuevo, stamped with the current time and the part of the
-            // Windows account name after the backslash.
+            // Windows account name after the backslash (outside Windows, the system user name).
             EstadoLogico = EstadoLogico.Nuevo;
             FechaModificacion = DateTime.Now;
             UsuarioModificacion = getUserName();
@@ -100,6 +100,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
         /// <summary>
         /// Occurs when a property value has been changed.
         /// </summary>
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
@@ -160,6 +161,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
 
         #region ValidarPropertyChanged
 
+        [field: NonSerialized]
         public event ValidarPropertyChangedEventHandler ValidarPropertyChanged;
 
         public virtual void RaiseValidarPropertyChanged(string propertyName)
@@ -205,6 +207,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
 
         private static string getUserName()
         {
+            // Fuera de Windows no hay identidad de Windows: se toma el usuario del sistema
+            if (!OperatingSystem.IsWindows()) return Environment.UserName;
             String[] cad = WindowsIdentity.GetCurrent().Name.Split('\\');
             return cad[1];
         }

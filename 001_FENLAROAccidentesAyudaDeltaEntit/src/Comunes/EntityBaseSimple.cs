@@ -14,6 +14,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
     {
         #region Implementación INotifyPropertyChanged
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         protected virtual void RaisePropertyChanged(string propertyName)

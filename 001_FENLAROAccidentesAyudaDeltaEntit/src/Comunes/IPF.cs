@@ -477,7 +477,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
 
                         // Here the backing field is written directly, so no change notice or
                         // revalidation is raised for the corrected letter.
-                        claveIPF = (DniSinTLetra.Substring(1, DniSinTLetra.Length - 1) + letraDefinitiva);
+                        claveIPF = (DniSinTLetra.Substring(1, DniSinTLetra.Length - 2) + letraDefinitiva);
                     }
                     correcto = true;
                 }

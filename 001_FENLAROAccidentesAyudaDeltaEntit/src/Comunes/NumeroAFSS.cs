@@ -51,8 +51,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
             {
                 if (Nullable.Equals(value, digitoControl)) return;
                 digitoControl = value;
-                RaisePropertyChanged("Control");
-                RaiseValidarPropertyChanged("Control");
+                RaisePropertyChanged("DigitoControl");
+                RaiseValidarPropertyChanged("DigitoControl");
             }
         }
         #endregion

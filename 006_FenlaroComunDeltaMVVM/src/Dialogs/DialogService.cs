@@ -16,7 +16,7 @@ namespace Fenlaro.Comun.Delta.MVVM.Dialogs
    using Fenlaro.Comun.Delta.MVVM.Dialogs.WPFMessageBox.Views;
    using Fenlaro.Comun.Delta.MVVM.Navigation;
    using Fenlaro.Comun.Delta.MVVM.ViewModel;
-   using Microsoft.Practices.Unity;
+   using Unity;
 
    /// <summary>
    /// Clase DialogService

@@ -11,6 +11,10 @@ namespace Fenlaro.Comun.Delta.MVVM.Utilities
         None,
         Fcp,
         Vm,
-        Wpf
+        Wpf,
+        /// <summary>
+        /// Navegación mixta: la aplicación se ha arrancado desde otro tipo distinto de Wpf.
+        /// </summary>
+        Mixto
     }
 }

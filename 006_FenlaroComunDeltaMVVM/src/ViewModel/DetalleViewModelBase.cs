@@ -146,7 +146,7 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
         /// </summary>
         protected virtual bool PuedeGrabar()
         {
-            return this.UIState == UIState.Creacion || this.UIState == UIState.Edicion;
+            return this.UIState == UIState.Nuevo || this.UIState == UIState.Edicion;
         }
         protected virtual bool PuedeCambiarAEdicion()
         {
@@ -155,11 +155,11 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
         }
         protected virtual bool PuedeCancelar()
         {
-            return this.UIState == UIState.Creacion || this.UIState == UIState.Edicion;
+            return this.UIState == UIState.Nuevo || this.UIState == UIState.Edicion;
         }
         protected virtual bool PuedeRestaurar()
         {
-            return this.UIState == UIState.Creacion || this.UIState == UIState.Edicion;
+            return this.UIState == UIState.Nuevo || this.UIState == UIState.Edicion;
         }
         /// <summary>
         /// Loading records into the combo is allowed only in editing, not while creating, unlike

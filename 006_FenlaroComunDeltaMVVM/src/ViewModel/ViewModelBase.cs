@@ -293,7 +293,7 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
         /// <param name="variables">Variables Del Mensaje De Usuario</param>
         /// <returns>True Si Vuelve Reintentar. False En caso Contrario.</returns>
         /// <exception cref="Exception">Throws an exception.</exception>
-        protected bool HandleException(Exception exceptionToHandle, string policyName, string id, string[] variables)
+        protected bool HandleException(Exception exceptionToHandle, string policyName, string id, params string[] variables)
         {
             // Uses ExceptionManager and DialogService, which Dispose sets to null, so this must
             // not be called after disposing.

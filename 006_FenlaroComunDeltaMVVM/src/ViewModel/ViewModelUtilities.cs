@@ -1,4 +1,3 @@
-using Fenlaro.Comun.Delta.MVVM.Attached_Behaviors.WindowBehaviors;
 using Fenlaro.Comun.Delta.MVVM.Commands;
 using Fenlaro.Comun.Delta.MVVM.Dialogs.FrameworkDialogs.SaveFile;
 using Infragistics.Documents.Excel;
@@ -6,7 +5,7 @@ using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.DataPresenter.ExcelExporter;
 using Infragistics.Windows.Reporting;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Diagnostics;
 using System.Windows;
@@ -159,6 +158,7 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
                     // Abrir una vez salvado:                
                     Process process = new Process();
                     process.StartInfo.FileName = dialogExcel.FileName;
+                    process.StartInfo.UseShellExecute = true;
                     process.Start();
                 }
             }

@@ -54,10 +54,8 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole.Logging
 
         public static void WriteError(string[] updaterArguments, string message, params string[] args)
         {
-            // The message is used as a format string even when args is empty, so a message
-            // containing '{' or '}' throws FormatException. Exception text passed here from
-            // UpdaterRunner may contain braces.
-            Write(updaterArguments, string.Format(message, args), FILTER_ERROR);
+            // Sin argumentos el mensaje se escribe tal cual: el texto de una excepción puede contener llaves
+            Write(updaterArguments, args.Length == 0 ? message : string.Format(message, args), FILTER_ERROR);
         }
 
         public static void Write(string[] updaterArguments, string message)

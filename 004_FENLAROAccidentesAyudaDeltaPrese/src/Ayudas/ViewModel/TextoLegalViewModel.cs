@@ -74,5 +74,25 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Ayudas.ViewModel
             // Always true, because no step here can report a failure.
             return true;
         }
+
+        #region Métodos de la base
+
+        /// <summary>
+        /// La declaración legal no tiene clave: se inicializa como InitUI(state).
+        /// </summary>
+        public override bool InitUI(UIState state, string clave)
+        {
+            return InitUI(state);
+        }
+
+        // La pantalla sólo muestra el texto: las órdenes de edición no hacen nada.
+        protected override void RestaurarExecute() { }
+        protected override void EditarExecute() { }
+        protected override void GrabarExecute() { }
+        protected override void CancelarExecute() { }
+        protected override void CambiarAEdicionExecute() { }
+        protected override void ObtenerTraerExecute(string param) { }
+
+        #endregion
     }
 }

@@ -11,24 +11,18 @@ using System.Windows.Input;
 using Fenlaro.Comun.Delta.MVVM;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using Fenlaro.Comun.Delta.MVVM.Commands;
-using Fenlaro.Comun.Delta.MVVM.MVVMExtension;
-using Fenlaro.Comun.Delta.Fachada.General;
-using Fenlaro.Comun.Delta.Fachada.Proxy;
 
 using FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Model;
 using System.Diagnostics.CodeAnalysis;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
-using FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Controller;
 using Fenlaro.Comun.Delta.MVVM.Dialogs;
 using Fenlaro.Comun.Delta.MVVM.Dialogs.FrameworkDialogs.OpenFile;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Microsoft.Practices.Unity;
+using Unity;
 using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel;
 using FENLARO.Accidentes.AyudaDelta.Entities;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel;
-using Fenlaro.Comun.Delta.MVVM.MVVMExtensions.Dialogs;
-using FENLARO.Accidentes.AyudaDelta.Business.Impi;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel;
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
@@ -202,7 +196,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                     // ayudasViewModel is filled nowhere in this class, so entries must be added
                     // elsewhere for help to appear.
                     if (ayudasViewModel.ContainsKey(viewModelName))
-                        System.Diagnostics.Process.Start(ayudasViewModel[viewModelName]);
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(ayudasViewModel[viewModelName]) { UseShellExecute = true });
                 }
             }
             catch (Exception ex)
@@ -255,7 +249,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                 // Only tabs in the Editar or Consultar state ask for confirmation; every other
                 // state closes straight away. CancelClose is the result the view reads after
                 // running this command.
-                if (viewModel.UIState == UIState.Editar || viewModel.UIState == UIState.Consultar)
+                if (viewModel.UIState == UIState.Edicion || viewModel.UIState == UIState.Consulta)
                 {
                     string message = MensajesUsuario.ObtenerMensajeFuncional("D0543");
 
@@ -306,7 +300,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             set
             {
                 cancelClose = value;
-                RaisePropertyChanged(() => CancelClose);
+                RaisePropertyChanged("CancelClose");
             }
         }
 
@@ -324,7 +318,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                     return;
 
                 paneactivo = value;
-                RaisePropertyChanged(() => PaneActivo);
+                RaisePropertyChanged("PaneActivo");
             }
         }
 
@@ -403,7 +397,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                 if (securityProfile.OperacionPermitida("GEST"))
                 {
                     var vm = MVVMContainer.Current.Resolve<ConsultaParteAccidenteViewModel>();
-                    var res = vm.InitUI(UIState.Exportar);
+                    var res = vm.InitUI(UIState.Consulta);
                     // Unlike the menu actions, a failed InitUI here is silent: the tab is skipped
                     // without the D0027 message.
                     if (res)
@@ -412,7 +406,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                 else if (securityProfile.OperacionPermitida("CONFP"))
                 {
                     var vm = MVVMContainer.Current.Resolve<ParametrosViewModel>();
-                    var res = vm.InitUI(UIState.Exportar);
+                    var res = vm.InitUI(UIState.Consulta);
                     if (res)
                         LocatorViewModel.Workspaces.Add(vm);
                 }
@@ -421,14 +415,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                     // The default screen for BORR opens as a tab, whereas the menu action
                     // VerBorrarPartes shows the same view model as a modal window.
                     var vm = MVVMContainer.Current.Resolve<FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel.EliminarPartesViewModel>();
-                    var res = vm.InitUI(UIState.Exportar);
+                    var res = vm.InitUI(UIState.Consulta);
                     if (res)
                         LocatorViewModel.Workspaces.Add(vm);
                 }
                 else if (securityProfile.OperacionPermitida("ADMU"))
                 {
                     var vm = MVVMContainer.Current.Resolve<SeguridadViewModel>();
-                    var res = vm.InitUI(UIState.Exportar);
+                    var res = vm.InitUI(UIState.Consulta);
                     if (res)
                         LocatorViewModel.Workspaces.Add(vm);
                 }
@@ -446,7 +440,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             try
             {
                 var consultaParteAccidenteVm = MVVMContainer.Current.Resolve<FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel.ConsultaRelacionSBViewModel>();
-                var res = consultaParteAccidenteVm.InitUI(UIState.Exportar);
+                var res = consultaParteAccidenteVm.InitUI(UIState.Consulta);
                 // D0027 is shown whenever InitUI reports failure; the view model is then discarded
                 // rather than added as a tab.
                 if (res == false)
@@ -471,7 +465,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             try
             {
                 var consultaParteAccidenteVm = MVVMContainer.Current.Resolve<ConsultaParteAccidenteViewModel>();
-                var res = consultaParteAccidenteVm.InitUI(UIState.Exportar);
+                var res = consultaParteAccidenteVm.InitUI(UIState.Consulta);
                 if (res == false)
                     ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0027"));
 
@@ -495,7 +489,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             try
             {
                 var consultaParteAccidenteVm = MVVMContainer.Current.Resolve<SeguridadViewModel>();
-                var res = consultaParteAccidenteVm.InitUI(UIState.Exportar);
+                var res = consultaParteAccidenteVm.InitUI(UIState.Consulta);
                 if (res == false)
                     ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0027"));
 
@@ -526,7 +520,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                 try
                 {
                     var parametrosVm = MVVMContainer.Current.Resolve<ParametrosViewModel>();
-                    var res = parametrosVm.InitUI(UIState.Exportar);
+                    var res = parametrosVm.InitUI(UIState.Consulta);
                     if (res == false)
                         ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0027"));
 
@@ -549,7 +543,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             try
             {
                 var borrarPartesViewModel = MVVMContainer.Current.Resolve<FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel.EliminarPartesViewModel>();
-                var res = borrarPartesViewModel.InitUI(UIState.Exportar);
+                var res = borrarPartesViewModel.InitUI(UIState.Consulta);
                 if (res == false)
                     ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0027"));
 
@@ -571,7 +565,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             try
             {
                 var unificarremesaViewModel = MVVMContainer.Current.Resolve<FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel.UnificarRemesaViewModel>();
-                var res = unificarremesaViewModel.InitUI(UIState.Exportar);
+                var res = unificarremesaViewModel.InitUI(UIState.Consulta);
                 if (res == false)
                     ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0027"));
 
@@ -601,7 +595,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                 if (consultaParteAccidenteViewModel == null)
                 {
                     consultaParteAccidenteViewModel = MVVMContainer.Current.Resolve<ConsultaParteAccidenteViewModel>();
-                    consultaParteAccidenteViewModel.InitUI(UIState.Exportar);
+                    consultaParteAccidenteViewModel.InitUI(UIState.Consulta);
                 }
 
                 consultaParteAccidenteViewModel.ImportarPat();
@@ -628,7 +622,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                 if (consultaRelacionSBViewModel == null)
                 {
                     consultaRelacionSBViewModel = MVVMContainer.Current.Resolve<FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel.ConsultaRelacionSBViewModel>();
-                    consultaRelacionSBViewModel.InitUI(UIState.Exportar);
+                    consultaRelacionSBViewModel.InitUI(UIState.Consulta);
                 }
 
                 consultaRelacionSBViewModel.ImportarRSB();
@@ -655,7 +649,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                 if (consultaParteAccidenteViewModel == null)
                 {
                     consultaParteAccidenteViewModel = MVVMContainer.Current.Resolve<ConsultaParteAccidenteViewModel>();
-                    consultaParteAccidenteViewModel.InitUI(UIState.Exportar);
+                    consultaParteAccidenteViewModel.InitUI(UIState.Consulta);
                 }
 
                 consultaParteAccidenteViewModel.ImportarCSV();
@@ -677,7 +671,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             try
             {
                 var textolegalViewModel = MVVMContainer.Current.Resolve<FENLARO.Accidentes.AyudaDelta.Presentation.Ayudas.ViewModel.TextoLegalViewModel>();
-                var res = textolegalViewModel.InitUI(UIState.Exportar);
+                var res = textolegalViewModel.InitUI(UIState.Consulta);
                 if (res == false)
                     ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0027"));
 

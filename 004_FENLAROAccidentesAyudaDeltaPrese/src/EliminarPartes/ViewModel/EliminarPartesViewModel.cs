@@ -12,7 +12,7 @@ using Fenlaro.Comun.Delta.MVVM.Commands;
 using Fenlaro.Comun.Delta.MVVM.Dialogs;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using PATRONES = Fenlaro.Comun.Delta.MVVM.Patrones;
 using System.Diagnostics.CodeAnalysis;
@@ -290,7 +290,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
                     string mensaje =
                         string.Format(
                             "Borrando información antigua. [{0} {1} de {2}]",
-                            Detalle.TipoParteSeleccionado == TipoParte.Parte ? "Parte" : "Relación",
+                            Detalle.TipoParteSeleccionado == TipoParte.ParteConBaja ? "Parte" : "Relación",
                             i + 1,
                             lstPartes.Count);
 
@@ -307,7 +307,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
                     if (!retorno.IsValidResponse)
                     {
                         SplashWindowAsync.CloseSplashWindowWithNoFadeout();
-                        ShowErrorMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD162"));
+                        // Los diálogos se abren en el hilo de la interfaz, no en el del BackgroundWorker
+                        System.Windows.Application.Current.Dispatcher.Invoke(() => ShowErrorMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD162")));
                         return;
                     }
                 }
@@ -319,7 +320,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
             catch (Exception ex)
             {
                 UIEnabled = true;
-                HandleException(ex, "Accidentes.AyudaDelta.Presentation Policy", "D0001", "ImprimirPDFExecute", "ConsultaParteAccidenteViewModel.ImprimirPDFExecute");
+                System.Windows.Application.Current.Dispatcher.Invoke(() => HandleException(ex, "Accidentes.AyudaDelta.Presentation Policy", "D0001", "ImprimirPDFExecute", "ConsultaParteAccidenteViewModel.ImprimirPDFExecute"));
             }
 
             UIEnabled = true;
@@ -328,7 +329,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
         private void SeleccionTipoDatoExecute(string param)
         {
             // A false ParteSeleccionado always maps to Relacion; there is no third state.
-            Detalle.TipoParteSeleccionado = Detalle.ParteSeleccionado ? TipoParte.Parte : TipoParte.Relacion;
+            Detalle.TipoParteSeleccionado = Detalle.ParteSeleccionado ? TipoParte.ParteConBaja : TipoParte.RelacionSB;
         }
 
         private void CancelarExecute()
@@ -363,7 +364,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
                                                 
                 // Relations use message AD160 and parts use AD170. Both receive the number of
                 // codes found as their only argument.
-                var resultado = ShowConfirmationMessageBox(Detalle.TipoParteSeleccionado == TipoParte.Relacion
+                var resultado = ShowConfirmationMessageBox(Detalle.TipoParteSeleccionado == TipoParte.RelacionSB
                     ? MensajesUsuario.ObtenerMensajeFuncional("AD160",new string[]{lstPartes.Count.ToString()})
                     : MensajesUsuario.ObtenerMensajeFuncional("AD170", new string[] { lstPartes.Count.ToString() }));
 

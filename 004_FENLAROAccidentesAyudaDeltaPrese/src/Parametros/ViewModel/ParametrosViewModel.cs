@@ -15,7 +15,7 @@ using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Presentation.CodigoDescripcion.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using Fenlaro.Comun.Delta.MVVM;
 using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel;
 using FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel;
@@ -47,7 +47,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
         /// </summary>
         public bool PermisoEditar
         {
-            get { return base.UIState == UIState.EDIT; }
+            get { return base.UIState == UIState.Edicion; }
             set
             {
                 if (value == this.permisoEditar) return; // shortcut exit
@@ -317,7 +317,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
         {
             string error = "";
 
-            if (!Detalle.IsValid || (Detalle.TipoPresentacion == Presentacion.DeltaCONTA && Detalle.TipoRepresentacion == null))
+            if (!Detalle.IsValid || (Detalle.TipoPresentacion == Presentacion.DELTACONTA && Detalle.TipoRepresentacion == null))
             {
                 error = MensajesUsuario.ObtenerMensajeFuncional("AD171");
             }
@@ -403,7 +403,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                     }
                     // Returning to VIEW reloads the saved data and takes a new baseline clone, so
                     // the next comparison starts from what was just saved.
-                    InitUI(UIState.VIEW);
+                    InitUI(UIState.Consulta);
                 }
                 UIEnabled = true;
 
@@ -429,7 +429,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
 
                 if (ShowConfirmationMessageBox(pregunta) == MessageBoxResult.Yes)
                 {
-                    InitUI(UIState.VIEW);
+                    InitUI(UIState.Consulta);
                 }
             }
             catch (Exception ex)
@@ -456,7 +456,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
             UIEnabled = true;
             PermitidoEditar = true;
             // Always false when called with VIEW, because the getter reads UIState.
-            PermisoEditar = UIState == UIState.EDIT;
+            PermisoEditar = UIState == UIState.Edicion;
 
             BuscarExecute();
             detalleClone = ParametrosDetail.Clonar(Detalle);
@@ -502,7 +502,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                 }
                 // Writes the backing field directly. No EsDELTACONTA notification is raised here,
                 // although VisibleExpander below is still updated.
-                this.esDELTACONTA = Detalle.TipoPresentacion == Presentacion.DeltaCONTA ? true : false;
+                this.esDELTACONTA = Detalle.TipoPresentacion == Presentacion.DELTACONTA ? true : false;
                 VisibleExpander = (!this.EsDELTACONTA) ? System.Windows.Visibility.Hidden : System.Windows.Visibility.Visible;
             }
             catch (Exception ex)
@@ -550,9 +550,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
             try
             {
                 UIEnabled = true;
-                base.UIState = UIState.EDIT;
+                base.UIState = UIState.Edicion;
                 PermitidoEditar = false;
-                PermisoEditar = UIState == UIState.EDIT;
+                PermisoEditar = UIState == UIState.Edicion;
                 HabilitarDeshabilitarControler();            
             }
             catch (Exception ex)
@@ -577,7 +577,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                             CodDescConsultaViewModel.Consulta.Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Detalle.Mutua.Tipo);
                             CodDescConsultaViewModel.Consulta.FechaValidez = DateTime.Today;
 
-                            bool inited = CodDescConsultaViewModel.InitUI(UIState.SEARCH);
+                            bool inited = CodDescConsultaViewModel.InitUI(UIState.Traer);
 
                             this.ShowVentanaModal(CodDescConsultaViewModel, 600, 600, 600, 600, true);
 
@@ -617,7 +617,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
             get
             {
                 // Only an EMPRESA representation enables the company fields.
-                return (UIState == UIState.EDIT && Detalle != null && Detalle.TipoRepresentacion == TipoRepresentante.EMPRESA);
+                return (UIState == UIState.Edicion && Detalle != null && Detalle.TipoRepresentacion == TipoRepresentante.Empresa);
                 
             }
         }
@@ -631,7 +631,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
             {
                 // The agency fields are enabled for all three representation types, so they are
                 // disabled only when the type is null or another value.
-                return (UIState == UIState.EDIT && Detalle != null  && ( Detalle.TipoRepresentacion == TipoRepresentante.EMPRESA || Detalle.TipoRepresentacion == TipoRepresentante.PERSONA || Detalle.TipoRepresentacion == TipoRepresentante.MUTUA));
+                return (UIState == UIState.Edicion && Detalle != null  && ( Detalle.TipoRepresentacion == TipoRepresentante.Empresa || Detalle.TipoRepresentacion == TipoRepresentante.Gestoria || Detalle.TipoRepresentacion == TipoRepresentante.Mutua));
 
             }
         }
@@ -643,7 +643,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
         {
             get
             {
-                return (UIState == UIState.EDIT && Detalle != null && Detalle.TipoRepresentacion == TipoRepresentante.MUTUA);
+                return (UIState == UIState.Edicion && Detalle != null && Detalle.TipoRepresentacion == TipoRepresentante.Mutua);
 
             }
         }
@@ -655,7 +655,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
         {
             get
             {
-                return (UIState == UIState.EDIT && Detalle != null);
+                return (UIState == UIState.Edicion && Detalle != null);
 
             }
         }  
@@ -672,7 +672,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
             {
                 case "TipoPresentacion":
                     // Goes through the setter, unlike buscarExecute, so the binding is notified.
-                    EsDELTACONTA = this.Detalle.TipoPresentacion == Presentacion.DeltaCONTA ? true : false;
+                    EsDELTACONTA = this.Detalle.TipoPresentacion == Presentacion.DELTACONTA ? true : false;
                     VisibleExpander = (!this.EsDELTACONTA) ? System.Windows.Visibility.Hidden : System.Windows.Visibility.Visible;
                     detalle_ValidarPropertyChanged("TipoRepresentacion");
                     break;
@@ -686,7 +686,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                         // A Deltancial presentation carries no representation, so the value is
                         // cleared instead of reporting an error. Any other presentation requires
                         // one (D0017).
-                        if (this.Detalle.TipoPresentacion == Presentacion.Deltancial)
+                        if (this.Detalle.TipoPresentacion == Presentacion.DELTA)
                             this.Detalle.TipoRepresentacion = null;
                         else if (this.Detalle.TipoRepresentacion == null)
                             this.Detalle.SetPropertyError("TipoRepresentacion", MensajesUsuario.ObtenerMensajeFuncional("D0017", "La Entidad"));
@@ -699,8 +699,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                             // Fields that do not apply to the current presentation or
                             // representation are cleared, not flagged. This keeps hidden fields
                             // from blocking IsValid.
-                            if (this.Detalle.TipoPresentacion == Presentacion.Deltancial || this.Detalle.TipoRepresentacion == null
-                                || this.Detalle.TipoRepresentacion == TipoRepresentante.PERSONA || this.Detalle.TipoRepresentacion == TipoRepresentante.MUTUA)
+                            if (this.Detalle.TipoPresentacion == Presentacion.DELTA || this.Detalle.TipoRepresentacion == null
+                                || this.Detalle.TipoRepresentacion == TipoRepresentante.Gestoria || this.Detalle.TipoRepresentacion == TipoRepresentante.Mutua)
                                 this.Detalle.TipoEmpresaCAT365 = "";
                             else if (string.IsNullOrEmpty( this.Detalle.TipoEmpresaCAT365))
                                 this.Detalle.SetPropertyError("TipoEmpresaCAT365", MensajesUsuario.ObtenerMensajeFuncional("D0017", "El Tipo"));
@@ -712,8 +712,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                     {
                         this.Detalle.SetPropertyError("TipoMutuaCAT365", "");
 
-                        if (this.Detalle.TipoPresentacion == Presentacion.Deltancial || this.Detalle.TipoRepresentacion == null
-                            || this.Detalle.TipoRepresentacion == TipoRepresentante.EMPRESA || this.Detalle.TipoRepresentacion == TipoRepresentante.PERSONA)
+                        if (this.Detalle.TipoPresentacion == Presentacion.DELTA || this.Detalle.TipoRepresentacion == null
+                            || this.Detalle.TipoRepresentacion == TipoRepresentante.Empresa || this.Detalle.TipoRepresentacion == TipoRepresentante.Gestoria)
                             this.Detalle.TipoMutuaCAT365 = "";
                         else if (string.IsNullOrEmpty(this.Detalle.TipoMutuaCAT365))
                             this.Detalle.SetPropertyError("TipoMutuaCAT365", MensajesUsuario.ObtenerMensajeFuncional("D0017", "El Tipo"));
@@ -726,7 +726,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                         this.Detalle.SetPropertyError("TipoPersonaCAT365", "");
                         // The person type applies to every representation. It is cleared only for
                         // Deltancial or a missing representation.
-                        if ( this.Detalle.TipoPresentacion == Presentacion.Deltancial || this.Detalle.TipoRepresentacion == null)
+                        if ( this.Detalle.TipoPresentacion == Presentacion.DELTA || this.Detalle.TipoRepresentacion == null)
                             this.Detalle.TipoPersonaCAT365 = "";
                         else if (string.IsNullOrEmpty(this.Detalle.TipoPersonaCAT365))
                             this.Detalle.SetPropertyError("TipoPersonaCAT365", MensajesUsuario.ObtenerMensajeFuncional("D0017", "El Tipo"));
@@ -739,8 +739,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                         this.Detalle.SetPropertyError("DocuEmpresaCAT365", "");
                         validarCIF = true;
 
-                        if (this.Detalle.TipoPresentacion == Presentacion.Deltancial || this.Detalle.TipoRepresentacion == null
-                            || this.Detalle.TipoRepresentacion == TipoRepresentante.PERSONA || this.Detalle.TipoRepresentacion == TipoRepresentante.MUTUA)
+                        if (this.Detalle.TipoPresentacion == Presentacion.DELTA || this.Detalle.TipoRepresentacion == null
+                            || this.Detalle.TipoRepresentacion == TipoRepresentante.Gestoria || this.Detalle.TipoRepresentacion == TipoRepresentante.Mutua)
                             this.Detalle.DocuEmpresaCAT365 = null;
                         else if (this.Detalle.DocuEmpresaCAT365 == null || (this.Detalle.DocuEmpresaCAT365.Letra == null && this.Detalle.DocuEmpresaCAT365.DigitoControl == null
                             && string.IsNullOrWhiteSpace(this.Detalle.DocuEmpresaCAT365.Numero)))
@@ -762,7 +762,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                         this.Detalle.SetPropertyError("DocuPersonaCAT365", "");
                         validarCIF = true;
 
-                        if (this.Detalle.TipoPresentacion == Presentacion.Deltancial || this.Detalle.TipoRepresentacion == null)
+                        if (this.Detalle.TipoPresentacion == Presentacion.DELTA || this.Detalle.TipoRepresentacion == null)
                             this.Detalle.DocuPersonaCAT365 = null;
                         else if (this.Detalle.DocuPersonaCAT365 == null || (this.Detalle.DocuPersonaCAT365.Letra == null && this.Detalle.DocuPersonaCAT365.DigitoControl == null
                             && string.IsNullOrWhiteSpace(this.Detalle.DocuPersonaCAT365.Numero)))
@@ -784,8 +784,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                         this.Detalle.SetPropertyError("DocuMutuaCAT365", "");
                         validarCIF = true;
 
-                        if (this.Detalle.TipoPresentacion == Presentacion.Deltancial || this.Detalle.TipoRepresentacion == null
-                            || this.Detalle.TipoRepresentacion == TipoRepresentante.EMPRESA || this.Detalle.TipoRepresentacion == TipoRepresentante.PERSONA)
+                        if (this.Detalle.TipoPresentacion == Presentacion.DELTA || this.Detalle.TipoRepresentacion == null
+                            || this.Detalle.TipoRepresentacion == TipoRepresentante.Empresa || this.Detalle.TipoRepresentacion == TipoRepresentante.Gestoria)
                             this.Detalle.DocuMutuaCAT365 = null;
                         else if (this.Detalle.DocuMutuaCAT365 == null || (this.Detalle.DocuMutuaCAT365.Letra == null && this.Detalle.DocuMutuaCAT365.DigitoControl == null
                             && string.IsNullOrWhiteSpace(this.Detalle.DocuMutuaCAT365.Numero)))
@@ -894,7 +894,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                             // An unknown code replaces Mutua with a new object. The handler
                             // attached in the Detalle setter stays on the old object, so edits to
                             // the new Mutua no longer reach this method.
-                            this.Detalle.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MutuaPresentacion);
+                            this.Detalle.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
                         }
                     }
                     break;

@@ -14,5 +14,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.View
             // before it runs.
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Al marcar un lugar se vuelve a leer IsLugarCheckedList del modelo de vista, cuando los
+        /// enlaces ya han escrito la lista: su lectura pone en Detalle.DatosLugar.Lugar el código
+        /// de la única opción marcada.
+        /// </summary>
+        private void Lugar_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            var viewModel = DataContext as FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel.DetalleParteAccidenteViewModel;
+            if (viewModel == null) return;
+            Dispatcher.BeginInvoke(new System.Action(() => { bool[] lugares = viewModel.IsLugarCheckedList; }));
+        }
     }
 }

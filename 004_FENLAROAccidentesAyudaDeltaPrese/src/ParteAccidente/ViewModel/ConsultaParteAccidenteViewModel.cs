@@ -18,7 +18,7 @@ using Fenlaro.Comun.Delta.MVVM.Dialogs.FrameworkDialogs.SaveFile;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using FENLARO.Comun.WPF.Extensions;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -184,7 +184,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
         {
             get
             {
-                return (this.param == null || this.param.TipoPresentacion == null || this.param.TipoPresentacion.Value != FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.Presentacion.CAT365) ? Visibility.Collapsed : Visibility.Visible;
+                return (this.param == null || this.param.TipoPresentacion == null || this.param.TipoPresentacion.Value != FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.Presentacion.DELTACONTA) ? Visibility.Collapsed : Visibility.Visible;
             }
         }
 
@@ -512,7 +512,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown mutua code resets the filter to an empty Mutuas entry.
                             // This replaces the object, so change subscriptions on the old mutua
                             // no longer apply.
-                            Consulta.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.Mutuas);
+                            Consulta.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
                         }
                     }
                     break;
@@ -550,7 +550,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unknown code resets the mutua to an empty CCP entry. The new
                             // object has no change subscription attached.
-                            this.Consulta.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.CCP);
+                            this.Consulta.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
                         }
                     }
                     break;
@@ -659,7 +659,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
 
                 var def = MVVMContainer.Current.Resolve<DetalleParteAccidenteViewModel>();
-                def.InitUI(UIState.Edit, param.ClaveAccidente);
+                def.InitUI(UIState.Edicion, param.ClaveAccidente);
                 LocatorViewModel.Workspaces.Add(def);
 
             }
@@ -677,7 +677,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
             {
                 // In selection mode a double click returns the report to the caller instead of
                 // opening its detail.
-                if (UIState == UIState.Select)
+                if (UIState == UIState.Traer)
                 {
                     TraerCommand.Execute(param);
                     return;
@@ -695,7 +695,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 }
 
                 var def = MVVMContainer.Current.Resolve<DetalleParteAccidenteViewModel>();
-                def.InitUI(UIState.View, param.ClaveAccidente);
+                def.InitUI(UIState.Visualizacion, param.ClaveAccidente);
                 LocatorViewModel.Workspaces.Add(def);
 
             }
@@ -715,7 +715,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     {
                         var def = MVVMContainer.Current.Resolve<ConsultarEmpresaViewModel>();
 
-                        bool hayDatos = def.InitUI(UIState.Select);
+                        bool hayDatos = def.InitUI(UIState.Traer);
                         if (!hayDatos)
                         {
                             this.ShowInfoMessageBox(this.MensajesUsuario.ObtenerMensajeFuncional("D0027"));
@@ -746,7 +746,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         def.Consulta.Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Consulta.Mutua.Tipo);
                         def.Consulta.FechaValidez = DateTime.Today;
 
-                        bool hayDatos = def.InitUI(UIState.Select);
+                        bool hayDatos = def.InitUI(UIState.Traer);
 
                         this.ShowVentanaModal(def, 600, 600, 600, 600);
                         // A mutua is taken only when both its code and its description are
@@ -792,7 +792,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
             try
             {
                 var def = MVVMContainer.Current.Resolve<DetalleParteAccidenteViewModel>();
-                def.InitUI(UIState.Create, null);
+                def.InitUI(UIState.Nuevo, null);
                 LocatorViewModel.Workspaces.Add(def);
             }
             catch (Exception exc)
@@ -818,11 +818,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
 
                     FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroBase fichero = new FicheroBase();
-                    fichero.TipoParte = TipoParte.AT;
+                    fichero.TipoParte = TipoParte.ParteConBaja;
                     // Formato "2" is sent for CAT365 presentation and "1" otherwise. When no
                     // parameters were loaded, Formato is left unset.
                     if (this.param != null)
-                        fichero.Formato = this.param.TipoPresentacion == FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.Presentacion.CAT365 ? "2" : "1";
+                        fichero.Formato = this.param.TipoPresentacion == FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.Presentacion.DELTACONTA ? "2" : "1";
                     fichero.Contract = FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FileDataContract.FromFile(this.openFileDialog.FileName);
 
                     PartesImportadosResponse respuesta = null;
@@ -909,7 +909,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
                     FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroBase fichero = new FicheroBase();
                     fichero.NombreFichero = this.openFileDialog.FileName;
-                    fichero.TipoParte = TipoParte.IT;
+                    fichero.TipoParte = TipoParte.PartesCSV;
                     fichero.Contract = FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FileDataContract.FromFile(this.openFileDialog.FileName);
                     FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroResponse respuestaComun = this.comunBussiness.ImportacionFicheros(fichero);
 
@@ -1044,7 +1044,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                                 // and the user's file name are passed separately.
                                 FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroBase fichero = new FicheroBase{
                                     ListaPartes=listaClaves,                                    
-                                    TipoParte=TipoParte.AT,
+                                    TipoParte=TipoParte.ParteConBaja,
                                     Ruta=Path.GetDirectoryName(saveFileDialog.FileName),
                                     NombreFichero=NombreFicheroRemesa,
                                     NombreFicheroUsuario=Path.GetFileName(saveFileDialog.FileName)
@@ -1128,7 +1128,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
                             FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroBase fichero = new FicheroBase{
                                 ListaPartes=listaClaves,
-                                TipoParte=TipoParte.AT,
+                                TipoParte=TipoParte.ParteConBaja,
                                 Ruta=Path.GetDirectoryName(saveFileDialog.FileName),
                                 NombreFichero=NombreFicheroRemesa,
                                 NombreFicheroUsuario=Path.GetFileName(saveFileDialog.FileName)
@@ -1170,7 +1170,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroBase fichero = new FicheroBase
                 {
                     Codigo = ElementoParaGenerar.ClaveAccidente.CodParte,
-                    TipoParte = TipoParte.AT
+                    TipoParte = TipoParte.ParteConBaja
                 };
 
                 respuesta = ComunBussiness.ImprimirPDF(fichero);
@@ -1202,10 +1202,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         // the NombreAplicacion setting. A missing setting throws, and the inner
                         // catch turns that into message AD180.
                         string pdfTempFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["NombreAplicacion"].ToString(), ficheroPDF.FileName);
+                        Directory.CreateDirectory(Path.GetDirectoryName(pdfTempFile));
                         FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FileDataContract.ToFile(ficheroPDF, pdfTempFile);
 
                         // The PDF opens in the program the shell associates with its extension.
-                        Process.Start(pdfTempFile);
+                        Process.Start(new ProcessStartInfo(pdfTempFile) { UseShellExecute = true });
                     }
                     catch
                     {
@@ -1275,7 +1276,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     SplashWindowAsync.AddMessage("Generando documento con la información de los partes...");
 
                     FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroCSV csv = new FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroCSV();
-                    csv.TipoParte = TipoParte.AT;
+                    csv.TipoParte = TipoParte.ParteConBaja;
                     csv.ListaPartes = listaClaves;
 
                     csv = ComunBussiness.ObtenerCSV(csv);
@@ -1286,7 +1287,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
                     SplashWindowAsync.CloseSplashWindowWithNoFadeout();
                     // The exported file opens in the program associated with .csv.
-                    System.Diagnostics.Process.Start(CSVFilename);
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(CSVFilename) { UseShellExecute = true });
                 }
             }
             catch (Exception exc)

@@ -1,34 +1,15 @@
 using System;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
-using Fenlaro.Comun.Delta.MVVM.UserInterface.WPF.DataPresenter.Base;
-using Infragistics.Windows.DataPresenter;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
-using Fenlaro.Comun.Delta.Fachada.Excepciones;
 using FENLARO.Accidentes.AyudaDelta.Business;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using FENLARO.Accidentes.AyudaDelta.Entities.DatosComplementariosTrabajador;
-using FENLARO.Accidentes.AyudaDelta.Entities.UsuarioAplicacion;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
-using Fenlaro.Comun.Delta.Fachada.SeguridadAccesoDatos;
-using FENLARO.Accidentes.AyudaDelta.Entities.DatosEmpresaARevisar;
 using FENLARO.Comun.WPF.Extensions;
-using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.Enumeraciones.Trabajador;
 using System.Windows.Controls;
-using FENLARO.Accidentes.AyudaDelta.Entities.DatosTrabajador;
-using static FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.Enumeraciones.Trabajador.ParteAccidenteTrabajador;
-using static FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.Enumeraciones.Trabajador.ParteAccidenteTrabajador.TiponodoEmpresa;
-using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.Trabajador.ParteAccidenteTrabajador;
-using FENLARO.Accidentes.AyudaDelta.Presentation.Trabajador.Views.HelpsWindows;
-using FENLARO.Accidentes.AyudaDelta.Entities.ModoContacto;
-using FENLARO.Accidentes.AyudaDelta.Entities.Empresa;
-using FENLARO.Accidentes.AyudaDelta.Entities.Mutua;
 using System.Windows.Threading;
-using Fenlaro.Comun.Delta.Updater.Comun;
-using FENLARO.Accidentes.AyudaDelta.Entities.Cuenta;
-using FENLARO.Accidentes.AyudaDelta.Entities.DatosLaborales;
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 {
@@ -440,7 +421,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // lost, and the blank code then gets the required error instead of
                             // AD058. Anything holding a reference to the old object keeps the
                             // stale value.
-                            Detalle.DatosAccidente.CodAccDes = new CodigoDescripcionDetail(TiposCodigoDescripcion.CODIGOTIPOHECHO);
+                            Detalle.DatosAccidente.CodAccDes = new CodigoDescripcionDetail(TiposCodigoDescripcion.DESVIACION);
 
                         }
                     }
@@ -483,7 +464,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unknown code is replaced by an empty CODIGOTIPOTRABAJOHABITUAL
                             // detail, which discards the entered code.
-                            Detalle.DatosAccidente.CodTipoTrabajo = new CodigoDescripcionDetail(TiposCodigoDescripcion.CODIGOTIPOTRABAJOHABITUAL);
+                            Detalle.DatosAccidente.CodTipoTrabajo = new CodigoDescripcionDetail(TiposCodigoDescripcion.TPTRABAJO);
                         }
                     }
                     break;
@@ -524,7 +505,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             // An unknown code is replaced by an empty CODIGOFORMALESION detail.
-                            Detalle.DatosAccidente.CodFormaLesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.CODIGOFORMALESION);
+                            Detalle.DatosAccidente.CodFormaLesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.FRCONTACTO);
 
                         }
                     }
@@ -568,7 +549,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // Both material-agent fields use the AGENTEMATERIAL code type when
                             // they are reset.
-                            Detalle.DatosAccidente.CodAgenteMaterialDesv = new CodigoDescripcionDetail(TiposCodigoDescripcion.AGENTEMATERIAL);
+                            Detalle.DatosAccidente.CodAgenteMaterialDesv = new CodigoDescripcionDetail(TiposCodigoDescripcion.AGENTES);
 
                         }
                     }
@@ -612,7 +593,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unknown code is replaced by an empty AGENTEMATERIAL detail, the
                             // same reset as the deviation agent.
-                            Detalle.DatosAccidente.CodAgenteMaterialAF = new CodigoDescripcionDetail(TiposCodigoDescripcion.AGENTEMATERIAL);
+                            Detalle.DatosAccidente.CodAgenteMaterialAF = new CodigoDescripcionDetail(TiposCodigoDescripcion.AGENTES);
 
                         }
                     }

@@ -2,39 +2,16 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 {
     using System;
 
-    using Comun.Delta.MVVM.Command;
-    using Comun.Delta.MVVM.ViewModel;
-    using Comun.Delta.MVVM.Commands;
-    using Comun.Delta.Presentacion.ViewModel;
-    using Fachada.MensajesUsuario;
+    using Fenlaro.Comun.Delta.MVVM.ViewModel;
 
     using Entities;
     using Business;
-    using Facade;
-    using Business.Intermediarios;
 
-    using Accidentes.AyudaDelta.Entities.Catalogo;
     using Accidentes.AyudaDelta.Entities.CodigoDescripcion;
-    using Accidentes.AyudaDelta.Entities.Maestros;
     using Accidentes.AyudaDelta.Entities.ParteAccidente;
     using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
-    using Accidentes.AyudaDelta.Entities.Comun.Restricciones;
-    using Fenlaro.Comun.Delta.FuenteDatos.Relacional.Connection;
-    using Accidentes.AyudaDelta.Entities.Explotacion;
-    using Accidentes.AyudaDelta.Entities.Prestaciones;
-    using Accidentes.AyudaDelta.Entities.Prestaciones.IncapacidadTemporal;
-    using FENLARO.Accidentes.AyudaDelta.Entities.Empresa;
     using Accidentes.AyudaDelta.Entities.Parametros;
-    using Accidentes.AyudaDelta.Entities.Parameters;
-    using Accidentes.AyudaDelta.Entities.Agrupacion;
-    using Accidentes.AyudaDelta.Presentation.ParteAccidente.Window;
-    using Entities.Baja;
-    using Entities.Comun;
-    using Entities.ParteAccidenteFractura;
-    using Extensions;
     using ViewModel;
-    using Comun.Delta.FuenteDatos.Relacional;
-    using Entities.Transporte;
     using System.Windows;
 
 
@@ -63,7 +40,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         CodigoDescripcionKey key = new CodigoDescripcionKey
                         {
                             Codigo = Detalle.DatosAccidente.CodAgenteCausante.Codigo,
-                            Tipo = Detalle.DatosAccidente.CodAgenteCausante.Tipo.DecodeEnumTiposCodigoDescripcion(),
+                            Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Detalle.DatosAccidente.CodAgenteCausante.Tipo),
                             FechaModificacion = System.DateTime.Now
                         };
                         res = CodigoDescripcionBusiness.ObtenerDescripcion(key);
@@ -76,7 +53,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This replaces the object instead of clearing its fields, so any
                             // handlers attached to the previous instance no longer see its
                             // changes.
-                            Detalle.DatosAccidente.CodAgenteCausante = new CodigoDescripcionDetail(TiposCodigoDescripcion.culpableEmpresa);
+                            Detalle.DatosAccidente.CodAgenteCausante = new CodigoDescripcionDetail(TiposCodigoDescripcion.AGENTES);
                         }
                     }
                     break;
@@ -102,7 +79,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         CodigoDescripcionKey key = new CodigoDescripcionKey
                         {
                             Codigo = Detalle.DatosAccidente.CodActFisica.Codigo,
-                            Tipo = Detalle.DatosAccidente.CodActFisica.Tipo.DecodeEnumTiposCodigoDescripcion(),
+                            Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Detalle.DatosAccidente.CodActFisica.Tipo),
                             FechaModificacion = System.DateTime.Now
                         };
                         res = CodigoDescripcionBusiness.ObtenerDescripcion(key);
@@ -112,7 +89,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            Detalle.DatosAccidente.CodActFisica = new CodigoDescripcionDetail(TiposCodigoDescripcion.actFisicaCodigo);
+                            Detalle.DatosAccidente.CodActFisica = new CodigoDescripcionDetail(TiposCodigoDescripcion.ACTFISICA);
                         }
                     }
                     break;
@@ -138,7 +115,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         CodigoDescripcionKey key = new CodigoDescripcionKey
                         {
                             Codigo = Detalle.DatosAccidente.CodTipoLugar.Codigo,
-                            Tipo = Detalle.DatosAccidente.CodTipoLugar.Tipo.DecodeEnumTiposCodigoDescripcion(),
+                            Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Detalle.DatosAccidente.CodTipoLugar.Tipo),
                             FechaModificacion = System.DateTime.Now
                         };
                         res = CodigoDescripcionBusiness.ObtenerDescripcion(key);
@@ -148,7 +125,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            Detalle.DatosAccidente.CodTipoLugar = new CodigoDescripcionDetail(TiposCodigoDescripcion.tipoLugarCodigo);
+                            Detalle.DatosAccidente.CodTipoLugar = new CodigoDescripcionDetail(TiposCodigoDescripcion.TPLUGAR);
                         }
                     }
                     break;
@@ -263,7 +240,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         CodigoDescripcionKey key = new CodigoDescripcionKey
                         {
                             Codigo = Detalle.DatosAsistenciales.ParteCuerpo.Codigo,
-                            Tipo = Detalle.DatosAsistenciales.ParteCuerpo.Tipo.DecodeEnumTiposCodigoDescripcion(),
+                            Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Detalle.DatosAsistenciales.ParteCuerpo.Tipo),
                             FechaModificacion = System.DateTime.Now
                         };
                         res = CodigoDescripcionBusiness.ObtenerDescripcion(key);
@@ -273,7 +250,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            Detalle.DatosAsistenciales.ParteCuerpo = new CodigoDescripcionDetail(TiposCodigoDescripcion.ParteCuerpoCodigo);
+                            Detalle.DatosAsistenciales.ParteCuerpo = new CodigoDescripcionDetail(TiposCodigoDescripcion.PRTCUERPO);
                         }
                     }
                     break;
@@ -300,7 +277,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         CodigoDescripcionKey key = new CodigoDescripcionKey
                         {
                             Codigo = Detalle.DatosAsistenciales.Lesion.Codigo,
-                            Tipo = Detalle.DatosAsistenciales.Lesion.Tipo.DecodeEnumTiposCodigoDescripcion(),
+                            Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Detalle.DatosAsistenciales.Lesion.Tipo),
                             FechaModificacion = System.DateTime.Now
                         };
                         res = CodigoDescripcionBusiness.ObtenerDescripcion(key);
@@ -310,7 +287,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            Detalle.DatosAsistenciales.Lesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.LesionCodigo);
+                            Detalle.DatosAsistenciales.Lesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.DESCLESION);
                         }
                     }
                     break;

@@ -2,26 +2,17 @@
 
 using System;
 using System.Windows;
-using Fenlaro.Comun.Delta.MVVM.Command;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
-using Fenlaro.Comun.Delta.MVVM.View;
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario;
 
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Business;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
-using Infragistics.Windows.DataPresenter.Events;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
-using Infragistics.Controls.Editors;
-using Fenlaro.Comun.Delta.Error;
-using Fenlaro.Comun.Delta.HelpProvider;
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
 using FENLARO.Accidentes.AyudaDelta.Entities;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
-using FENLARO.Accidentes.AyudaDelta.Provider;
 using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.View;
-using FENLARO.Accidentes.AyudaDelta.Presentation.Log.ViewModel;
 
 #endregion
 
@@ -303,7 +294,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unresolved code replaces the whole entity with an unknown-type
                             // one, which drops the typed code.
-                            Detalle.DatosFirma.Entidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.Desconocido);
+                            Detalle.DatosFirma.Entidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
                         }
                     }
                     break;
@@ -383,7 +374,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 detalleClone = ParteAccidenteDetail.Clonar(Detalle);
                 // Only when coming from a search is the UI re-enabled, and a warning shown for a
                 // report already in REMESADO state.
-                if (UIState == UIState.Search)
+                if (UIState == UIState.Edicion)
                 {
                     this.UIEnabled = true;
                     if ((Detalle.DatosCabecera != null) && (Detalle.DatosCabecera.EstadoParte == "REMESADO"))

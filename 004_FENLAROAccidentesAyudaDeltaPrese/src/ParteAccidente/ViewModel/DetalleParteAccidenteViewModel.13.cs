@@ -116,7 +116,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 ParteAccidenteResponse result = null;
                 // A new report gets its key and status only from this call. No separate status
                 // write is made, unlike the update branch.
-                if (UIState == UIState.New)
+                if (UIState == UIState.Nuevo)
                 {
                     result = ParteAccidenteBussiness.GrabarNuevo(Detalle);
                     // The key returned by the save replaces the local one, so later saves and the
@@ -135,8 +135,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     };
                     // The status text comes from GuardarRemesar: pending batching when set,
                     // pending validation otherwise.
-                    if (Detalle.GuardarRemesar) Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PteRemesar);
-                    else Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PteValidar);
+                    if (Detalle.GuardarRemesar) Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteRemesar);
+                    else Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteValidar);
                 }
                 else
                 {
@@ -157,15 +157,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     var resultadoParte = new ResponseBase();
                     if (Detalle.GuardarRemesar)
                     {
-                        resultadoParte = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveAccidente.CodParte, Detalle.CodigoRemesa, TipoParte.AccidenteTrabajo, EstadoParte.PteRemesar);
-                        Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PteRemesar);
+                        resultadoParte = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveAccidente.CodParte, Detalle.CodigoRemesa, TipoParte.ParteConBaja, EstadoParte.PendienteRemesar);
+                        Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteRemesar);
                         Detalle.CodigoRemesa = string.Empty;
                         Detalle.FechaRemesa = null;
                     }
                     else
                     {
-                        resultadoParte = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveAccidente.CodParte, Detalle.CodigoRemesa, TipoParte.AccidenteTrabajo, EstadoParte.PteValidar);
-                        Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PteValidar);
+                        resultadoParte = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveAccidente.CodParte, Detalle.CodigoRemesa, TipoParte.ParteConBaja, EstadoParte.PendienteValidar);
+                        Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteValidar);
                         Detalle.CodigoRemesa = string.Empty;
                         Detalle.FechaRemesa = null;
                     }
@@ -217,7 +217,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     
                     // The state is set to read-only first, and then EditarExecute runs from that
                     // state.
-                    UIState = UIState.ReadOnly;
+                    UIState = UIState.Visualizacion;
 
                     EditarExecute();
                 }

@@ -9,7 +9,6 @@ using FENLARO.Accidentes.AyudaDelta.Business;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
-using FENLARO.Accidentes.AyudaDelta.Presentation.Helpers;
 using System.Diagnostics.CodeAnalysis;
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel

@@ -1,31 +1,15 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
-using Microsoft.Practices.Unity;
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario.Aspect.Policy;
-using Fenlaro.Comun.Delta.MensajesUsuario;
+using Unity;
 using Fenlaro.Comun.Delta.MVVM;
 using Fenlaro.Comun.Delta.MVVM.Commands;
-using Fenlaro.Comun.Delta.MVVM.Commands.Parameters;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
-using Fenlaro.Comun.Delta.Presentation.Action;
-using Fenlaro.Comun.Delta.Productividad;
-using Fenlaro.Comun.WPF.Extensions;
-using FENLARO.Accidentes.AyudaDelta.Business.Objects.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
-using FENLARO.Accidentes.AyudaDelta.Entities.Entities;
-using FENLARO.Accidentes.AyudaDelta.Entities.Mutuas;
-using FENLARO.Accidentes.AyudaDelta.Entities.NombreMedico;
-using FENLARO.Accidentes.AyudaDelta.Entities.Trabajadores;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
-using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.VistaModelo;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Empresa.ViewModel;
-using FENLARO.Accidentes.AyudaDelta.Entities.Entities.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
-using FENLARO.Accidentes.AyudaDelta.Entities.CodigosDescripcion;
 using FENLARO.Accidentes.AyudaDelta.Presentation.CodigoDescripcion.ViewModel;
-using Infragistics.Windows.Editors;
-using FENLARO.Accidentes.AyudaDelta.Entities.Defectos;
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 {
@@ -72,7 +56,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The same PAISES catalog also backs PaisLugar below. Both store into
                             // separate fields, so picking one never changes the other.
                             vmCodigoDescripcion.Consulta.Tipo = "PAISES";
-                            var uiStateNacionalidad = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateNacionalidad = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             // The selection is read on the very next line, so this depends on the
                             // call returning only after the dialog has closed.
@@ -98,7 +82,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "CNO";
-                            var uiStateCno = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateCno = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -115,7 +99,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "CONTRATOS";
-                            var uiStateContrato = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateContrato = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -132,7 +116,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "REGSSOCIAL";
-                            var uiStateRegimenSs = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateRegimenSs = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -152,7 +136,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // workplace CNAE fields use CNAEE instead, so the three lists are not
                             // interchangeable.
                             vmCodigoDescripcion.Consulta.Tipo = "CNAET";
-                            var uiStateCnaet = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateCnaet = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -174,7 +158,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // CodigoCNAE.Codigo holds is passed as the filter. Changing the CNAE
                             // later does not clear an occupation already stored here.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosTrabajador.CodigoCNAE.Codigo;
-                            var uiStateOcupacion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateOcupacion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -193,7 +177,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Choosing a province here only writes Provincia. A Municipio chosen
                             // earlier under another province is kept as it is.
                             vmCodigoDescripcion.Consulta.Tipo = "PROVINCIAS";
-                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -213,7 +197,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Municipalities are limited to the worker's currently stored province
                             // code, so the province should be set before opening this lookup.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosTrabajador.Provincia.Codigo;
-                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -240,7 +224,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // validity date and filter set for the other lookups do not apply to
                             // the company search.
                             var vmEmpresa = Fenlaro.Comun.Delta.MVVM.MVVMContainer.Current.Resolve<ConsultarEmpresaViewModel>();
-                            var uiStateEmpresa = vmEmpresa.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateEmpresa = vmEmpresa.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmEmpresa, 600, 600, 600, 600, true);
 
@@ -310,7 +294,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // CNAEE is the same catalog used for the workplace CNAE further down.
                             // The worker's CNAE uses CNAET.
                             vmCodigoDescripcion.Consulta.Tipo = "CNAEE";
-                            var uiStateCnaee = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateCnaee = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -329,7 +313,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This writes only the company's province. A company municipality
                             // chosen under another province is left as it is.
                             vmCodigoDescripcion.Consulta.Tipo = "PROVINCIAS";
-                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -349,7 +333,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The company's municipality list is filtered by the company's stored
                             // province code, not the worker's or the accident place's.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosEmpresa.Provincia.Codigo;
-                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -370,7 +354,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This is the country of the accident place. It shares the PAISES
                             // catalog with the worker's nationality but is stored separately.
                             vmCodigoDescripcion.Consulta.Tipo = "PAISES";
-                            var uiStatePais = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStatePais = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -389,7 +373,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This sets the province of the accident place. A municipality already
                             // chosen for the place is not cleared.
                             vmCodigoDescripcion.Consulta.Tipo = "PROVINCIAS";
-                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -409,7 +393,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Municipalities for the accident place are filtered by the place's
                             // province, which should be set first.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosLugar.Provincia.Codigo;
-                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -428,7 +412,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The centre province is kept apart from the accident place province.
                             // Each has its own municipality lookup.
                             vmCodigoDescripcion.Consulta.Tipo = "PROVINCIAS";
-                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -448,7 +432,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This filter uses ProvinciaCentro, not the place's Provincia. A
                             // centre municipality therefore depends only on the centre province.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosLugar.ProvinciaCentro.Codigo;
-                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -467,7 +451,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The workplace CNAE uses the CNAEE catalog, the same one used for the
                             // company's CNAE.
                             vmCodigoDescripcion.Consulta.Tipo = "CNAEE";
-                            var uiStateCnaee = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateCnaee = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -490,7 +474,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // name do not always match, so the Tipo string is the reference for
                             // which list is shown.
                             vmCodigoDescripcion.Consulta.Tipo = "TPLUGAR";
-                            var uiStateTipoLugar = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateTipoLugar = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -507,7 +491,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "TPTRABAJO";
-                            var uiStateTipoTrabajo = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateTipoTrabajo = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -524,7 +508,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "ACTFISICA";
-                            var uiStateActividad = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateActividad = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -543,7 +527,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // AGENTES backs three separate fields: TipoAgenteAF, TipoAgenteD and
                             // TipoCausante. The same code can be stored in each one independently.
                             vmCodigoDescripcion.Consulta.Tipo = "AGENTES";
-                            var uiStateAgente = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateAgente = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -561,7 +545,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // The DESVIACION catalog fills CodAccDes.
                             vmCodigoDescripcion.Consulta.Tipo = "DESVIACION";
-                            var uiStateDesviacion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateDesviacion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -581,7 +565,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // to CodAgenteMaterialDesv. The two selections do not affect each
                             // other.
                             vmCodigoDescripcion.Consulta.Tipo = "AGENTES";
-                            var uiStateAgenteD = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateAgenteD = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -599,7 +583,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // The FRCONTACTO catalog fills CodFormaLesion.
                             vmCodigoDescripcion.Consulta.Tipo = "FRCONTACTO";
-                            var uiStateFrContacto = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateFrContacto = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -618,7 +602,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This is the third use of AGENTES. The result goes to
                             // CodAgenteCausante only.
                             vmCodigoDescripcion.Consulta.Tipo = "AGENTES";
-                            var uiStateAgente = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateAgente = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -637,7 +621,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Injury description and body part are stored under
                             // DatosAsistenciales, not DatosAccidente.
                             vmCodigoDescripcion.Consulta.Tipo = "DESCLESION";
-                            var uiStateLesion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateLesion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -654,7 +638,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "PRTCUERPO";
-                            var uiStateParteCuerpo = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateParteCuerpo = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -673,7 +657,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The signing entity is picked from the MUTUAS catalog and stored
                             // under DatosFirma.
                             vmCodigoDescripcion.Consulta.Tipo = "MUTUAS";
-                            var uiStateMutua = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Query);
+                            var uiStateMutua = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 

@@ -32,7 +32,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
         /// </summary>
         private bool PuedeBorrar()
         {
-            return UIState == UIState.NoDataAvailable;
+            return UIState == UIState.Visualizacion;
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 UIEnabled = true;
                 // The state is set before literals, enabled flags and visibility are refreshed,
                 // because those read UIState.
-                UIState = UIState.Editing;
+                UIState = UIState.Edicion;
                 // The code stays fixed while an existing report is edited.
                 CodigoEditable = false;
                 EstablecerLiterales(UIState);
@@ -85,13 +85,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 {
                     // Editing goes back to the copy in detalleClone and returns to read-only
                     // viewing. Creating closes the screen. Any other state only refreshes.
-                    if (UIState == UIState.Editing)
+                    if (UIState == UIState.Edicion)
                     {
                         Detalle = ParteAccidenteDetail.Clonar(detalleClone);
                         UIEnabled = false;
-                        UIState = UIState.NoDataAvailable;
+                        UIState = UIState.Visualizacion;
                     }
-                    else if (UIState == UIState.Creating)
+                    else if (UIState == UIState.Nuevo)
                     {
                         LocatorViewModel.Workspaces.Remove(this);
                     }
@@ -114,7 +114,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
             try
             {
-                if (UIState == UIState.Editing)
+                if (UIState == UIState.Edicion)
                 {
                     // The check lists live outside Detalle, so after restoring the saved copy they
                     // are reset from its codes.
@@ -159,7 +159,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             break;
                     }
                 }
-                else if (UIState == UIState.Creating)
+                else if (UIState == UIState.Nuevo)
                 {
                     // A new report starts with no CCC or CIF and with the default place and centre
                     // options.

@@ -11,10 +11,8 @@ using FENLARO.Accidentes.AyudaDelta.Business;
 
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
-using FENLARO.Accidentes.AyudaDelta.Entities.Comun;
 
 using FENLARO.Accidentes.AyudaDelta.Presentation.Properties;
-using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.WPF;
 
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 

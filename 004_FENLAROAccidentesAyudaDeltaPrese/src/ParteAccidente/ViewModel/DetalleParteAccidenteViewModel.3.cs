@@ -1,13 +1,8 @@
-using FENLARO.Accidentes.AyudaDelta.Business.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities;
-using FENLARO.Accidentes.AyudaDelta.Entities.AgentesMaterialesPersonas;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Comun.WPF.Extensions;
-using Fenlaro.Comun.Delta.MVVM.Command;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
-using Fenlaro.Comun.Delta.MVVM.ViewModel.ObjetosDependientes;
-using Fenlaro.Comun.Delta.MVVM.ViewModel.Tipos;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
 using System;
 using System.Windows;
@@ -19,7 +14,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 		private void ValidacionInicial()
 		{
 			//Almacenar mensajes de error cuando el formulario se acaba de abrir. (Lanzar en todos los Case excepto en create)
-			if (UIState != UIState.Create)
+			if (UIState != UIState.Nuevo)
 			{
 				detalle_datosCabecera_ValidarPropertyChanged("FormatoRemision");
 				

@@ -1,25 +1,18 @@
 #region Usings
 
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
-using Fenlaro.Comun.Delta.Common.Entities;
 
 using FENLARO.Accidentes.AyudaDelta.Business;
-using FENLARO.Accidentes.AyudaDelta.Presentation.Common.ViewModel;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
-using FENLARO.Accidentes.AyudaDelta.Entities.Empresa;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Comun.WPF.Extensions;
 using System.Windows.Controls;
-using FENLARO.Accidentes.AyudaDelta.Transversal;
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
-using FENLARO.Accidentes.AyudaDelta.Entities.Personal;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
-using FENLARO.Accidentes.AyudaDelta.Entities.Centro;
-using FENLARO.Accidentes.AyudaDelta.Entities.Localidad;
 
 
 #endregion
@@ -68,7 +61,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     Detalle.DatosCabecera.SetPropertyError("FormatoRemision", null);
                     // The remittance format is required only when the presentation type is
                     // TrabajadorCentro and param is loaded.
-                    if (param != null && param.TipoPresentacion == Presentacion.TrabajadorCentro && string.IsNullOrEmpty(Detalle.DatosCabecera.FormatoRemision))
+                    if (param != null && param.TipoPresentacion == Presentacion.DELTACONTA && string.IsNullOrEmpty(Detalle.DatosCabecera.FormatoRemision))
                         Detalle.DatosCabecera.SetPropertyError("FormatoRemision", MensajesUsuario.ObtenerMensajeFuncional("D0017", "El Formato de la Remesa"));
                     break;
             }
@@ -169,7 +162,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         // Si es tipo comun hay que informar la nacionalidad por defecto Esp. de forma automatica.
                         if (Detalle.DatosTrabajador.Nacionalidad == null)
                         {
-                            Detalle.DatosTrabajador.Nacionalidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.Nacionalidad);
+                            Detalle.DatosTrabajador.Nacionalidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.PAISES);
                         }
                         
                         Detalle.DatosTrabajador.Nacionalidad.Codigo = NacionalidadEspañola;
@@ -459,7 +452,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            Detalle.DatosTrabajador.Nacionalidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.Nacionalidad);
+                            Detalle.DatosTrabajador.Nacionalidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.PAISES);
                         }
                     }
 
@@ -533,7 +526,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unknown contract code resets the object, and the TipoContrato
                             // rule then re-evaluates whether it is required.
-                            Detalle.DatosTrabajador.TipoContrato = new CodigoDescripcionDetail(TiposCodigoDescripcion.TipoContrato);
+                            Detalle.DatosTrabajador.TipoContrato = new CodigoDescripcionDetail(TiposCodigoDescripcion.CONTRATOS);
                         }
                     }
 
@@ -569,7 +562,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unknown scheme code resets the object. The RegimenSS rule that
                             // follows also clears the situation.
-                            Detalle.DatosTrabajador.RegimenSS = new CodigoDescripcionDetail(TiposCodigoDescripcion.RegimenSS);
+                            Detalle.DatosTrabajador.RegimenSS = new CodigoDescripcionDetail(TiposCodigoDescripcion.REGSSOCIAL);
                         }
                     }
 

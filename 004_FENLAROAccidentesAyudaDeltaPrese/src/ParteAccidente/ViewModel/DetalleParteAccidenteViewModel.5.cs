@@ -1,17 +1,11 @@
 using System;
-using Fenlaro.Comun.Delta.Componentes.Autocompletar;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using FENLARO.Accidentes.AyudaDelta.Business;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
-using FENLARO.Accidentes.AyudaDelta.Entities.Deducciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
-using Fenlaro.Comun.Delta.Fachadas.Mensajes;
-using FENLARO.Accidentes.AyudaDelta.Entities.CargaProvincial;
-using Fenlaro.Comun.Delta.Utilidades;
-using FENLARO.Accidentes.AyudaDelta.Entities.BorrarVarios;
 
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
@@ -55,7 +49,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // Creating a new object, rather than clearing the fields, also drops
                             // the code the user typed, so an unknown code never stays on screen.
-                            Detalle.DatosTrabajador.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAES);
+                            Detalle.DatosTrabajador.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAET);
                         }
                     }
                     break;
@@ -98,7 +92,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            Detalle.DatosTrabajador.Ocupacion = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNO94);
+                            Detalle.DatosTrabajador.Ocupacion = new CodigoDescripcionDetail(TiposCodigoDescripcion.OCUPACION);
                         }
                     }
                     break;
@@ -138,7 +132,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            Detalle.DatosTrabajador.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.Provincia);
+                            Detalle.DatosTrabajador.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
                         }
                     }
                     break;
@@ -179,7 +173,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            Detalle.DatosTrabajador.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.Municipio);
+                            Detalle.DatosTrabajador.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
                         }
                     }
                     break;

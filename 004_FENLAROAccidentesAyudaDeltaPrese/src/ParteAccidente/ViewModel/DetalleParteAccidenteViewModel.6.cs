@@ -4,18 +4,14 @@ using System.Windows;
 
 
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
-using Fenlaro.Comun.Delta.MVVM.Command;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 
 using FENLARO.Accidentes.AyudaDelta.Business;
-using FENLARO.Accidentes.AyudaDelta.Entities.Aseguradora;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
-using FENLARO.Accidentes.AyudaDelta.Entities.Trabajadores;
-using FENLARO.Accidentes.AyudaDelta.Presentation.Presenter;
 
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 #endregion
@@ -166,7 +162,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         Detalle.DatosEmpresa.SetPropertyError("RazonSocial", MensajesUsuario.ObtenerMensajeFuncional("D0015", new string[] { "La Razón Social" }));
                     // When the company insures itself, the signing entity's description mirrors
                     // the company name, so a rename has to be passed on.
-                    if (Detalle.DatosEmpresa.AutoAseguradora && Detalle.DatosFirma.Entidad != default(BaseAseguradora))
+                    if (Detalle.DatosEmpresa.AutoAseguradora && Detalle.DatosFirma.Entidad != null)
                         Detalle.DatosFirma.Entidad.Descripcion = Detalle.DatosEmpresa.RazonSocial;
                     detalle_datosLugar_ValidarPropertyChanged("CoincideDatosEmpresa");
 
@@ -424,7 +420,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown code replaces the whole object with an empty CNAE one,
                             // which discards the typed code. As a result the required error shows
                             // instead of AD058.
-                            Detalle.DatosEmpresa.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAE);                            
+                            Detalle.DatosEmpresa.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAEE);                            
                         }
 
                     }
@@ -458,7 +454,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unknown province is replaced by an empty object, so the code is
                             // discarded and the required error shows.
-                            Detalle.DatosEmpresa.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.Provincias);
+                            Detalle.DatosEmpresa.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
                         }
 
                     }
@@ -492,7 +488,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unknown municipality, or one from another province, is replaced
                             // by an empty object, discarding the code typed.
-                            Detalle.DatosEmpresa.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.Municipios);
+                            Detalle.DatosEmpresa.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
                         }
 
                     }

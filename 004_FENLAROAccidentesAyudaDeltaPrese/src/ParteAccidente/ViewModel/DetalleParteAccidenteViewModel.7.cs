@@ -1,11 +1,8 @@
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Empresas;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
-using FENLARO.Accidentes.AyudaDelta.Presentation.AyudaDelta.ViewModel;
-using Microsoft.Practices.Unity;
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario.Excepciones;
+using Unity;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel

@@ -1,46 +1,14 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using FENLARO.Accidentes.AyudaDelta.Business.ParteAccidente;
-using FENLARO.Accidentes.AyudaDelta.Business.ParteAccidente.Service;
-using FENLARO.Accidentes.AyudaDelta.Business.PartesAccidenteTrafico.Service;
-using FENLARO.Accidentes.AyudaDelta.Business.PartesAccidenteTrabajo.Service;
-using FENLARO.Accidentes.AyudaDelta.Entities.AccidenteTrafico;
-using FENLARO.Accidentes.AyudaDelta.Entities.AccidenteTrabajo;
-using FENLARO.Accidentes.AyudaDelta.Entities.CentrosAsistenciales;
-using FENLARO.Accidentes.AyudaDelta.Entities.CentrosMedico;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
-using FENLARO.Accidentes.AyudaDelta.Entities.Comunes.Consultas;
-using FENLARO.Accidentes.AyudaDelta.Entities.Documentos;
-using FENLARO.Accidentes.AyudaDelta.Entities.Empresas.Consultas;
-using FENLARO.Accidentes.AyudaDelta.Entities.Features;
-using FENLARO.Accidentes.AyudaDelta.Entities.GenerarParteAT;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
-using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente.Consultas;
-using FENLARO.Accidentes.AyudaDelta.Entities.Trabajadores;
-using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel.Generar;
-using FENLARO.Accidentes.AyudaDelta.Presentation.PartesAccidenteTrabajo.Messages;
-using FENLARO.Comun.WPF.Extensions.Collections;
-using FENLARO.Comun.WPF.Extensions.Commands;
-using FENLARO.Comun.WPF.Extensions.Errors;
 
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario.Business.Entities;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
-using Fenlaro.Comun.Delta.Updater.Missing.SistemasInter.RestAdapter;
 
-using Infragistics.Windows.DataPresenter;
-using Infragistics.Windows.Editors;
-using Microsoft.Practices.Unity;
-using FENLARO.Accidentes.AyudaDelta.Entities.PartesAccidenteTrafico;
+using Unity;
 using System.IO.Compression;
 using System.Windows;
-using FENLARO.Accidentes.AyudaDelta.Presentation.BusquedasAvanzadasTrab.Mensajes;
-using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.Command;
-using FENLARO.Accidentes.AyudaDelta.Entities.GenerarParteAT.Validadores;
-using FENLARO.Accidentes.AyudaDelta.Presentation.BusquedasAvanzadas;
-using FENLARO.Accidentes.AyudaDelta.Presentation.PartesAccidenteTrafico.Command;
-using FENLARO.Accidentes.AyudaDelta.Presentation.PartesAccidenteTrafico.Mensajes;
-using FENLARO.Accidentes.AyudaDelta.Presentation.PartesAccidenteTrafico.ViewModel;
 using Microsoft.Win32.SafeHandles;
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel

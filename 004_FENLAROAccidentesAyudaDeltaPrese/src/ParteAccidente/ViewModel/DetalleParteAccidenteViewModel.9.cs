@@ -1,27 +1,15 @@
 using FENLARO.Accidentes.AyudaDelta.Business;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
-using FENLARO.Accidentes.AyudaDelta.Business.BusinessRules;
 using FENLARO.Accidentes.AyudaDelta.Entities;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
-using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.Composite;
-using FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModelBuilding;
-using Fenlaro.Comun.Delta.Utiles;
 using System;
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 {
     public partial class DetalleParteAccidenteViewModel : DetalleViewModelBase<ParteAccidenteKey, string>
     {
-        /// <summary>
-        /// Object that the place-field handlers below read and mutate; it must be set, with
-        /// DatosLugar and its code fields non-null, before any handler runs.
-        /// </summary>
-        public ParteAccidenteDetail Detalle { get; set; }
-
-        public CodigoDescripcionBusiness CodigoDescripcionBusiness { get; set; }
-
         #region Validar Datos Lugar
 
         /// <summary>
@@ -56,7 +44,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     {
                         // An unknown code replaces the whole field with an empty one of the same
                         // type, so the typed code is wiped too, not just the description.
-                        Detalle.DatosLugar.Pais = new CodigoDescripcionDetail(TiposCodigoDescripcion.Pais);
+                        Detalle.DatosLugar.Pais = new CodigoDescripcionDetail(TiposCodigoDescripcion.PAISES);
                     }
                     break;
                 default:
@@ -97,7 +85,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         // The province is replaced, not edited, so a municipality already looked
                         // up with the old province code keeps its description until its own code
                         // changes.
-                        Detalle.DatosLugar.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.Provincia);
+                        Detalle.DatosLugar.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
                     }
                     break;
                 default:
@@ -136,7 +124,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     }
                     else
                     {
-                        Detalle.DatosLugar.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.Municipio);
+                        Detalle.DatosLugar.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
                     }
                     break;
                 default:
@@ -173,7 +161,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     }
                     else
                     {
-                        Detalle.DatosLugar.ProvinciaCentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.Provincia);
+                        Detalle.DatosLugar.ProvinciaCentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
                     }
                     break;
                 default:
@@ -210,7 +198,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     }
                     else
                     {
-                        Detalle.DatosLugar.MunicipioCentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.Municipio);
+                        Detalle.DatosLugar.MunicipioCentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
                     }
                     break;
                 default:

@@ -4,13 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using Fenlaro.Comun.Delta.Fachada.MensajesUsuario;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using Fenlaro.Comun.Delta.MVVM.Commands;
 using Fenlaro.Comun.Delta.MVVM.Dialogs.FrameworkDialogs.OpenFile;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using FENLARO.Accidentes.AyudaDelta.Business;
-using FENLARO.Accidentes.AyudaDelta.Entities.EntidadesFuncionales;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
@@ -289,7 +287,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
         {
             // Visible only in CAT365 presentation mode. While param is still null, the element
             // stays collapsed.
-            get { return param!=null && param.TipoPresentacion==Presentacion.CAT365? Visibility.Visible : Visibility.Collapsed; }
+            get { return param!=null && param.TipoPresentacion==Presentacion.DELTACONTA? Visibility.Visible : Visibility.Collapsed; }
         }
         #endregion
         

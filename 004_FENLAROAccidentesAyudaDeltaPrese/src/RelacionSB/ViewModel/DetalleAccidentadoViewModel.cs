@@ -6,20 +6,16 @@ using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using System.ComponentModel;
 using Fenlaro.Comun.Delta.MVVM.Commands;
 using System.Windows;
-using FENLARO.Accidentes.AyudaDelta.Entities.Test;
 using Fenlaro.Comun.Delta.MVVM.Dialogs;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Model;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
-using FENLARO.Accidentes.AyudaDelta.Entities.Pl_Accsbsig;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
 using FENLARO.Accidentes.AyudaDelta.Entities.CodigoDescripcion;
 using FENLARO.Accidentes.AyudaDelta.Business;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB;
 using System.Windows.Controls;
-using FENLARO.Comun.WPF.Extensions.Helpers;
-using FENLARO.Comun.WPF.Extensions.Controls;
 using FENLARO.Accidentes.AyudaDelta.Presentation.CodigoDescripcion.ViewModel;
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 {
@@ -330,7 +326,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         // type. The new instance does not get the ValidarPropertyChanged handler
                         // that the Detalle setter attached to the old one, so later edits to it
                         // are not validated until Detalle is assigned again.
-                        Detalle.ParteCuerpo = new CodigoDescripcionDetail(TiposCodigoDescripcion.PartsOfBodyAffectedByAccident);
+                        Detalle.ParteCuerpo = new CodigoDescripcionDetail(TiposCodigoDescripcion.PRTCUERPO);
                     }
                     break;
             }
@@ -380,7 +376,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     {
                         // Same as for ParteCuerpo: the new empty detail carries no handler from
                         // this view model.
-                        Detalle.FormaLesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.FormaGravedadLesion);
+                        Detalle.FormaLesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.FRCONTACTO);
                     }
                     break;
             }
@@ -428,7 +424,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     {
                         // Same as for ParteCuerpo: the new empty detail carries no handler from
                         // this view model.
-                        Detalle.Lesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.ParteCuerpoLesionada);
+                        Detalle.Lesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.DESCLESION);
                     }
                     break;
             }
@@ -592,14 +588,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 var mensaje = MensajesUsuario.ObtenerMensajeFuncional("D0543");
                 if (ShowConfirmationMessageBox(mensaje) == MessageBoxResult.Yes)
                 {
-                    if (this.UIState == UIState.Editable)
+                    if (this.UIState == UIState.Edicion)
                     {
                         // Assigning through the Detalle setter hooks the validation handlers onto
                         // the restored copy.
                         Detalle = RelacionSBDetail.ClonarTRSB(detalleClone);
                         UIEnabled = false;
                     }
-                    else if (this.UIState == UIState.Adicion)
+                    else if (this.UIState == UIState.Nuevo)
                     {
                         LocatorViewModel.Workspaces.Remove(this);
 
@@ -626,7 +622,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
         {
             try
             {
-                if (UIState == UIState.Adicion || UIState == UIState.Editable)
+                if (UIState == UIState.Nuevo || UIState == UIState.Edicion)
                 {
                     // Refreshes PropiedadEditable before validating, so bound controls reflect the
                     // current UIEnabled.
@@ -650,8 +646,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         // list and always matches itself, so only a count above one means a real
                         // duplicate. For example, two other entries on the same day with the same
                         // IPF give a count of 3 when editing.
-                        if (this.UIState == UIState.Adicion && dupe > 0 ||
-                            (this.UIState == UIState.Editable && dupe > 1))
+                        if (this.UIState == UIState.Nuevo && dupe > 0 ||
+                            (this.UIState == UIState.Edicion && dupe > 1))
                         {
                             ShowErrorMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD175"));
                             return;
@@ -807,13 +803,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             UIState = estado;
             switch (UIState)
             {
-                case UIState.Editable:
+                case UIState.Edicion:
                     DescripcionPantalla = "Modificar información del trabajador";
                     break;
-                case UIState.Adicion:
+                case UIState.Nuevo:
                     DescripcionPantalla = "Añadir nuevo trabajador";
                     break;
-                case UIState.Lectura:
+                case UIState.Visualizacion:
                     DescripcionPantalla = "Visualizar detalle del trabajador";
                     break;
                 default:
@@ -827,7 +823,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             this.DisplayName = "Detalle del trabajador";
             HaAceptado = false;
 
-            if (UIState == UIState.Adicion)
+            if (UIState == UIState.Nuevo)
             {
                 // Marks the entry as new so that callers can tell it apart from a worker that
                 // already existed in the list.
@@ -847,13 +843,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             UIState = estado;
             switch (UIState)
             {
-                case UIState.Editable:
+                case UIState.Edicion:
                     DescripcionPantalla = "Modificar información del trabajador";
                     break;
-                case UIState.Adicion:
+                case UIState.Nuevo:
                     DescripcionPantalla = "Añadir nuevo trabajador";
                     break;
-                case UIState.Lectura:
+                case UIState.Visualizacion:
                     DescripcionPantalla = "Visualizar detalle del trabajador";
                     // Read-only mode disables editing through PropiedadEditable, which is bound to
                     // UIEnabled.

@@ -25,7 +25,7 @@ using Fenlaro.Comun.Delta.MVVM.Dialogs.FrameworkDialogs.OpenFile;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using FENLARO.Comun.WPF.Extensions;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 {
@@ -85,7 +85,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             get
             {
                 // The send-format field is shown only when parameters choose file submission.
-                return param != null && param.TipoPresentacion == Presentacion.Fichero
+                return param != null && param.TipoPresentacion == Presentacion.DELTACONTA
                            ? Visibility.Visible
                            : Visibility.Collapsed;
             }
@@ -430,7 +430,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             {
                 UIEnabled = true;
                 CodigoEditable = true;
-                Detalle.Estado = EnumMapper.DecodeEnumEstadoParteDes(EstadoParte.Sin_contenido);
+                Detalle.Estado = EnumMapper.DecodeEnumEstadoParteDes(EstadoParte.PendienteValidar);
             }
 
                 #endregion
@@ -456,17 +456,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
         /// </summary>
         public bool PuedeRemesar()
         {
-            return remesarOK && UIState == UIState.Editar;
+            return remesarOK && UIState == UIState.Edicion;
         }
 
         public bool PuedeVisualizar()
         {
-            return UIState == UIState.Visualizar;
+            return UIState == UIState.Visualizacion;
         }
 
         public bool PuedeNuevoAccidentado()
         {
-            return UIState == UIState.Editar || UIState == UIState.Nuevo;
+            return UIState == UIState.Edicion || UIState == UIState.Nuevo;
         }
 
         public bool PuedeVisualizarAccidentado()
@@ -478,14 +478,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
         public bool PuedeEditarAccidentado()
         {
-            return (UIState == UIState.Editar || UIState == UIState.Nuevo) && elementoSeleccionado
+            return (UIState == UIState.Edicion || UIState == UIState.Nuevo) && elementoSeleccionado
                        ? true
                        : false;
         }
 
         public bool PuedeEliminarAccidentado()
         {
-            return (UIState == UIState.Editar || UIState == UIState.Nuevo) && elementoSeleccionado
+            return (UIState == UIState.Edicion || UIState == UIState.Nuevo) && elementoSeleccionado
                        ? true
                        : false;
         }
@@ -493,7 +493,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
         public void detalle_ValidarPropertyChanged(string propertyName)
         {
-            if (UIState != UIState.Visualizar)
+            if (UIState != UIState.Visualizacion)
             {
                 HabilitarDeshabilitarControler();
                 MostrarOcultarControler();
@@ -570,7 +570,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
         {
             Detalle.SetPropertyError("FormatoRemesa", null);
             if (param != null &&
-                param.TipoPresentacion == Presentacion.Fichero &&
+                param.TipoPresentacion == Presentacion.DELTACONTA &&
                 string.IsNullOrEmpty(Detalle.FormatoRemesa))
             {
                 Detalle.SetPropertyError("FormatoRemesa",
@@ -1022,7 +1022,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         }
                         else
                         {
-                            Detalle.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAE);
+                            Detalle.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAEE);
                         }
                     }
                     break;
@@ -1120,7 +1120,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 detalleClone = RelacionSBDetail.Clonar(Detalle);
                 // Only the edit state turns input back on. A load for viewing leaves the screen
                 // disabled.
-                if (UIState == UIState.Editar)
+                if (UIState == UIState.Edicion)
                 {
                     RaisePropertyChanged("PropiedadEditable");
                     UIEnabled = true;
@@ -1183,11 +1183,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 Detalle.ClaveRelacion = new RelacionSBKey { CodParteSB = retValue.RelacionSBKey.CodParteSB };
                 if (Detalle.GuardarRemesar)
                 {
-                    Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.Pdte_validar);
+                    Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteRemesar);
                 }
                 else
                 {
-                    Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.Sin_contenido);
+                    Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteValidar);
                 }
             }
             else
@@ -1200,8 +1200,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     // On an existing list the state is written separately: pending validation when
                     // sending was asked for, otherwise back to no content. The local send code and
                     // date are cleared to match.
-                    validation = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveRelacion.CodParteSB, Detalle.CodigoRemesa, TipoParte.SB, EstadoParte.Pdte_validar);
-                    Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.Pdte_validar);
+                    validation = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveRelacion.CodParteSB, Detalle.CodigoRemesa, TipoParte.RelacionSB, EstadoParte.PendienteRemesar);
+                    Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteRemesar);
                     Detalle.CodigoRemesa = null;
                     Detalle.FechaRemesa = null;
 
@@ -1209,8 +1209,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 }
                 else
                 {
-                    validation = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveRelacion.CodParteSB, Detalle.CodigoRemesa, TipoParte.SB, EstadoParte.Sin_contenido);
-                    Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.Sin_contenido);
+                    validation = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveRelacion.CodParteSB, Detalle.CodigoRemesa, TipoParte.RelacionSB, EstadoParte.PendienteValidar);
+                    Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteValidar);
                     Detalle.CodigoRemesa = null;
                     Detalle.FechaRemesa = null;
                 }
@@ -1258,7 +1258,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     }
                     // The screen drops back to read-only and reloads from storage, so it shows
                     // what was actually stored and takes a new clone.
-                    UIState = UIState.Visualizar;
+                    UIState = UIState.Visualizacion;
                     EditarExecute();
                 }
             }
@@ -1402,7 +1402,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     // including deleted ones, or Value throws.
                     int anioacc = acc.FechaAccidente.Value.Year;
                     int mesacc = acc.FechaAccidente.Value.Month;
-                    if (acc.EstadoLogico != EstadoLogico.Borrada && (anioacc > Detalle.Anio ||
+                    if (acc.EstadoLogico != EstadoLogico.Borrado && (anioacc > Detalle.Anio ||
                                                 ((anioacc == Detalle.Anio && mesacc > Detalle.Mes))))
                     {
                         ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD209"));
@@ -1413,7 +1413,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 int nAccidentados = 0;
                 foreach (TrabajadorSB acc in detalle.Accidentados)
                 {
-                    if (acc.EstadoLogico != EstadoLogico.Borrada)
+                    if (acc.EstadoLogico != EstadoLogico.Borrado)
                     {
                         nAccidentados = nAccidentados + 1;
                     }
@@ -1601,7 +1601,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             try
             {
                 UIEnabled = true;
-                UIState = UIState.Editar;
+                UIState = UIState.Edicion;
                 CodigoEditable = false;
                 EstablecerLiterales(UIState, Detalle.ClaveRelacion);
                 HabilitarDeshabilitarControler();
@@ -1626,12 +1626,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
                 if (ShowConfirmationMessageBox(pregunta) == MessageBoxResult.Yes)
                 {
-                    if (UIState == UIState.Editar)
+                    if (UIState == UIState.Edicion)
                     {
                         // Cancel in edit mode goes back to the snapshot taken at load time.
                         Detalle = RelacionSBDetail.Clonar(detalleClone);
                         UIEnabled = false;
-                        UIState = UIState.Visualizar;
+                        UIState = UIState.Visualizacion;
                     }
                     else if (UIState == UIState.Nuevo)
                     {
@@ -1659,7 +1659,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
         {
             try
             {
-                if (UIState == UIState.Editar)
+                if (UIState == UIState.Edicion)
                 {
                     var detallerestaura = RelacionSBDetail.Clonar(detalleClone);
                     Detalle = detallerestaura;
@@ -1706,7 +1706,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         {
                             viewModel.Consulta.Tipo = "MUTUAS";
                             viewModel.Consulta.FechaValidez = DateTime.Today;
-                            bool ret = viewModel.InitUI(UIState.Solo_buscar);
+                            bool ret = viewModel.InitUI(UIState.Traer);
 
                             ShowVentanaModal(viewModel, 600, 600, 600, 600, true);
 
@@ -1740,7 +1740,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         {
                             viewModel.Consulta.Tipo = "PROVINCIAS";
                             viewModel.Consulta.FechaValidez = DateTime.Today;
-                            bool ret = viewModel.InitUI(UIState.Solo_modificar);
+                            bool ret = viewModel.InitUI(UIState.Traer);
 
                             ShowVentanaModal(viewModel, 600, 600, 600, 600, true);
 
@@ -1775,7 +1775,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                             viewModel.Consulta.Tipo = "MUNICIPIOS";
                             viewModel.Consulta.Filtro = Detalle.ProvinciaCentro.Codigo;
                             viewModel.Consulta.FechaValidez = DateTime.Today;
-                            bool ret = viewModel.InitUI(UIState.Solo_modificar);
+                            bool ret = viewModel.InitUI(UIState.Traer);
 
                             ShowVentanaModal(viewModel, 600, 600, 600, 600, true);
 
@@ -1816,7 +1816,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                             // first day of the list's period, or the current month when the period
                             // is empty.
                             viewModel.Consulta.FechaValidez = new DateTime(an, me, 1);
-                            bool ret = viewModel.InitUI(UIState.Solo_modificar);
+                            bool ret = viewModel.InitUI(UIState.Traer);
 
                             ShowVentanaModal(viewModel, 600, 600, 600, 600, true);
 
@@ -1850,7 +1850,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         {
                             viewModel.Consulta.Tipo = "MUTUAS";
                             viewModel.Consulta.FechaValidez = DateTime.Today;
-                            bool ret = viewModel.InitUI(UIState.Solo_modificar);
+                            bool ret = viewModel.InitUI(UIState.Traer);
 
                             ShowVentanaModal(viewModel, 600, 600, 600, 600, true);
 
@@ -1883,7 +1883,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         {
                             var viewModelEmpresa = MVVMContainer.Current.Resolve<ConsultarEmpresaViewModel>();
                             viewModel.Consulta.FechaValidez = DateTime.Today;
-                            bool ret = viewModelEmpresa.InitUI(UIState.Solo_modificar);
+                            bool ret = viewModelEmpresa.InitUI(UIState.Traer);
 
                             ShowVentanaModal(viewModelEmpresa, 600, 600, 600, 600, true);
 
@@ -1943,7 +1943,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     DescripcionPantalla = Resources.DetalleParteAccidenteSBViewModel_DescripcionPantalla_Nuevo;
                     break;
 
-                case UIState.Editar:
+                case UIState.Edicion:
                     // The title shows the CCC when the key has one and the NAFF otherwise.
                     codigorelacion = (clave.Ccc != null && !string.IsNullOrEmpty(clave.Ccc.ToString()))
                                          ? clave.Ccc.ToString() : clave.Naff.ToString();
@@ -1953,7 +1953,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     DescripcionPantalla = Resources.DetalleParteAccidenteSBViewModel_DescripcionPantalla_Edicion;
                     break;
 
-                case UIState.Visualizar:
+                case UIState.Visualizacion:
                     codigorelacion = (clave.Ccc != null && !string.IsNullOrEmpty(clave.Ccc.ToString()))
                                          ? clave.Ccc.ToString() : clave.Naff.ToString();
                     DisplayName = Resources.DetalleParteAccidenteSBViewModel_DisplayName_Visualizacion +
@@ -1975,7 +1975,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 // Only workers not marked as deleted are counted. A list with a centre NAFF may
                 // hold just one such worker.
                 int n = detalle.Accidentados.Where(n1 => detalle.Accidentados.Count() > 0 && 
-                                                    !(n1.EstadoLogico == EstadoLogico.Borrada)).Count();
+                                                    !(n1.EstadoLogico == EstadoLogico.Borrado)).Count();
                 if ((n > 0) && ((detalle.NaffCentro != null) && (!detalle.NaffCentro.EstaVacio()) ))
                 {
                     ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD201"));
@@ -2040,13 +2040,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
                 // The dialog edits the selected worker and receives the same period and NAFF
                 // context as a new one.
-                viewModel.InitUI(UIState.Editar, this.AccidentadoSeleccionado);
+                viewModel.InitUI(UIState.Edicion, this.AccidentadoSeleccionado);
                 ShowVentanaModal(viewModel, 650, 650, 275, 275,false);
                 if (viewModel.Detalle != null)
                 {
                     this.AccidentadoSeleccionado = viewModel.Detalle;
                     // The edited worker is marked as modified so the save updates it.
-                    AccidentadoSeleccionado.EstadoLogico = EstadoLogico.Modificada;
+                    AccidentadoSeleccionado.EstadoLogico = EstadoLogico.Modificado;
                     RaisePropertyChanged("Detalle");
                 }
                 RaisePropertyChanged("Detalle");
@@ -2064,7 +2064,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             {
                 // Deletion is logical. The worker stays in the collection marked as deleted, so
                 // the save can send the removal.
-                accidentadoSeleccionado.EstadoLogico = EstadoLogico.Borrada;
+                accidentadoSeleccionado.EstadoLogico = EstadoLogico.Borrado;
                 //Control de guardar para remesar no permitido si no hay accidentados
                 if (Detalle.Accidentados.Count > 0)
                     remesarOK = true;
@@ -2095,7 +2095,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             try
             {
                 var viewModel = MVVMContainer.Current.Resolve<DetalleAccidentadoViewModel>();
-                viewModel.InitUI(UIState.Visualizar, this.AccidentadoSeleccionado);
+                viewModel.InitUI(UIState.Visualizacion, this.AccidentadoSeleccionado);
                 ShowVentanaModal(viewModel, 650, 650, 275, 275, true);
                 RaisePropertyChanged("Detalle");
             }

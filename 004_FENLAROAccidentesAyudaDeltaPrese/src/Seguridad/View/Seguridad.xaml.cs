@@ -5,7 +5,6 @@ using System.Windows.Data;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
-using Infragistics.Windows.Controls.Events;
 using FENLARO.Accidentes.AyudaDelta.Entities;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
 using System;
@@ -137,6 +136,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.View
         private void grid_EditModeEnded(object sender, EditModeEndedEventArgs e)
         {
             
+        }
+
+        //El usuario sólo se puede introducir en las filas nuevas (EnableUsuario)
+        private void grid_BeginningEdit(object sender, DataGridBeginningEditEventArgs e)
+        {
+            SeguridadSnapshot fila = e.Row.Item as SeguridadSnapshot;
+            if (this.DataContext != null && fila != null && e.Column.SortMemberPath == "Usuario")
+            {
+                ((SeguridadViewModel)this.DataContext).CambiaSeguridadGridCommand.Execute(fila);
+                e.Cancel = !((SeguridadViewModel)this.DataContext).EnableUsuario;
+            }
         }
     }
 }

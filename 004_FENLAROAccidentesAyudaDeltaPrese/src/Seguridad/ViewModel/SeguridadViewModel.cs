@@ -7,9 +7,7 @@ using System.Text.RegularExpressions;
 //Agregadas
 using System.Windows;
 using Fenlaro.Comun.Delta.MVVM;
-using Fenlaro.Comun.Delta.MVVM.Attributes;
 using Fenlaro.Comun.Delta.MVVM.Commands;
-using Fenlaro.Comun.Delta.MVVM.Conversor;
 using Fenlaro.Comun.Delta.MVVM.Converters;
 using Fenlaro.Comun.Delta.MVVM.Dialogs;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
@@ -25,7 +23,6 @@ using System.Diagnostics.CodeAnalysis;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
 using Microsoft.Win32;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Fenlaro.Comun.Delta.MVVM.Filters;
 
 
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel
@@ -380,7 +377,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel
                 // Saving is blocked when every row that is not Suprimido lacks Administracion. For
                 // example, three rows with one Suprimido and two non-admins give 2 == 2, so
                 // nothing is saved. An empty grid gives 0 == 0 and is blocked too.
-                if (ListaSeguridad.Where(i => i.Administracion == false && i.EstadoLogico != EstadoLogico.Suprimido).ToList().Count == ListaSeguridad.Where(r=>r.EstadoLogico != EstadoLogico.Suprimido).ToList().Count)
+                if (ListaSeguridad.Where(i => i.Administracion == false && i.EstadoLogico != EstadoLogico.Borrado).ToList().Count == ListaSeguridad.Where(r=>r.EstadoLogico != EstadoLogico.Borrado).ToList().Count)
                 {
                     //Debe conceder acceso administrador al menos un usuario!
                     ShowErrorMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD043"));
@@ -416,7 +413,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel
         {
             // Only rows whose state is not Original are sent, so unchanged rows never reach
             // SeguridadBusiness.Grabar.
-            BindingList<SeguridadSnapshot> listaSeguridadGrabar = new BindingList<SeguridadSnapshot>(ListaSeguridad.Where(i => i.EstadoLogico != EstadoLogico.Original).ToList());
+            BindingList<SeguridadSnapshot> listaSeguridadGrabar = new BindingList<SeguridadSnapshot>(ListaSeguridad.Where(i => i.EstadoLogico != EstadoLogico.Inalterado).ToList());
 
            
                 //miro si datos en clone están aún en lista, en caso que no. Tenemos la carta del suprimido.
@@ -424,7 +421,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel
 
                 // Removed rows are no longer in ListaSeguridad, so their Suprimido state is set on
                 // the copy and then appended to the batch.
-                listaSeguridadPorSuprimir.ForEach(p=>p.EstadoLogico = EstadoLogico.Suprimido);
+                listaSeguridadPorSuprimir.ForEach(p=>p.EstadoLogico = EstadoLogico.Borrado);
                 foreach(SeguridadSnapshot q in listaSeguridadPorSuprimir) listaSeguridadGrabar.Add(q);
             
             SeguridadResponse respuestaGrabacion = SeguridadBusiness.Grabar(listaSeguridadGrabar);
@@ -542,7 +539,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel
                 // row's state is not Original. Answering anything but Yes leaves the grid in edit
                 // mode.
                 if ((mostrarMensajeConfirmacion) &&  //comprueba los datos que pueden venir sólo cuando está editando!
-                    (listaSeguridad.Any(n => n.EstadoLogico != EstadoLogico.Original) // hay cambios
+                    (listaSeguridad.Any(n => n.EstadoLogico != EstadoLogico.Inalterado) // hay cambios
                      && ShowConfirmationMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0543")) != MessageBoxResult.Yes)) //¿Está seguro de que desea cambiar de opción?
                     return;
 
@@ -662,7 +659,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel
                 EnableUsuario = (UIState == Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Edicion);
             }
             else  //Si hay fila seleccionada, sólo se puede introducir el usuario si la fila es nueva.
-                EnableUsuario = (ElementoSeleccionado.EstadoLogico == EstadoLogico.Añadido);
+                EnableUsuario = (ElementoSeleccionado.EstadoLogico == EstadoLogico.Nuevo);
 
         }
 

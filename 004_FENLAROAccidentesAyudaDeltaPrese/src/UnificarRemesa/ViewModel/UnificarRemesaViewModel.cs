@@ -4,12 +4,8 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using FENLARO.Accidentes.AyudaDelta.Business;
-using FENLARO.Accidentes.AyudaDelta.Entities.Afiliaciones;
-using FENLARO.Accidentes.AyudaDelta.Entities.AsientosContables;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
-using FENLARO.Accidentes.AyudaDelta.Entities.Contabilizaciones;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Properties;
-using FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.View;
 using Fenlaro.Comun.Delta.FuenteDatos.Relacional;
 using Fenlaro.Comun.Delta.MVVM.Commands;
 using Fenlaro.Comun.Delta.MVVM.Dialogs;
@@ -18,7 +14,6 @@ using Fenlaro.Comun.Delta.MVVM.Dialogs.FrameworkDialogs.SaveFile;
 using Fenlaro.Comun.Delta.MVVM.ViewModel;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using System.Collections.Generic;
-using FENLARO.Accidentes.AyudaDelta.Entities.Partes;
 using System.Linq;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
 using System.IO;
@@ -317,7 +312,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel
                     }
                     catch (IOException e)
                     {
-                        HandleException(e, "Accidente.AyudaDelta.Presentation Policy", "AD199", null);
+                        HandleException(e, "Accidentes.AyudaDelta.Presentation Policy", "AD199", null);
                     }
                 }
             }
@@ -565,7 +560,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel
             try
             {
                 LstFicheros = new BindingList<FicheroUnificar>();
-                InitUI(UIState.Búsqueda);
+                InitUI(UIState.Consulta);
             }
             catch (Exception ex)
             {

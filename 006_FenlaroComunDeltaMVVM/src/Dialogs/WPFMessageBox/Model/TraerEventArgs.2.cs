@@ -9,7 +9,7 @@ namespace Fenlaro.Comun.Delta.MVVM.Dialogs.WPFMessageBox.Model
 {
     #region Event arguments
 
-    public class TraerEventArgs<TTraerParam> : EventArgs
+    public partial class TraerEventArgs<TTraerParam> : EventArgs
     {
         public TraerEventArgs(ViewModelBase sender, TTraerParam traerParam)
         {

@@ -6,7 +6,7 @@ namespace Fenlaro.Comun.Delta.MVVM.Dialogs.WPFMessageBox.Model
    /// Clase TraerEventArgs
    /// </summary>
    /// <typeparam name="TTraerParam">Tipo de parametro de entrada</typeparam>
-   public class TraerEventArgs<TTraerParam> : EventArgs
+   public partial class TraerEventArgs<TTraerParam> : EventArgs
    {
       /// <summary>
       /// Codigo

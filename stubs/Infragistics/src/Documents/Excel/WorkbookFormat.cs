@@ -1,0 +1,9 @@
+// Stand-in (stubs/Infragistics): formato de libro de la exportación a Excel.
+namespace Infragistics.Documents.Excel
+{
+    public enum WorkbookFormat
+    {
+        Excel97To2003,
+        Excel2007
+    }
+}

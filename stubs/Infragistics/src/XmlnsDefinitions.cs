@@ -1,0 +1,10 @@
+// Stand-in (stubs/Infragistics): espacios de nombres XAML de los controles Infragistics que usa la aplicación
+// (la biblioteca original no está disponible en NuGet).
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://infragistics.com/DataPresenter", "Infragistics.Windows.DataPresenter")]
+[assembly: XmlnsDefinition("http://infragistics.com/DataPresenter", "Infragistics.Windows.DataPresenter.Events")]
+[assembly: XmlnsDefinition("http://infragistics.com/DockManager", "Infragistics.Windows.DockManager")]
+[assembly: XmlnsDefinition("http://infragistics.com/Reporting", "Infragistics.Windows.Reporting")]
+[assembly: XmlnsPrefix("http://infragistics.com/DataPresenter", "igDP")]
+[assembly: XmlnsPrefix("http://infragistics.com/DockManager", "igDock")]
