@@ -24,9 +24,9 @@ namespace Aspose.Words
         #region Atributos
 
         /// <summary>
-        /// Letra del PDF; PdfSharpCore la busca entre las fuentes instaladas.
+        /// Letra del PDF, de las que trae el sistema; PdfSharpCore la busca entre las fuentes instaladas.
         /// </summary>
-        private const string FUENTE_PDF = "DejaVu Sans";
+        private static readonly string FUENTE_PDF = OperatingSystem.IsWindows() ? "Arial" : "DejaVu Sans";
 
         private readonly MemoryStream contenido;
         private readonly WordprocessingDocument documentoWord;

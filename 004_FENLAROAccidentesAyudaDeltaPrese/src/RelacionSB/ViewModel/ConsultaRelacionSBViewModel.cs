@@ -146,14 +146,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
         #region Propiedades
 
-        public Visibility ModoCAT365Visibility
-        {
-            get
-            {
-                return (this.param == null || this.param.TipoPresentacion == null || this.param.TipoPresentacion.Value != Presentacion.DELTACONTA) ? Visibility.Collapsed : Visibility.Visible;
-            }
-        }
-
         public BindingList<RelacionSBSnapshot> Lista
         {
             get { return this.lista; }
