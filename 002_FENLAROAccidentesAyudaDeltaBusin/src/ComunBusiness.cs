@@ -199,6 +199,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             try
             {
                 int filasAfectadas = 0;
+                int filasCabecera = 0;
 
                 // Starts a transaction only if none is open, so every delete below either commits
                 // together or rolls back together. If the caller already opened one, this method
@@ -211,7 +212,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 {
                     // Deletes the report head and then its seven data sections, all keyed by the
                     // same CodParte.
-                    filasAfectadas = parteAccidenteData.BorrarParte(parametros.CodParte);
+                    filasCabecera = parteAccidenteData.BorrarParte(parametros.CodParte);
 
                     filasAfectadas = parteAccidenteData.BorrarDatosTrabajador(parametros.CodParte);
                     filasAfectadas = parteAccidenteData.BorrarDatosEmpresa(parametros.CodParte);
@@ -225,7 +226,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 {
                     // Reports without sick leave keep only worker data besides the head row, so
                     // two deletes cover them.
-                    filasAfectadas = relacionSBData.BorrarPartes(parametros.CodParte);
+                    filasCabecera = relacionSBData.BorrarPartes(parametros.CodParte);
 
                     filasAfectadas = relacionSBData.BorrarDatosTrabajadorParteSB(parametros.CodParte);
                 }
@@ -233,11 +234,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 if (fachadaDatos.TransaccionAbierta)
                     fachadaDatos.Transaccion_TerminarBien();
 
-                // IsValidResponse reflects only the row count of the last delete in the chosen
-                // branch. That is BorrarDatosFirma for CON_BAJA and BorrarDatosTrabajadorParteSB
-                // otherwise, because each call overwrites filasAfectadas. A report whose head row
-                // was deleted but whose last section had no rows is still reported as invalid.
-                response.IsValidResponse = (filasAfectadas > 0);
+                // IsValidResponse reflects the delete of the report head: a report whose sections
+                // had no rows is still deleted.
+                response.IsValidResponse = (filasCabecera > 0);
                 return response;
             }
             catch (System.Threading.ThreadInterruptedException) 
@@ -287,7 +286,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // When the query returns no rows, the method returns null, not an empty list.
                 // Callers must check for null.
                 if (tabla != null && tabla.Rows != null && tabla.Rows.Count != 0)
-                    listaPartes = ContractsMapper.MapFromDataTableToBindingList<long>(tabla, ContractsMapper.MapFromRowToLong);
+                    listaPartes = ContractsMapper.MapFromDataTableToBindingListNoLimit<long>(tabla, ContractsMapper.MapFromRowToLong);
                 
                 return listaPartes;
             }

@@ -232,7 +232,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                 if (dtAccidente != null)
                 {
-                    detalle.Accidentados = ContractsMapper.MapFromDataTableToBindingList<TrabajadorSB>(dtAccidente, new ContractsMapper.DataRowMapper<TrabajadorSB>(ContractsMapper.MapFromDataRowToTrabajadorSB));
+                    detalle.Accidentados = ContractsMapper.MapFromDataTableToBindingListNoLimit<TrabajadorSB>(dtAccidente, new ContractsMapper.DataRowMapper<TrabajadorSB>(ContractsMapper.MapFromDataRowToTrabajadorSB));
 
                     foreach (TrabajadorSB accidente in detalle.Accidentados)
                     {
@@ -777,7 +777,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             DataTable dtAccidente = null;
             dtAccidente = relacionSBData.ConsultaTrabajadorSB(key.CodParteSB);
 
-            detail.Accidentados = ContractsMapper.MapFromDataTableToBindingList<TrabajadorSB>(dtAccidente, new ContractsMapper.DataRowMapper<TrabajadorSB>(ContractsMapper.MapFromDataRowToTrabajadorSB));
+            detail.Accidentados = ContractsMapper.MapFromDataTableToBindingListNoLimit<TrabajadorSB>(dtAccidente, new ContractsMapper.DataRowMapper<TrabajadorSB>(ContractsMapper.MapFromDataRowToTrabajadorSB));
 
             DataRow dr = null;
             dr = relacionSBData.ObtenerDatosParteSB(key.CodParteSB);

@@ -9,6 +9,7 @@ using System.Text;
 using AyudaDelta.Tests.Datos;
 using FENLARO.Accidentes.AyudaDelta.Business;
 using FENLARO.Accidentes.AyudaDelta.Entities.Comunes;
+using FENLARO.Accidentes.AyudaDelta.Entities.EliminarPartes;
 using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
@@ -75,6 +76,25 @@ namespace AyudaDelta.Tests.Negocio
 
                 negocio.Borrar(clave.CodParteSB);
 
+                Assert.Empty(negocio.Consultar(new RelacionSBQuery()));
+            }
+        }
+
+        /// <summary>
+        /// Eliminar partes por fechas: una relación sin accidentados también se borra y se da por borrada.
+        /// </summary>
+        [Fact]
+        public void BorrarPartes_RelacionSinAccidentados()
+        {
+            using (BaseDatosPrueba bd = new BaseDatosPrueba())
+            {
+                RelacionSBBusiness negocio = new RelacionSBBusiness(bd.Fachada, MensajesUsuario.Current);
+                RelacionSBDetail relacion = DatosNegocio.NuevaRelacion(3, "PEPE PEREZ");
+                relacion.Accidentados.Clear();
+                RelacionSBKey clave = negocio.GrabarNuevo(relacion).RelacionSBKey;
+                EliminarPartesDetail borrado = new EliminarPartesDetail { TipoParteSeleccionado = TipoParte.RelacionSB, CodParte = clave.CodParteSB };
+
+                Assert.True(new ComunBusiness(bd.Fachada, MensajesUsuario.Current).BorrarPartes(borrado).IsValidResponse);
                 Assert.Empty(negocio.Consultar(new RelacionSBQuery()));
             }
         }
