@@ -182,7 +182,7 @@ CREATE TABLE EMPRESAS (
 );
 
 -- Permisos por usuario: 0 concede la operación, 1 la deniega. El usuario DEFAULT vale para
--- quien no tiene fila. Las columnas van en el orden del alta del actualizador; el usuario se compara
+-- quien no tiene fila. Las columnas van en el orden del alta del actualizador, y el usuario se compara
 -- sin distinguir mayúsculas, como en SQL Server Compact.
 CREATE TABLE Seguridad (
     usuario NVARCHAR(50) COLLATE NOCASE PRIMARY KEY,
