@@ -175,7 +175,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 }
                 
 
-                // Every mapped record leaves here with EstadoLogico set to Ninguna.
+                // Every mapped record leaves here with EstadoLogico set to Inalterado.
                 contrato.EstadoLogico = EstadoLogico.Inalterado;
 
             return contrato;

@@ -777,7 +777,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             DataTable dtAccidente = null;
             dtAccidente = relacionSBData.ConsultaTrabajadorSB(key.CodParteSB);
 
-            detail.Accidentados = ContractsMapper.MapFromDataTableToBindingListNoLimit<TrabajadorSB>(dtAccidente, new ContractsMapper.DataRowMapper<TrabajadorSB>(ContractsMapper.MapFromDataRowToTrabajadorSB));
+            detail.Accidentados = ContractsMapper.MapFromDataTableToBindingList<TrabajadorSB>(dtAccidente, new ContractsMapper.DataRowMapper<TrabajadorSB>(ContractsMapper.MapFromDataRowToTrabajadorSB));
 
             DataRow dr = null;
             dr = relacionSBData.ObtenerDatosParteSB(key.CodParteSB);

@@ -33,8 +33,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation
             xamDockManager.AddHandler(ContentPane.ClosingEvent, new EventHandler<PaneClosingEventArgs>(xamDockManager_PaneClosing));
             xamDockManager.AddHandler(ContentPane.ClosedEvent, new EventHandler<PaneClosedEventArgs>(xamDockManager_PaneClosed));
             LocatorViewModel.Workspaces.CollectionChanged += Workspaces_CollectionChanged;
-            foreach (ViewModelBase workspace in LocatorViewModel.Workspaces)
-                workspace.RequestClose += Workspace_RequestClose;
             MostrarVersionDeAplicacionEnElTitulo();
         }
 

@@ -26,11 +26,8 @@ namespace Aspose.Cells
     {
         public TxtLoadOptions(LoadFormat loadFormat)
         {
-            LoadFormat = loadFormat;
             Separator = ',';
         }
-
-        public LoadFormat LoadFormat { get; private set; }
 
         public char Separator { get; set; }
     }

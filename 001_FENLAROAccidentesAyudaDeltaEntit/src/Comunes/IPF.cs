@@ -182,7 +182,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                             }
                             break;
                         case (int)Enumeraciones.TipoIPF.PAS:
-                            // Social-security numbers are only left-padded to 10 digits, e.g.
+                            // Passport numbers are only left-padded to 10 digits, e.g.
                             // "12345" becomes "0000012345"; no check digit is verified.
                             ClaveIPF = claveIPF.PadLeft(10, '0');
                             correcto = true;

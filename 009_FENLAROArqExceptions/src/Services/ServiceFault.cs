@@ -6,8 +6,6 @@ namespace FENLARO.Arq.Exceptions.Services
     [DataContract]
     public class ServiceFault
     {
-        [DataMember]
-        public string Mensaje { get; set; }
     }
 
     /// <summary>El servicio no respondió a tiempo.</summary>

@@ -3,8 +3,4 @@
 using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://infragistics.com/DataPresenter", "Infragistics.Windows.DataPresenter")]
-[assembly: XmlnsDefinition("http://infragistics.com/DataPresenter", "Infragistics.Windows.DataPresenter.Events")]
 [assembly: XmlnsDefinition("http://infragistics.com/DockManager", "Infragistics.Windows.DockManager")]
-[assembly: XmlnsDefinition("http://infragistics.com/Reporting", "Infragistics.Windows.Reporting")]
-[assembly: XmlnsPrefix("http://infragistics.com/DataPresenter", "igDP")]
-[assembly: XmlnsPrefix("http://infragistics.com/DockManager", "igDock")]

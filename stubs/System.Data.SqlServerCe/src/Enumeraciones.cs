@@ -7,7 +7,6 @@ namespace System.Data.SqlServerCe
     [Flags]
     public enum ResultSetOptions
     {
-        None = 0,
         Updatable = 1,
         Scrollable = 2
     }

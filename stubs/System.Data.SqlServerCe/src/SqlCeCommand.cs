@@ -14,7 +14,7 @@ namespace System.Data.SqlServerCe
         /// <summary>
         /// Constructor de la clase
         /// </summary>
-        public SqlCeCommand()
+        private SqlCeCommand()
         {
             this.CommandType = CommandType.Text;
             this.Parameters = new SqlCeParameterCollection();

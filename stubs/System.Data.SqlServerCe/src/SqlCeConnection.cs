@@ -29,26 +29,12 @@ namespace System.Data.SqlServerCe
         /// <param name="connectionString">Cadena de conexión de SQL CE</param>
         public SqlCeConnection(string connectionString)
         {
-            this.ConnectionString = connectionString;
             this.conexion = new SqliteConnection(TraducirCadena(connectionString, SqliteOpenMode.ReadWrite));
         }
 
         #endregion Constructor
 
         #region Propiedades
-
-        /// <summary>
-        /// Cadena de conexión de SQL CE recibida
-        /// </summary>
-        public string ConnectionString { get; private set; }
-
-        /// <summary>
-        /// Estado de la conexión
-        /// </summary>
-        public ConnectionState State
-        {
-            get { return this.conexion.State; }
-        }
 
         /// <summary>
         /// Conexión de SQLite, para los comandos del sustituto
@@ -83,7 +69,7 @@ namespace System.Data.SqlServerCe
         /// </summary>
         public SqlCeTransaction BeginTransaction()
         {
-            return new SqlCeTransaction(this, this.conexion.BeginTransaction());
+            return new SqlCeTransaction(this.conexion.BeginTransaction());
         }
 
         /// <summary>
@@ -91,7 +77,7 @@ namespace System.Data.SqlServerCe
         /// </summary>
         public SqlCeTransaction BeginTransaction(IsolationLevel isolationLevel)
         {
-            return new SqlCeTransaction(this, this.conexion.BeginTransaction(IsolationLevel.Serializable));
+            return new SqlCeTransaction(this.conexion.BeginTransaction(IsolationLevel.Serializable));
         }
 
         /// <summary>

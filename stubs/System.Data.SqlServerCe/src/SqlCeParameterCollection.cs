@@ -17,14 +17,6 @@ namespace System.Data.SqlServerCe
         #region Propiedades
 
         /// <summary>
-        /// Número de parámetros
-        /// </summary>
-        public int Count
-        {
-            get { return this.parametros.Count; }
-        }
-
-        /// <summary>
         /// Parámetros, para el comando del sustituto
         /// </summary>
         internal IEnumerable<SqlCeParameter> Elementos
@@ -51,14 +43,6 @@ namespace System.Data.SqlServerCe
         public SqlCeParameter AddWithValue(string parameterName, object value)
         {
             return this.Add(new SqlCeParameter(parameterName, value));
-        }
-
-        /// <summary>
-        /// Quita todos los parámetros
-        /// </summary>
-        public void Clear()
-        {
-            this.parametros.Clear();
         }
 
         #endregion Métodos

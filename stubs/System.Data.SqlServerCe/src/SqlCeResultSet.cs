@@ -9,7 +9,7 @@ namespace System.Data.SqlServerCe
     /// <summary>
     /// Conjunto de resultados de una tabla abierta directamente, en el que se insertan registros
     /// </summary>
-    public class SqlCeResultSet : IDisposable
+    public class SqlCeResultSet
     {
         #region campos
 
@@ -101,14 +101,6 @@ namespace System.Data.SqlServerCe
                 this.lector.Dispose();
                 this.lector = null;
             }
-        }
-
-        /// <summary>
-        /// Libera el conjunto de resultados
-        /// </summary>
-        public void Dispose()
-        {
-            this.Close();
         }
 
         private SqliteCommand CrearComando(string texto)

@@ -14,20 +14,14 @@ namespace System.Data.SqlServerCe
         /// <summary>
         /// Constructor de la clase
         /// </summary>
-        internal SqlCeTransaction(SqlCeConnection connection, SqliteTransaction transaccion)
+        internal SqlCeTransaction(SqliteTransaction transaccion)
         {
-            this.Connection = connection;
             this.Transaccion = transaccion;
         }
 
         #endregion Constructor
 
         #region Propiedades
-
-        /// <summary>
-        /// Conexión de la transacción
-        /// </summary>
-        public SqlCeConnection Connection { get; private set; }
 
         /// <summary>
         /// Transacción de SQLite, para los comandos del sustituto

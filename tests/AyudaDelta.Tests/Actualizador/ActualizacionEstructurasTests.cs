@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Data.SqlServerCe;
 using System.IO;
-using System.Runtime.InteropServices;
+using System.Linq;
 using Xunit;
 
 namespace AyudaDelta.Tests.Actualizador
@@ -35,7 +35,7 @@ namespace AyudaDelta.Tests.Actualizador
                 File.WriteAllText(Path.Combine(carpeta.Raiz, "01_ASchemaScript.sql"), "ALTER TABLE Prueba ADD COLUMN Nueva TEXT;\n");
                 CopiarUpgradeData(carpeta.Aplicacion);
 
-                ProcessStartInfo inicio = new ProcessStartInfo("dotnet");
+                ProcessStartInfo inicio = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
                 inicio.ArgumentList.Add(Path.Combine(carpeta.Aplicacion, UPGRADE_DATA + ".dll"));
                 inicio.RedirectStandardError = true;
                 using (Process proceso = Process.Start(inicio))
@@ -68,9 +68,11 @@ namespace AyudaDelta.Tests.Actualizador
                     File.Copy(fichero, Path.Combine(destino, nombre));
                 }
             }
-            // Biblioteca nativa de SQLite de esta plataforma
-            string nativas = Path.Combine(origen, "runtimes", RuntimeInformation.RuntimeIdentifier, "native");
-            string destinoNativas = Path.Combine(destino, "runtimes", RuntimeInformation.RuntimeIdentifier, "native");
+            // Biblioteca nativa de SQLite de esta plataforma: la carpeta runtimes/<rid>/native que ha cargado este proceso
+            ProcessModule sqlite = Process.GetCurrentProcess().Modules.Cast<ProcessModule>().First(m => m.ModuleName.Contains("e_sqlite3"));
+            string rid = Directory.GetParent(Path.GetDirectoryName(sqlite.FileName)).Name;
+            string nativas = Path.Combine(origen, "runtimes", rid, "native");
+            string destinoNativas = Path.Combine(destino, "runtimes", rid, "native");
             Directory.CreateDirectory(destinoNativas);
             foreach (string fichero in Directory.GetFiles(nativas))
             {

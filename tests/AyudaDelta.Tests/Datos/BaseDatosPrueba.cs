@@ -44,7 +44,7 @@ namespace AyudaDelta.Tests.Datos
             {
                 conexion.Open();
                 SqlCeTransaction transaccion = conexion.BeginTransaction(IsolationLevel.ReadCommitted);
-                foreach (string fichero in Directory.GetFiles(CarpetaDatosAplicacion(), "*.sql").OrderBy(f => f, StringComparer.Ordinal))
+                foreach (string fichero in Directory.GetFiles(Actualizador.CarpetaPruebas.CarpetaDatosAplicacion(), "*.sql").OrderBy(f => f, StringComparer.Ordinal))
                 {
                     foreach (string sentencia in File.ReadAllText(fichero).Split(';'))
                     {
@@ -60,19 +60,6 @@ namespace AyudaDelta.Tests.Datos
         #endregion Constructor
 
         #region Métodos
-
-        /// <summary>
-        /// Carpeta Data que se distribuye con la aplicación (004)
-        /// </summary>
-        public static string CarpetaDatosAplicacion()
-        {
-            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "AyudaDelta.sln")))
-            {
-                dir = dir.Parent;
-            }
-            return Path.Combine(dir.FullName, "004_FENLAROAccidentesAyudaDeltaPrese", "Data");
-        }
 
         public void Dispose()
         {

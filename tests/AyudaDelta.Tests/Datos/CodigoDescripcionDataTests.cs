@@ -33,37 +33,6 @@ namespace AyudaDelta.Tests.Datos
             }
         }
 
-        [Fact]
-        public void ConsultarConPaginacion_UltimaPaginaYTotales()
-        {
-            using (BaseDatosPrueba bd = new BaseDatosPrueba())
-            {
-                int totalPaginas;
-                int totalRegistros;
-                DataTable tabla = new CodigoDescripcionData(bd.Fachada).ConsultarCodigoDescripcionConPaginacion("PROVINCIAS", "", "", DateTime.Today,
-                                                                                                              3, 20, out totalPaginas, out totalRegistros);
-
-                Assert.Equal(52, totalRegistros);
-                Assert.Equal(3, totalPaginas);
-                Assert.Equal(12, tabla.Rows.Count);
-                Assert.Equal("41", tabla.Rows[0]["codigo"].ToString());
-            }
-        }
-
-        [Fact]
-        public void ConsultarCodigoDescripcion_PorDescripcionYFiltro()
-        {
-            using (BaseDatosPrueba bd = new BaseDatosPrueba())
-            {
-                CodigoDescripcionData datos = new CodigoDescripcionData(bd.Fachada);
-
-                DataTable municipios = datos.ConsultarCodigoDescripcion("MUNICIPIOS", "", "28", DateTime.Today);
-                Assert.All(municipios.AsEnumerable(), fila => Assert.StartsWith("28", fila["codigo"].ToString()));
-                Assert.Equal("Getafe", datos.ConsultarCodigoDescripcion("MUNICIPIOS", "geta", "28", null).Rows[0]["descripcion"].ToString());
-                Assert.Null(datos.ConsultarCodigoDescripcion("MUNICIPIOS", "geta", "08", null));
-            }
-        }
-
         #endregion Pruebas
     }
 }

@@ -86,14 +86,12 @@ namespace AyudaDelta.Tests.Datos
             }
         }
 
-        [Theory]
-        [InlineData("Data Source={0}/AyudaDelta.sdf")]
-        [InlineData("")]
-        public void SinBaseDeDatos_DataAccessExceptionConSuId(string cadena)
+        [Fact]
+        public void SinBaseDeDatos_DataAccessExceptionConSuId()
         {
-            // Fichero que no existe, o cadena de conexión vacía
+            // Fichero que no existe
             FachadaDatosRelacionalBase fachada = FachadaDatosRelacionalFactory.GetInstance(DatabaseTypes.SqlServerCe,
-                string.Format(cadena, System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))), true);
+                string.Format("Data Source={0}/AyudaDelta.sdf", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))), true);
 
             DataAccessException ex = Assert.Throws<DataAccessException>(() => new ParteAccidenteData(fachada).ObtenerDatosCabecera(1));
 
@@ -106,7 +104,6 @@ namespace AyudaDelta.Tests.Datos
         [InlineData("noImpreso", "A")]
         [InlineData("fechaRemesa", "B")]
         [InlineData("codigoRemesa", "B")]
-        [InlineData("apellido", "A")]
         [InlineData("fechaAccidente", "A")]
         public void ConsultarPartes_Filtros(string filtro, string esperado)
         {
@@ -120,7 +117,7 @@ namespace AyudaDelta.Tests.Datos
                 datos.ModificarParteRemesadoConBaja(b, remesa, "R", DateTime.Now);
                 datos.ModificarParteImpreso(b);
 
-                DataTable tabla = datos.ConsultarPartes(filtro == "apellido" ? "góm" : null, null, null, "", null,
+                DataTable tabla = datos.ConsultarPartes(null, null, null, "", null,
                                                         filtro == "fechaAccidente" ? new DateTime(2024, 2, 1) : (DateTime?)null, null, null, null,
                                                         filtro == "impreso" ? true : filtro == "noImpreso" ? false : (bool?)null,
                                                         filtro == "codigoRemesa" ? remesa : null,

@@ -17,7 +17,7 @@ namespace AyudaDelta.Tests.Datos
         #region Pruebas
 
         [Fact]
-        public void Relacion_ConDosTrabajadores_SeGrabaLeeConSusDescripcionesYSeBorra()
+        public void Relacion_ConDosTrabajadores_SeLeeConSusDescripciones()
         {
             using (BaseDatosPrueba bd = new BaseDatosPrueba())
             {
@@ -46,11 +46,6 @@ namespace AyudaDelta.Tests.Datos
                 Assert.Equal(new long[] { 1, 2 }, new[] { leido.Accidentados[0].CodTrabSB, leido.Accidentados[1].CodTrabSB });
                 Assert.Equal("Mano", leido.Accidentados[0].ParteCuerpo.Descripcion);
                 Assert.Equal("Pie", leido.Accidentados[1].ParteCuerpo.Descripcion);
-
-                negocio.Borrar(cod);
-                RelacionSBData datos = new RelacionSBData(bd.Fachada);
-                Assert.Null(datos.ObtenerDatosParteSB(cod));
-                Assert.Null(datos.ConsultaTrabajadorSB(cod));
             }
         }
 

@@ -108,13 +108,15 @@ namespace AyudaDelta.Tests.Negocio
 
                 PageList<BindingList<CodigoDescripcionDetail>> pagina = negocio.ConsultarCodigoDescripcion(new PageQuery<CodigoDescripcionQuery>
                 {
-                    Page = 2,
-                    PageSize = 10,
+                    Page = 3,
+                    PageSize = 20,
                     Value = new CodigoDescripcionQuery { Tipo = provincias, FechaValidez = DateTime.Now }
                 });
-                Assert.Equal(10, pagina.Value.Count);
-                Assert.Equal((pagina.TotalRecords + 9) / 10, pagina.TotalPages);
-                Assert.True(pagina.TotalRecords > 20);
+                // Las 52 provincias en páginas de 20: la última trae 12, desde la 41
+                Assert.Equal(52, pagina.TotalRecords);
+                Assert.Equal(3, pagina.TotalPages);
+                Assert.Equal(12, pagina.Value.Count);
+                Assert.Equal("41", pagina.Value[0].Codigo);
             }
         }
 

@@ -34,7 +34,7 @@ namespace AyudaDelta.Tests.Negocio
                 negocio.GrabarNuevo(DatosNegocio.NuevoParte("GARCIA", new DateTime(2025, 3, 11), false));
                 negocio.GrabarNuevo(DatosNegocio.NuevoParte("LOPEZ", new DateTime(2025, 3, 12), false));
 
-                BindingList<ParteAccidenteSnapshot> partes = negocio.Consultar(new ParteAccidenteQuery { Apellido1 = "GARC" });
+                BindingList<ParteAccidenteSnapshot> partes = negocio.Consultar(new ParteAccidenteQuery { Apellido1 = "garc" });
 
                 Assert.Equal("ANA GARCIA RUIZ", Assert.Single(partes).Nombre);
             }

@@ -3,7 +3,7 @@ using FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Model;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
 using Xunit;
 
-namespace AyudaDelta.Tests.Presentation
+namespace AyudaDelta.Tests.Presentacion
 {
     /// <summary>
     /// Perfil de seguridad del arranque (App.ValidationAccess) sobre la base de datos que se distribuye.

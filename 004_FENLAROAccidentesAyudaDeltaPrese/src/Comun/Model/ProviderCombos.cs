@@ -63,15 +63,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Model
             BindingList<ComboCodigoDescripcion> lista = new BindingList<ComboCodigoDescripcion>();
             foreach (EnumHoraTrabajo hora in Enum.GetValues(typeof(EnumHoraTrabajo)))
             {
-                string codigo = EnumMapper.DecodeEnumHoraTrabajo(hora);
-                string descripcion = hora == EnumHoraTrabajo.TrayectoIda ? EnumMapper.TrayectoIdaDes
-                                   : hora == EnumHoraTrabajo.TrayectoVuelta ? EnumMapper.TrayectoVueltaDes
-                                   : codigo;
                 bool trayecto = hora == EnumHoraTrabajo.TrayectoIda || hora == EnumHoraTrabajo.TrayectoVuelta;
                 lista.Add(new ComboCodigoDescripcion
                 {
-                    ValorUno = codigo,
-                    DescripcionCodigo = descripcion,
+                    ValorUno = EnumMapper.DecodeEnumHoraTrabajo(hora),
+                    DescripcionCodigo = EnumMapper.DecodeEnumHoraTrabajoDes(hora),
                     ValorDos = trayecto ? "0" : "1"
                 });
             }

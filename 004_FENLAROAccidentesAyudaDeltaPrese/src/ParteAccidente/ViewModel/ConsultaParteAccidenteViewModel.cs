@@ -548,7 +548,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            // An unknown code resets the mutua to an empty CCP entry. The new
+                            // An unknown code resets the mutua to an empty MUTUAS entry. The new
                             // object has no change subscription attached.
                             this.Consulta.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
                         }

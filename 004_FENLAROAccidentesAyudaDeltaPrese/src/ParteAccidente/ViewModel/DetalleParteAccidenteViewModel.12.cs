@@ -292,7 +292,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            // An unresolved code replaces the whole entity with an unknown-type
+                            // An unresolved code replaces the whole entity with an empty MUTUAS
                             // one, which drops the typed code.
                             Detalle.DatosFirma.Entidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
                         }

@@ -5,7 +5,6 @@ using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.Parametros;
 using FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB;
 using FENLARO.Accidentes.AyudaDelta.Presentation.CodigoDescripcion.ViewModel;
-using FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Model;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Empresa.ViewModel;
 using FENLARO.Accidentes.AyudaDelta.Presentation.Properties;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
@@ -43,7 +42,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
         private const string POLITICA = "Accidentes.AyudaDelta.Presentation Policy";
         private const int MAX_PARTES = 10000;
-        private static readonly string[] securityOperations = new[] { "ADMU", "CONFP", "BORR", "GEST" };
         private const string DIRECTORIO_INICIAL_REMESAR = @"c:\";
         private const string FILTRO_SAVEDIALOG_REMESAR = "rsb files (*.rsb)|*.rsb";
         private const string FILTRO_SAVEDIALOG_EXCEL = "csv files (*.csv)|*.csv";
@@ -55,13 +53,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
         #region Campos
 
-        private readonly SecurityProfile securityProfile;
         private readonly ISaveFileDialog saveFileDialog;
         private readonly IOpenFileDialog openFileDialog;
         private BindingList<RelacionSBSnapshot> lista;
         private RelacionSBQuery consulta;
-        private ProviderCombos providerCombo;
-        private FachadaDatosRelacionalBase fachadaDatos;
+        private readonly FachadaDatosRelacionalBase fachadaDatos;
         private RelacionSBBusiness relacionSBBussiness;
         private CodigoDescripcionBusiness codigoDescripcionBusiness;
         private ComunBusiness comunBussiness;
@@ -80,21 +76,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     IDialogService dialogService,
                     ISaveFileDialog saveFileDialog,
                     ExceptionManager exceptionManager,
-                    ProviderCombos providerCombo,
                     MensajesUsuario mensajesUsuario,
                     FachadaDatosRelacionalBase fachadaDatos,
-                    SecurityProfile securityProfile,
                     IOpenFileDialog openFileDialog) : base(dialogService, exceptionManager, mensajesUsuario)
         {
-            this.securityProfile = securityProfile;
             this.openFileDialog = openFileDialog;
             this.saveFileDialog = saveFileDialog;
+            this.fachadaDatos = fachadaDatos;
 
-            ProviderCombo = providerCombo;
-            FachadaDatos = fachadaDatos;
             Lista = new BindingList<RelacionSBSnapshot>();
-
-            this.securityProfile.AgregarActualizar(securityOperations);
             MostrarMensaje = true;
         }
 
@@ -172,48 +162,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             }
         }
 
-        public ProviderCombos ProviderCombo
-        {
-            get { return this.providerCombo; }
-            set
-            {
-                if (value == this.providerCombo)
-                    return;
-                this.providerCombo = value;
-                this.RaisePropertyChanged("ProviderCombo");
-            }
-        }
-
-        public FachadaDatosRelacionalBase FachadaDatos
-        {
-            get { return this.fachadaDatos; }
-            set
-            {
-                if (value == this.fachadaDatos)
-                    return;
-                this.fachadaDatos = value;
-                this.RaisePropertyChanged("FachadaDatos");
-            }
-        }
-
-        public RelacionSBBusiness RelacionSBBussiness
-        {
-            get { return this.relacionSBBussiness; }
-            set { this.relacionSBBussiness = value; }
-        }
-
-        public CodigoDescripcionBusiness CodigoDescripcionBusiness
-        {
-            get { return this.codigoDescripcionBusiness; }
-            set { this.codigoDescripcionBusiness = value; }
-        }
-
-        public ComunBusiness ComunBussiness
-        {
-            get { return this.comunBussiness; }
-            set { this.comunBussiness = value; }
-        }
-
         /// <summary>
         /// Con false la siguiente búsqueda no avisa de que no hay resultados (refresco desde el detalle).
         /// </summary>
@@ -243,12 +191,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
             this.UIState = state;
 
-            this.RelacionSBBussiness = new RelacionSBBusiness(this.FachadaDatos, this.MensajesUsuario);
-            this.CodigoDescripcionBusiness = new CodigoDescripcionBusiness(this.FachadaDatos, this.MensajesUsuario);
-            this.ComunBussiness = new ComunBusiness(this.FachadaDatos, this.MensajesUsuario);
+            this.relacionSBBussiness = new RelacionSBBusiness(this.fachadaDatos, this.MensajesUsuario);
+            this.codigoDescripcionBusiness = new CodigoDescripcionBusiness(this.fachadaDatos, this.MensajesUsuario);
+            this.comunBussiness = new ComunBusiness(this.fachadaDatos, this.MensajesUsuario);
 
             // Como en la consulta de partes: sin parámetros se avisa (AD184) y la pantalla carga sin mutua por defecto
-            param = new ParametrosBusiness(this.FachadaDatos, this.MensajesUsuario).Obtener();
+            param = new ParametrosBusiness(this.fachadaDatos, this.MensajesUsuario).Obtener();
             AplicarMutuaPorDefecto();
 
             this.UIEnabled = true;
@@ -293,7 +241,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 }
                 else
                 {
-                    CodigoDescripcionDetail resultado = this.CodigoDescripcionBusiness.ObtenerDescripcion(new CodigoDescripcionKey
+                    CodigoDescripcionDetail resultado = codigoDescripcionBusiness.ObtenerDescripcion(new CodigoDescripcionKey
                     {
                         Codigo = this.Consulta.Mutua.Codigo,
                         Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(this.Consulta.Mutua.Tipo),
@@ -327,7 +275,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
         {
             try
             {
-                this.Lista = this.RelacionSBBussiness.Consultar(this.Consulta);
+                this.Lista = relacionSBBussiness.Consultar(this.Consulta);
 
                 // El aviso de "sin resultados" sólo sale con la pantalla abierta; MostrarMensaje = false lo calla en esta búsqueda
                 if (this.Lista.Count == 0 && LocatorViewModel.Workspaces.Contains(this) && MostrarMensaje)
@@ -414,12 +362,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
         protected override void VisualizarExecute(RelacionSBSnapshot param)
         {
-            // En modo selección el doble click devuelve la relación a quien abrió la consulta
-            if (UIState == UIState.Traer)
-            {
-                TraerCommand.Execute(param);
-                return;
-            }
             AbrirDetalle(UIState.Visualizacion, param);
         }
 
@@ -509,7 +451,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     return;
                 }
 
-                CodRemesaResponse nombre = RelacionSBBussiness.ObtenerSiguienteCodigoRemesa();
+                CodRemesaResponse nombre = relacionSBBussiness.ObtenerSiguienteCodigoRemesa();
                 saveFileDialog.DefaultExt = EXTENSION_DEFECTO_REMESAR;
                 saveFileDialog.FileName = nombre.CodRemesa;
                 saveFileDialog.InitialDirectory = DIRECTORIO_INICIAL_REMESAR;
@@ -529,7 +471,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     NombreFichero = nombre.CodRemesa,
                     NombreFicheroUsuario = Path.GetFileName(saveFileDialog.FileName)
                 };
-                this.ComunBussiness.GenerarRemesa(fichero);
+                comunBussiness.GenerarRemesa(fichero);
 
                 SplashWindowAsync.CloseSplashWindowWithNoFadeout();
                 UIEnabled = true;
@@ -555,7 +497,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 SplashWindowAsync.LaunchSplashWindow("Ayuda Delt@", "Generando documento...", string.Empty, string.Empty, false, true);
                 SplashWindowAsync.AddMessage("Generando documento con la información de la relación...");
 
-                FicheroResponse respuesta = ComunBussiness.ImprimirPDF(new FicheroBase
+                FicheroResponse respuesta = comunBussiness.ImprimirPDF(new FicheroBase
                 {
                     Codigo = relacion.ClaveRelacion.CodParteSB,
                     TipoParte = TipoParte.RelacionSB
@@ -615,7 +557,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 SplashWindowAsync.LaunchSplashWindow("Ayuda Delt@", "Generando documento...", string.Empty, string.Empty, false, true);
                 SplashWindowAsync.AddMessage("Generando documento con la información de las relaciones...");
 
-                FicheroCSV csv = ComunBussiness.ObtenerCSV(new FicheroCSV
+                FicheroCSV csv = comunBussiness.ObtenerCSV(new FicheroCSV
                 {
                     TipoParte = TipoParte.RelacionSB,
                     ListaRelaciones = new BindingList<RelacionSBKey>(exportar.Select(r => new RelacionSBKey { CodParteSB = r.ClaveRelacion.CodParteSB }).ToList())
@@ -664,11 +606,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 if (Path.GetExtension(fichero.Contract.FileName).ToLower() == EXTENSION_RSB)
                 {
                     SplashWindowAsync.AddMessage("Extrayendo información del fichero...");
-                    respuestaComun = this.ComunBussiness.ImportacionFicheros(fichero);
+                    respuestaComun = comunBussiness.ImportacionFicheros(fichero);
                     if (respuestaComun.NumeroFormatoErroneo == 0 && respuestaComun.ListaRelaciones != null && respuestaComun.ListaRelaciones.Count > 0)
                     {
                         SplashWindowAsync.AddMessage("Grabando relaciones de accidentados...");
-                        respuesta = RelacionSBBussiness.GrabarPartesImportados(respuestaComun.ListaRelaciones);
+                        respuesta = relacionSBBussiness.GrabarPartesImportados(respuestaComun.ListaRelaciones);
                     }
                 }
                 SplashWindowAsync.CloseSplashWindowWithNoFadeout();

@@ -425,7 +425,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
             #region Alta parte
 
-            // A new list starts with no content and an editable code.
+            // A new list starts pending validation, with an editable code.
             if (UIState == UIState.Nuevo)
             {
                 UIEnabled = true;
@@ -1178,8 +1178,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             if (UIState == UIState.Nuevo)
             {
                 retValue = RelacionSBBusiness.GrabarNuevo(Detalle);
-                // With GuardarRemesar set, a new list is saved straight into pending validation.
-                // Otherwise it keeps the no-content state.
+                // With GuardarRemesar set, a new list is saved straight into pending batching.
+                // Otherwise it stays pending validation.
                 Detalle.ClaveRelacion = new RelacionSBKey { CodParteSB = retValue.RelacionSBKey.CodParteSB };
                 if (Detalle.GuardarRemesar)
                 {
@@ -1197,8 +1197,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 ResponseBase validation = new ResponseBase();
                 if (Detalle.GuardarRemesar)
                 {
-                    // On an existing list the state is written separately: pending validation when
-                    // sending was asked for, otherwise back to no content. The local send code and
+                    // On an existing list the state is written separately: pending batching when
+                    // sending was asked for, otherwise pending validation. The local send code and
                     // date are cleared to match.
                     validation = ComunBusiness.GrabarEstadoPartes(Detalle.ClaveRelacion.CodParteSB, Detalle.CodigoRemesa, TipoParte.RelacionSB, EstadoParte.PendienteRemesar);
                     Detalle.Estado = EnumMapper.DecodeEnumEstadoParte(EstadoParte.PendienteRemesar);

@@ -3,7 +3,6 @@
 namespace Microsoft.Practices.EnterpriseLibrary.ExceptionHandling
 {
     using System;
-    using System.Collections.Specialized;
     using System.Configuration;
     using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.Configuration;
 

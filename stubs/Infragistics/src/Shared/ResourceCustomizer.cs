@@ -21,35 +21,20 @@ namespace Infragistics.Shared
         {
             lock (bloqueo)
             {
-                if (customizedValue == null)
-                {
-                    textos.Remove(name);
-                }
-                else
-                {
-                    textos[name] = customizedValue;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Texto personalizado de la clave, o null si no se ha personalizado.
-        /// </summary>
-        public string GetCustomizedString(string name)
-        {
-            lock (bloqueo)
-            {
-                string valor;
-                return textos.TryGetValue(name, out valor) ? valor : null;
+                textos[name] = customizedValue;
             }
         }
 
         /// <summary>
         /// Texto personalizado de la clave, o el texto por defecto del control.
         /// </summary>
-        public string GetString(string name, string valorPorDefecto)
+        internal string GetString(string name, string valorPorDefecto)
         {
-            return GetCustomizedString(name) ?? valorPorDefecto;
+            lock (bloqueo)
+            {
+                string valor;
+                return textos.TryGetValue(name, out valor) ? valor : valorPorDefecto;
+            }
         }
 
         #endregion

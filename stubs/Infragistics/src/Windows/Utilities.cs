@@ -12,7 +12,7 @@ namespace Infragistics.Windows
         /// <summary>
         /// Nombre del elemento que contiene el contenido de un registro de la rejilla.
         /// </summary>
-        public const string RecordContentSiteName = "PART_RecordContentSite";
+        private const string RecordContentSiteName = "PART_RecordContentSite";
 
         /// <summary>
         /// Primer antecesor (o el propio elemento) con el nombre indicado. En una XamDataGrid, el contenedor del
@@ -34,7 +34,7 @@ namespace Infragistics.Windows
                     DataPresenterBase rejilla = ItemsControl.ItemsControlFromItemContainer(fila) as DataPresenterBase;
                     if (rejilla != null)
                     {
-                        return new RecordContentSite(new DataRecord(rejilla, fila.Item));
+                        return new RecordContentSite(new DataRecord(rejilla, fila.Item), name);
                     }
                 }
             }
@@ -56,11 +56,11 @@ namespace Infragistics.Windows
     /// <summary>
     /// Contenedor de un registro: su DataContext es el DataRecord de la fila.
     /// </summary>
-    public class RecordContentSite : FrameworkElement
+    internal class RecordContentSite : FrameworkElement
     {
-        public RecordContentSite(DataRecord registro)
+        internal RecordContentSite(DataRecord registro, string nombre)
         {
-            Name = Utilities.RecordContentSiteName;
+            Name = nombre;
             DataContext = registro;
         }
     }

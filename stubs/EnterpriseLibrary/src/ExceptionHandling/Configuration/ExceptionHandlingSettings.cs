@@ -49,7 +49,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.Configuration
         public string Name
         {
             get { return (string)this["name"]; }
-            set { this["name"] = value; }
         }
     }
 
@@ -100,14 +99,12 @@ namespace Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.Configuration
         public string TypeName
         {
             get { return (string)this["type"]; }
-            set { this["type"] = value; }
         }
 
         [ConfigurationProperty("postHandlingAction", DefaultValue = PostHandlingAction.NotifyRethrow)]
         public PostHandlingAction PostHandlingAction
         {
             get { return (PostHandlingAction)this["postHandlingAction"]; }
-            set { this["postHandlingAction"] = value; }
         }
 
         [ConfigurationProperty("exceptionHandlers")]
@@ -136,7 +133,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.Configuration
         public string TypeName
         {
             get { return (string)this["type"]; }
-            set { this["type"] = value; }
         }
 
         /// <summary>

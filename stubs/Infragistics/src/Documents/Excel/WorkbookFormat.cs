@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Excel
 {
     public enum WorkbookFormat
     {
-        Excel97To2003,
         Excel2007
     }
 }

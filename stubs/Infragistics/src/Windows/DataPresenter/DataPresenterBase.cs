@@ -3,7 +3,6 @@ namespace Infragistics.Windows.DataPresenter
 {
     using System;
     using System.Collections;
-    using System.Collections.Generic;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
@@ -62,7 +61,6 @@ namespace Infragistics.Windows.DataPresenter
         public object ActiveDataItem
         {
             get { return SelectedItem == CollectionView.NewItemPlaceholder ? null : SelectedItem; }
-            set { SelectedItem = value; }
         }
 
         /// <summary>
@@ -94,12 +92,79 @@ namespace Infragistics.Windows.DataPresenter
 
         #endregion
 
-        #region Métodos públicos
+        #region Métodos protegidos
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (SelectedItemsChanged != null)
+            {
+                SelectedItemsChanged(this, new SelectedItemsChangedEventArgs());
+            }
+        }
+
+        protected override void OnCurrentCellChanged(EventArgs e)
+        {
+            base.OnCurrentCellChanged(e);
+            if (CellActivating != null && CurrentCell.IsValid)
+            {
+                CellActivating(this, new CellActivatingEventArgs());
+            }
+        }
+
+        protected override void OnCellEditEnding(DataGridCellEditEndingEventArgs e)
+        {
+            base.OnCellEditEnding(e);
+            if (!e.Cancel && EditModeEnded != null)
+            {
+                EditModeEnded(this, new EditModeEndedEventArgs());
+            }
+        }
+
+        #endregion
+
+        #region Métodos privados
+
+        /// <summary>
+        /// Antes de borrar filas avisa con RecordsDeleting (que puede cancelar) y, si no se cancela, pregunta al usuario.
+        /// </summary>
+        private void AntesDeEjecutarComando(object sender, ExecutedRoutedEventArgs e)
+        {
+            if (e.Command != DataGrid.DeleteCommand)
+            {
+                return;
+            }
+
+            int registros = SelectedItems.Cast<object>().Count(i => i != CollectionView.NewItemPlaceholder);
+            if (registros == 0)
+            {
+                return;
+            }
+
+            RecordsDeletingEventArgs args = new RecordsDeletingEventArgs();
+            if (RecordsDeleting != null)
+            {
+                RecordsDeleting(this, args);
+            }
+
+            if (!args.Cancel)
+            {
+                string texto = registros == 1
+                    ? Texto("DeleteSingleRecordPrompt", "Ha seleccionado 1 fila para su borrado. ¿Desea borrarla?")
+                    : string.Format(Texto("DeleteMultipleRecordsPrompt", "Ha seleccionado {0} filas para su borrado. ¿Desea borrarlas?"), registros);
+                string titulo = registros == 1
+                    ? Texto("DeleteSingleRecordMessageTitle", "Borrar fila")
+                    : Texto("DeleteRecordsMessageTitle", "Borrar filas");
+                args.Cancel = MessageBox.Show(Window.GetWindow(this), texto, titulo, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes;
+            }
+
+            e.Handled = args.Cancel;
+        }
 
         /// <summary>
         /// Abre el selector de campos: avisa con FieldChooserOpening y muestra los campos del grupo actual para ocultarlos o mostrarlos.
         /// </summary>
-        public void ShowFieldChooser()
+        private void ShowFieldChooser()
         {
             if (fieldChooser == null)
             {
@@ -137,79 +202,6 @@ namespace Infragistics.Windows.DataPresenter
                 Owner = Window.GetWindow(this)
             };
             ventana.ShowDialog();
-        }
-
-        #endregion
-
-        #region Métodos protegidos
-
-        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
-        {
-            base.OnSelectionChanged(e);
-            if (SelectedItemsChanged != null)
-            {
-                SelectedItemsChanged(this, new SelectedItemsChangedEventArgs());
-            }
-        }
-
-        protected override void OnCurrentCellChanged(EventArgs e)
-        {
-            base.OnCurrentCellChanged(e);
-            if (CellActivating != null && CurrentCell.IsValid)
-            {
-                CellActivating(this, new CellActivatingEventArgs(new DataRecord(this, CurrentCell.Item), new Field(CurrentCell.Column)));
-            }
-        }
-
-        protected override void OnCellEditEnding(DataGridCellEditEndingEventArgs e)
-        {
-            base.OnCellEditEnding(e);
-            if (!e.Cancel && EditModeEnded != null)
-            {
-                EditModeEnded(this, new EditModeEndedEventArgs(new DataRecord(this, e.Row.Item), new Field(e.Column), e.EditAction == DataGridEditAction.Commit));
-            }
-        }
-
-        #endregion
-
-        #region Métodos privados
-
-        /// <summary>
-        /// Antes de borrar filas avisa con RecordsDeleting (que puede cancelar) y, si se pide, pregunta al usuario.
-        /// </summary>
-        private void AntesDeEjecutarComando(object sender, ExecutedRoutedEventArgs e)
-        {
-            if (e.Command != DataGrid.DeleteCommand)
-            {
-                return;
-            }
-
-            List<DataRecord> registros = SelectedItems.Cast<object>()
-                .Where(i => i != CollectionView.NewItemPlaceholder)
-                .Select(i => new DataRecord(this, i)).ToList();
-            if (registros.Count == 0)
-            {
-                return;
-            }
-
-            RecordsDeletingEventArgs args = new RecordsDeletingEventArgs(registros);
-            if (RecordsDeleting != null)
-            {
-                RecordsDeleting(this, args);
-            }
-
-            if (!args.Cancel && args.DisplayPromptMessage)
-            {
-                string texto = registros.Count == 1
-                    ? Texto("DeleteSingleRecordPrompt", "Ha seleccionado 1 fila para su borrado. ¿Desea borrarla?")
-                    : string.Format(Texto("DeleteMultipleRecordsPrompt", "Ha seleccionado {0} filas para su borrado. ¿Desea borrarlas?"), registros.Count);
-                string titulo = registros.Count == 1
-                    ? Texto("DeleteSingleRecordMessageTitle", "Borrar fila")
-                    : Texto("DeleteRecordsMessageTitle", "Borrar filas");
-                args.Cancel = MessageBox.Show(Window.GetWindow(this), texto, titulo, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes;
-            }
-
-            e.Handled = args.Cancel;
         }
 
         private static string Texto(string clave, string porDefecto)

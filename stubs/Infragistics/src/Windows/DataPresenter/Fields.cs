@@ -24,17 +24,17 @@ namespace Infragistics.Windows.DataPresenter
 
         public string Name { get; private set; }
 
-        public string Label { get; private set; }
+        internal string Label { get; private set; }
 
         /// <summary>
         /// Columna de la rejilla que representa el campo.
         /// </summary>
-        public DataGridColumn Column { get; private set; }
+        internal DataGridColumn Column { get; private set; }
 
         /// <summary>
         /// Si el campo se muestra en la rejilla.
         /// </summary>
-        public bool Visible
+        internal bool Visible
         {
             get { return Column.Visibility == Visibility.Visible; }
             set { Column.Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
@@ -48,16 +48,13 @@ namespace Infragistics.Windows.DataPresenter
     {
         public FieldChooserFilter(string filterId, Predicate<Field> filter, string description)
         {
-            FilterId = filterId;
             Filter = filter;
             Description = description;
         }
 
-        public string FilterId { get; private set; }
+        internal Predicate<Field> Filter { get; private set; }
 
-        public Predicate<Field> Filter { get; private set; }
-
-        public string Description { get; private set; }
+        internal string Description { get; private set; }
     }
 
     /// <summary>
@@ -71,12 +68,12 @@ namespace Infragistics.Windows.DataPresenter
             Filter = filter;
         }
 
-        public string Description { get; private set; }
+        internal string Description { get; private set; }
 
         /// <summary>
         /// Filtro del grupo; null en el grupo de todos los campos.
         /// </summary>
-        public FieldChooserFilter Filter { get; private set; }
+        internal FieldChooserFilter Filter { get; private set; }
 
         public override string ToString()
         {
@@ -127,7 +124,7 @@ namespace Infragistics.Windows.DataPresenter
         /// <summary>
         /// Campos del grupo actual.
         /// </summary>
-        public IEnumerable<Field> Fields
+        internal IEnumerable<Field> Fields
         {
             get
             {

@@ -26,7 +26,7 @@ namespace Infragistics.Windows.DataPresenter
     /// </summary>
     public class DataRecord : Record
     {
-        public DataRecord(DataPresenterBase dataPresenter, object dataItem)
+        internal DataRecord(DataPresenterBase dataPresenter, object dataItem)
             : base(dataPresenter)
         {
             DataItem = dataItem;
@@ -56,11 +56,6 @@ namespace Infragistics.Windows.DataPresenter
         public int Count
         {
             get { return registros.Count; }
-        }
-
-        public Record this[int index]
-        {
-            get { return registros[index]; }
         }
 
         public IEnumerator<Record> GetEnumerator()

@@ -120,18 +120,6 @@ namespace Infragistics.Windows.DockManager
         public static readonly RoutedEvent ClosedEvent =
             EventManager.RegisterRoutedEvent("Closed", RoutingStrategy.Bubble, typeof(EventHandler<PaneClosedEventArgs>), typeof(ContentPane));
 
-        public event EventHandler<PaneClosingEventArgs> Closing
-        {
-            add { AddHandler(ClosingEvent, value); }
-            remove { RemoveHandler(ClosingEvent, value); }
-        }
-
-        public event EventHandler<PaneClosedEventArgs> Closed
-        {
-            add { AddHandler(ClosedEvent, value); }
-            remove { RemoveHandler(ClosedEvent, value); }
-        }
-
         #endregion
 
         #region Constructores
@@ -144,12 +132,12 @@ namespace Infragistics.Windows.DockManager
 
         #endregion
 
-        #region Métodos públicos
+        #region Métodos privados
 
         /// <summary>
         /// Cierra el panel si nadie lo cancela en Closing.
         /// </summary>
-        public void ExecuteClose()
+        private void ExecuteClose()
         {
             PaneClosingEventArgs cerrando = new PaneClosingEventArgs(ClosingEvent, this);
             RaiseEvent(cerrando);
@@ -181,7 +169,7 @@ namespace Infragistics.Windows.DockManager
 
     public class PaneClosingEventArgs : RoutedEventArgs
     {
-        public PaneClosingEventArgs(RoutedEvent routedEvent, object source)
+        internal PaneClosingEventArgs(RoutedEvent routedEvent, object source)
             : base(routedEvent, source)
         {
         }
@@ -191,7 +179,7 @@ namespace Infragistics.Windows.DockManager
 
     public class PaneClosedEventArgs : RoutedEventArgs
     {
-        public PaneClosedEventArgs(RoutedEvent routedEvent, object source)
+        internal PaneClosedEventArgs(RoutedEvent routedEvent, object source)
             : base(routedEvent, source)
         {
         }

@@ -10,8 +10,7 @@ namespace Infragistics.Windows.Reporting
 
     public enum HorizontalPaginationMode
     {
-        Mosaic,
-        Scale
+        Mosaic
     }
 
     /// <summary>
@@ -19,11 +18,6 @@ namespace Infragistics.Windows.Reporting
     /// </summary>
     public class ReportSettings
     {
-        public ReportSettings()
-        {
-            HorizontalPaginationMode = HorizontalPaginationMode.Mosaic;
-        }
-
         public Thickness Margin { get; set; }
 
         public HorizontalPaginationMode HorizontalPaginationMode { get; set; }
@@ -66,7 +60,7 @@ namespace Infragistics.Windows.Reporting
     }
 
     /// <summary>
-    /// Informe: cada sección se imprime en una página con su cabecera; Scale ajusta el ancho a la página.
+    /// Informe: cada sección se imprime en una página con su cabecera.
     /// </summary>
     public class Report
     {
@@ -111,12 +105,6 @@ namespace Infragistics.Windows.Reporting
                 FrameworkElement elemento = seccion.Visual as FrameworkElement;
                 double anchoVisual = elemento != null && elemento.ActualWidth > 0 ? elemento.ActualWidth : ancho;
                 double altoVisual = elemento != null && elemento.ActualHeight > 0 ? elemento.ActualHeight : alto;
-                if (settings.HorizontalPaginationMode == HorizontalPaginationMode.Scale && anchoVisual > ancho)
-                {
-                    altoVisual = altoVisual * ancho / anchoVisual;
-                    anchoVisual = ancho;
-                }
-
                 contenido.Width = anchoVisual;
                 contenido.Height = altoVisual;
                 pagina.Children.Add(contenido);

@@ -18,11 +18,6 @@ namespace Infragistics.Windows.DataPresenter.ExcelExporter
     {
         public void Export(DataPresenterBase dataPresenter, string fileName, WorkbookFormat workbookFormat)
         {
-            if (workbookFormat != WorkbookFormat.Excel2007)
-            {
-                throw new NotSupportedException("Solo se exporta en formato Excel 2007 (.xlsx).");
-            }
-
             DataGridColumn[] columnas = dataPresenter.Columns
                 .Where(c => c.Visibility == Visibility.Visible)
                 .OrderBy(c => c.DisplayIndex).ToArray();
