@@ -168,17 +168,7 @@ namespace Fenlaro.Comun.Delta.FuenteDatos.Relacional
         /// </summary>
         public void Cerrar()
         {
-            lock (this.bloqueo)
-            {
-                try
-                {
-                    this.CerrarConexion();
-                }
-                catch (Exception ex)
-                {
-                    this.TratarError(ex);
-                }
-            }
+            this.Ejecutar(this.CerrarConexion);
         }
 
         /// <summary>
@@ -186,17 +176,7 @@ namespace Fenlaro.Comun.Delta.FuenteDatos.Relacional
         /// </summary>
         public void Transaccion_Comenzar()
         {
-            lock (this.bloqueo)
-            {
-                try
-                {
-                    this.ComenzarTransaccion();
-                }
-                catch (Exception ex)
-                {
-                    this.TratarError(ex);
-                }
-            }
+            this.Ejecutar(this.ComenzarTransaccion);
         }
 
         /// <summary>
@@ -204,17 +184,7 @@ namespace Fenlaro.Comun.Delta.FuenteDatos.Relacional
         /// </summary>
         public void Transaccion_TerminarBien()
         {
-            lock (this.bloqueo)
-            {
-                try
-                {
-                    this.TerminarTransaccion(true);
-                }
-                catch (Exception ex)
-                {
-                    this.TratarError(ex);
-                }
-            }
+            this.Ejecutar(() => this.TerminarTransaccion(true));
         }
 
         /// <summary>
@@ -222,17 +192,7 @@ namespace Fenlaro.Comun.Delta.FuenteDatos.Relacional
         /// </summary>
         public void Transaccion_TerminarMal()
         {
-            lock (this.bloqueo)
-            {
-                try
-                {
-                    this.TerminarTransaccion(false);
-                }
-                catch (Exception ex)
-                {
-                    this.TratarError(ex);
-                }
-            }
+            this.Ejecutar(() => this.TerminarTransaccion(false));
         }
 
         #endregion Métodos públicos
@@ -268,6 +228,24 @@ namespace Fenlaro.Comun.Delta.FuenteDatos.Relacional
         #endregion Métodos del proveedor
 
         #region Métodos privados
+
+        /// <summary>
+        /// Ejecuta una operación de la conexión o la transacción, de una en una y tratando sus errores
+        /// </summary>
+        private void Ejecutar(Action operacion)
+        {
+            lock (this.bloqueo)
+            {
+                try
+                {
+                    operacion();
+                }
+                catch (Exception ex)
+                {
+                    this.TratarError(ex);
+                }
+            }
+        }
 
         /// <summary>
         /// Lanza el error como FachadaDatosException si RERaiseException es true

@@ -54,39 +54,20 @@ namespace Fenlaro.Comun.Delta.FuenteDatos.Relacional
 
         protected override int EjecutarSinConsulta(string sql, IDbDataParameter[] parametros)
         {
-            bool conexionPropia = this.conexion == null;
-            try
-            {
-                return this.CrearComando(sql, parametros).ExecuteNonQuery();
-            }
-            finally
-            {
-                if (conexionPropia)
-                {
-                    this.CerrarConexion();
-                }
-            }
+            return this.EjecutarComando(sql, parametros, comando => comando.ExecuteNonQuery());
         }
 
         protected override DataTable EjecutarConsulta(string sql, IDbDataParameter[] parametros)
         {
-            bool conexionPropia = this.conexion == null;
-            try
+            return this.EjecutarComando(sql, parametros, comando =>
             {
                 DataTable tabla = new DataTable();
-                using (IDataReader lector = this.CrearComando(sql, parametros).ExecuteReader())
+                using (IDataReader lector = comando.ExecuteReader())
                 {
                     tabla.Load(lector);
                 }
                 return tabla;
-            }
-            finally
-            {
-                if (conexionPropia)
-                {
-                    this.CerrarConexion();
-                }
-            }
+            });
         }
 
         protected override void AbrirConexion()
@@ -166,17 +147,29 @@ namespace Fenlaro.Comun.Delta.FuenteDatos.Relacional
         #region Métodos privados
 
         /// <summary>
-        /// Crea el comando sobre la conexión y la transacción abiertas, abriendo la conexión si hace falta
+        /// Ejecuta el comando sobre la conexión y la transacción abiertas; si no había conexión abierta,
+        /// la abre para esta ejecución y la cierra al terminar
         /// </summary>
-        private SqlCeCommand CrearComando(string sql, IDbDataParameter[] parametros)
+        private T EjecutarComando<T>(string sql, IDbDataParameter[] parametros, Func<SqlCeCommand, T> ejecucion)
         {
-            this.AbrirConexion();
-            SqlCeCommand comando = new SqlCeCommand(sql, this.conexion, this.transaccion);
-            foreach (IDbDataParameter parametro in parametros)
+            bool conexionPropia = this.conexion == null;
+            try
             {
-                comando.Parameters.Add((SqlCeParameter)parametro);
+                this.AbrirConexion();
+                SqlCeCommand comando = new SqlCeCommand(sql, this.conexion, this.transaccion);
+                foreach (IDbDataParameter parametro in parametros)
+                {
+                    comando.Parameters.Add((SqlCeParameter)parametro);
+                }
+                return ejecucion(comando);
             }
-            return comando;
+            finally
+            {
+                if (conexionPropia)
+                {
+                    this.CerrarConexion();
+                }
+            }
         }
 
         #endregion Métodos privados

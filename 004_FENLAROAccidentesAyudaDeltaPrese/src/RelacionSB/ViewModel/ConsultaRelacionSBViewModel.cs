@@ -31,7 +31,7 @@ using System.Windows;
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 {
     /// <summary>
-    /// Consulta de Relaciones de accidentados sin baja (partes de Enfermedad Profesional).
+    /// Consulta de las relaciones de accidentes de trabajo sin baja.
     /// Sigue a ConsultaParteAccidenteViewModel: búsqueda, alta/edición/visualización, remesa y
     /// regeneración (.rsb), PDF, CSV e importación de ficheros RSB.
     /// </summary>
