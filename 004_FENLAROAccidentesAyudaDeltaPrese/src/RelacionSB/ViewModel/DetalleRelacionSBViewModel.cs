@@ -1236,6 +1236,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 {
                     UIEnabled = true;
                     string[] param = new string[] { "Modificar", "DetalleParteAccidenteViewModel.Grabar" };
+                    HandleException(e.Error, "Accidentes.AyudaDelta.Presentation Policy", "D0001", param);
                 }
                 else if (e.Result != null && ((RelacionSBResponse)e.Result).ValidationResults.IsValidResponse == false)
                 {
