@@ -244,13 +244,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                 // Null parts, or a province or sequence of zero or below, fail without computing.
                 if (prv != null && sec != null && ctrl != null && prv > 0 && sec > 0)
                 {
-                    if (sec < 10000000)
+                    if (sec < 1000000)
                     {
                         concatenado = (int)(sec.Value + prv.Value * (1000000));
                     }
-                    // Sequences of eight digits use a ten-million multiplier instead of one
+                    // Sequences without a leading zero use a ten-million multiplier instead of one
                     // million.
-                    if (sec >= 10000000)
+                    if (sec >= 1000000)
                     {
                         concatenado = (int)(sec.Value + prv.Value * (10000000));
                     }
