@@ -909,8 +909,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                     result = 1;
                 if (!letra.HasValue && other.Letra.HasValue)
                     result = -1;
-                if (result == 0 && numero != null && other.Numero != null)
-                    result = numero.CompareTo(other.Numero);
+                if (result == 0 && numero != null && other.numero != null)
+                    result = numero.CompareTo(other.numero);
                 return result;
             }
         }
