@@ -132,7 +132,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
             }
         }
         [DataMember]
-        public FileDataContract Contract { get; set; }
+        public FileDataContract Contract { get { return this.contract; } set { this.contract = value; } }
         #endregion
 
     }
