@@ -39,10 +39,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
         /// <summary>
         /// Número de partes importados incorrectamente.
         /// </summary>
+        [DataMember]
         public int Incorrectos
         {
-            // Not marked DataMember, so only Correctos crosses DataContract serialization and
-            // Incorrectos arrives as 0.
+            // Marked DataMember, so Incorrectos crosses DataContract serialization together
+            // with Correctos.
             get { return this.incorrectos; }
             set
             {
