@@ -104,10 +104,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.EliminarPartes
                 if (value == tipoParte)
                     return;
                 tipoParte = value;
-                // This setter announces the name "ParteSeleccionado", not "TipoParteSeleccionado".
-                RaisePropertyChanged("ParteSeleccionado");
+                // This setter announces the name "TipoParteSeleccionado".
+                RaisePropertyChanged("TipoParteSeleccionado");
                 // entidad validable
-                RaiseValidarPropertyChanged("ParteSeleccionado");
+                RaiseValidarPropertyChanged("TipoParteSeleccionado");
             }
         }
 
