@@ -36,10 +36,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                 }
                 else
                 {
-                    // Multiplying by 10 afterwards makes this Provincia * 10^8 + Secuencia before
+                    // This is Provincia * 10^8 + Secuencia, computed in integers, before
                     // the modulo.
-                    n02 = Provincia * 10000000 + Secuencia * 0.1;
-                    n02 = (n02 * 10D) % 97D;
+                    n02 = (Provincia * 100000000L + Secuencia) % 97;
                     return (int)n02.Value;
                 }
             }
