@@ -38,6 +38,13 @@ namespace AyudaDelta.Tests.Negocio
 
                 Assert.Equal("TALLERES ACME SL", relacion.RazonSocial);
                 Assert.Equal(EnumMapper.EstadoParteBorradorDes, relacion.Estado);
+
+                // Una relación por NAF (sin CCC) también se lista: su CCC se lee vacío
+                RelacionSBDetail porNaf = DatosNegocio.NuevaRelacion(5, "ANA GIL");
+                porNaf.CccCentro = null;
+                porNaf.NaffCentro = new NAFSS { Provincia = 28, Secuencia = 12345678 };
+                negocio.GrabarNuevo(porNaf);
+                Assert.Null(Assert.Single(negocio.Consultar(new RelacionSBQuery { Mes = 5 })).Ccc);
             }
         }
 
