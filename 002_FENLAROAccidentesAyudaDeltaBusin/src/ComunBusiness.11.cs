@@ -754,7 +754,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
             // When the situation column is absent or empty, Situacion is set to an empty string
             // rather than left null.
-            if (row.Table.Columns.Count > 120 && row[121] != DBNull.Value && !string.IsNullOrEmpty(row[121].ToString()))
+            if (row.Table.Columns.Count > 121 && row[121] != DBNull.Value && !string.IsNullOrEmpty(row[121].ToString()))
                 response.DatosTrabajador.Situacion = row[121].ToString();
             else
                 response.DatosTrabajador.Situacion = string.Empty;
@@ -767,7 +767,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // over any inference. Any other letter leaves both seniority fields untouched.
                 // Exactly one of AntiguedadMeses and AntiguedadDias is set and the other is
                 // cleared.
-                if (row.Table.Columns.Count > 120 && row[122] != DBNull.Value && !string.IsNullOrEmpty(row[122].ToString()))
+                if (row.Table.Columns.Count > 122 && row[122] != DBNull.Value && !string.IsNullOrEmpty(row[122].ToString()))
                 {
                     if (row[122].ToString() == "D")
                     {
@@ -782,9 +782,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 }
                 else
                 {
-                    if (response.DatosTrabajador.FechaIngreso != null)
+                    if (response.DatosTrabajador.FechaIngreso != null && response.DatosAccidente.FechaAccidente != null)
                     {
-                        // With no seniority unit column but a known entry date, the unit is
+                        // With no seniority unit column but known entry and accident dates, the unit is
                         // inferred from the time between entry and accident. More than 30 days
                         // means column 11 is read as months, otherwise as days. For example, entry
                         // on day 1 and an accident 45 days later stores column 11 in
@@ -803,7 +803,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     }
                     else
                     {
-                        // Without an entry date the unit is guessed from the value itself. A value
+                        // Without both dates the unit is guessed from the value itself. A value
                         // above 30 is taken as months and 30 or less as days, so 31 becomes 31
                         // months and 12 becomes 12 days.
                         if (int.Parse(row[11].ToString()) > 30)
