@@ -33,7 +33,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             string naff = string.Empty;
             // The NAF is built only when the sequence has a value; otherwise the field stays
             // empty, even if province or check digit are set.
-            if (detalle.DatosTrabajador.Naff.Secuencia.HasValue)
+            if (detalle.DatosTrabajador != null && detalle.DatosTrabajador.Naff != null && detalle.DatosTrabajador.Naff.Secuencia.HasValue)
                 if (!string.IsNullOrWhiteSpace(detalle.DatosTrabajador.Naff.Secuencia.ToString()))
                     naff = detalle.DatosTrabajador.Naff.Provincia.ToString().PadLeft(2, '0').ToString() + "/" + detalle.DatosTrabajador.Naff.Secuencia.ToString().PadLeft(8, '0').ToString() + "/" + detalle.DatosTrabajador.Naff.DigitoControl.ToString().PadLeft(2, '0').ToString();
 
@@ -42,17 +42,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             // depends on the thread culture at merge time.
             campos.Add("FecIngreso", detalle.DatosTrabajador != null && detalle.DatosTrabajador.FechaIngreso.HasValue ? detalle.DatosTrabajador.FechaIngreso.Value.ToShortDateString() : string.Empty);
             string sexoDes = "";
-            if (!string.IsNullOrEmpty(detalle.DatosTrabajador.Sexo))
+            if (detalle.DatosTrabajador != null && !string.IsNullOrEmpty(detalle.DatosTrabajador.Sexo))
                 sexoDes = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.DecodeEnumSexoDes(
                     FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.CodeEnumSexo(detalle.DatosTrabajador.Sexo));
             campos.Add("Sexo", sexoDes);
 
             campos.Add("FecNacimiento", detalle.DatosTrabajador != null && detalle.DatosTrabajador.FechaNacimiento.HasValue ? detalle.DatosTrabajador.FechaNacimiento.Value.ToShortDateString() : string.Empty);
 
-            campos.Add("CodPais", detalle.DatosTrabajador != null && !string.IsNullOrWhiteSpace(detalle.DatosTrabajador.Nacionalidad.Codigo) ? detalle.DatosTrabajador.Nacionalidad.Codigo.ToString().Trim() : string.Empty);
-            campos.Add("DesPais", detalle.DatosTrabajador != null && !string.IsNullOrWhiteSpace(detalle.DatosTrabajador.Nacionalidad.Descripcion) ? detalle.DatosTrabajador.Nacionalidad.Descripcion.ToString().Trim() : string.Empty);
+            campos.Add("CodPais", detalle.DatosTrabajador != null && detalle.DatosTrabajador.Nacionalidad != null && !string.IsNullOrWhiteSpace(detalle.DatosTrabajador.Nacionalidad.Codigo) ? detalle.DatosTrabajador.Nacionalidad.Codigo.ToString().Trim() : string.Empty);
+            campos.Add("DesPais", detalle.DatosTrabajador != null && detalle.DatosTrabajador.Nacionalidad != null && !string.IsNullOrWhiteSpace(detalle.DatosTrabajador.Nacionalidad.Descripcion) ? detalle.DatosTrabajador.Nacionalidad.Descripcion.ToString().Trim() : string.Empty);
             string tipoIPF = "";
-            if (detalle.DatosTrabajador.IPF != null)
+            if (detalle.DatosTrabajador != null && detalle.DatosTrabajador.IPF != null)
             {
                 // The description is looked up only when the IPF type has a value; with no IPF or
                 // no type, the field is empty.
@@ -64,7 +64,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             campos.Add("ipf", detalle.DatosTrabajador != null && detalle.DatosTrabajador.IPF != null && !string.IsNullOrWhiteSpace(detalle.DatosTrabajador.IPF.ClaveIPF) ? detalle.DatosTrabajador.IPF.ClaveIPF.ToString().Trim() : string.Empty);
 
             string situProfDes = "";
-            if (!string.IsNullOrWhiteSpace(detalle.DatosTrabajador.Situacion))
+            if (detalle.DatosTrabajador != null && !string.IsNullOrWhiteSpace(detalle.DatosTrabajador.Situacion))
                 situProfDes = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.DecodeEnumSituacionProfesionalDes(
                     FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.CodeEnumSituacionProfesional(detalle.DatosTrabajador.Situacion));
             campos.Add("SituProf", situProfDes);
@@ -125,7 +125,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             campos.Add("checkTrabajador", detalle.DatosEmpresa != null && detalle.DatosEmpresa.PTrabajadorDesignado ? "Sí" : "No");
             campos.Add("checkNinguna", detalle.DatosEmpresa != null && detalle.DatosEmpresa.PNinguna ? "Sí" : "No");
             string lugarAccidenteDes = "";
-            if (!string.IsNullOrWhiteSpace(detalle.DatosLugar.Lugar))
+            if (detalle.DatosLugar != null && !string.IsNullOrWhiteSpace(detalle.DatosLugar.Lugar))
             {
                 lugarAccidenteDes = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.DecodeEnumLugarAccidenteDes(
                    FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.CodeEnumLugarAccidente(detalle.DatosLugar.Lugar));
@@ -148,13 +148,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             // Stays empty when CoincideDatosEmpresa is null, so the form shows neither sentence;
             // true and false each select one of the two fixed texts.
             string coincideCentro = "";
-            if (detalle.DatosLugar.CoincideDatosEmpresa.HasValue)
+            if (detalle.DatosLugar != null && detalle.DatosLugar.CoincideDatosEmpresa.HasValue)
             {
                 if (detalle.DatosLugar.CoincideDatosEmpresa.Value)
                     coincideCentro = "Los datos del Centro de Trabajo coinciden con los que figuran en el apartado 2";
             }
 
-            if (detalle.DatosLugar.CoincideDatosEmpresa.HasValue)
+            if (detalle.DatosLugar != null && detalle.DatosLugar.CoincideDatosEmpresa.HasValue)
             {
                 if (!detalle.DatosLugar.CoincideDatosEmpresa.Value)
                     coincideCentro = "Los datos del Centro de Trabajo no coinciden con los que figuran en el apartado 2";
@@ -190,7 +190,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             // underlying type.
             campos.Add("horaDiaAccidente", detalle.DatosAccidente == null || !detalle.DatosAccidente.HoraDia.HasValue ? string.Empty : detalle.DatosAccidente.HoraDia.ToString());
             string horaTrabajoDes = "";
-            if (!string.IsNullOrWhiteSpace(detalle.DatosAccidente.HoraTrabajo))
+            if (detalle.DatosAccidente != null && !string.IsNullOrWhiteSpace(detalle.DatosAccidente.HoraTrabajo))
                 horaTrabajoDes = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.DecodeEnumHoraTrabajoDes(
                     FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.CodeEnumHoraTrabajo(detalle.DatosAccidente.HoraTrabajo));
             campos.Add("horaTrabajoAccidente", horaTrabajoDes);
@@ -229,7 +229,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             campos.Add("codLesionAsistencial", detalle.DatosAsistenciales != null && detalle.DatosAsistenciales.Lesion != null && !string.IsNullOrEmpty(detalle.DatosAsistenciales.Lesion.Codigo) ? detalle.DatosAsistenciales.Lesion.Codigo.ToString() : string.Empty);
             campos.Add("desLesionAsistencial", detalle.DatosAsistenciales != null && detalle.DatosAsistenciales.Lesion != null && !string.IsNullOrEmpty(detalle.DatosAsistenciales.Lesion.Descripcion) ? detalle.DatosAsistenciales.Lesion.Descripcion.ToString() : string.Empty);
             string gradoLesionDes = "";
-            if (!string.IsNullOrWhiteSpace(detalle.DatosAsistenciales.GradoLesion))
+            if (detalle.DatosAsistenciales != null && !string.IsNullOrWhiteSpace(detalle.DatosAsistenciales.GradoLesion))
                 gradoLesionDes = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.DecodeEnumGradoLesionDes(
                     FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.CodeEnumGradoLesion(detalle.DatosAsistenciales.GradoLesion));
             campos.Add("gradoLesionAsistencial", gradoLesionDes);
@@ -239,7 +239,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             campos.Add("domicilioAsistencial", detalle.DatosAsistenciales != null && !string.IsNullOrEmpty(detalle.DatosAsistenciales.DomicilioMedico) ? detalle.DatosAsistenciales.DomicilioMedico.ToString() : string.Empty);
             campos.Add("tlfAsistencial", detalle.DatosAsistenciales != null && !string.IsNullOrEmpty(detalle.DatosAsistenciales.TlfMedico) ? detalle.DatosAsistenciales.TlfMedico.ToString() : string.Empty);
             string resurTipoAsistenciaDes = "";
-            if (!string.IsNullOrWhiteSpace(detalle.DatosAsistenciales.TipoAsistencia))
+            if (detalle.DatosAsistenciales != null && !string.IsNullOrWhiteSpace(detalle.DatosAsistenciales.TipoAsistencia))
                 resurTipoAsistenciaDes = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.DecodeEnumTipoAsistenciaDes(
                     FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.CodeEnumTipoAsistencia(detalle.DatosAsistenciales.TipoAsistencia));
             campos.Add("asistenciaAsistencial", resurTipoAsistenciaDes);
