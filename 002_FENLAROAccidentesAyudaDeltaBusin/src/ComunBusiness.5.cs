@@ -84,13 +84,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //Nacionalidad
                             strCSV.Append(oParte.DatosTrabajador.Nacionalidad != null && !string.IsNullOrEmpty(oParte.DatosTrabajador.Nacionalidad.Codigo) ? oParte.DatosTrabajador.Nacionalidad.Codigo + ";" : ";");
                             //IPF
-                            string strIPF = oParte.DatosTrabajador.IPF.ToStringFormatoCSV();
+                            string strIPF = oParte.DatosTrabajador.IPF != null ? oParte.DatosTrabajador.IPF.ToStringFormatoCSV() : string.Empty;
                             // IPF values whose formatted text starts with "6" are exported with a
                             // leading "3" instead, and the rest of the string is kept. For
                             // example, "6X1234567" becomes "3X1234567". Only the first character
-                            // is replaced. An empty string from ToStringFormatoCSV would throw
-                            // here, and the outer catch would wrap that in a BusinessException.
-                            if (strIPF[0].ToString() == "6")
+                            // is replaced. A missing or empty IPF leaves the column empty.
+                            if (!string.IsNullOrEmpty(strIPF) && strIPF[0].ToString() == "6")
                             {
                                 strIPF = "3" + strIPF.Substring(1);
                             }
@@ -413,6 +412,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                 {
                                     // Stored severity "4" is exported as 3.
                                     strCSV.Append("3;");
+                                }
+                                else
+                                {
+                                    strCSV.Append(";");
                                 }
                             }
                             else
