@@ -149,8 +149,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     if (item.DatosTrabajador.Situacion == "1")
                     {
                         // Internal codes 1 and 2 pass through, and 3 and 4 are swapped because the
-                        // official statistics codes differ. Any other value writes nothing, not
-                        // even the tab, so all later fields of the line move one column left.
+                        // official statistics codes differ. Any other value leaves the field
+                        // empty but keeps the separator.
                         exportacion.Append("1\t");
                     }
                     else if (item.DatosTrabajador.Situacion == "2")
@@ -165,6 +165,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     {
                         exportacion.Append("3\t");
                     }
+                    else
+                    {
+                        exportacion.Append("\t");
+                    }
 
                     //16.Puesto o Ocupación que realiza
                     exportacion.Append(!string.IsNullOrEmpty(item.DatosTrabajador.TextoOcupacion) ? item.DatosTrabajador.TextoOcupacion.ToString().Trim() + "\t" : "\t");
@@ -172,9 +176,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     exportacion.Append((item.DatosTrabajador.CodigoOcupacion != null && !string.IsNullOrEmpty(item.DatosTrabajador.CodigoOcupacion.Codigo) ? item.DatosTrabajador.CodigoOcupacion.Codigo.ToString().Trim() + "\t" : "\t"));
                     //18.Antiguedad
                     //18.1 Numero meses
-                    exportacion.Append((item.DatosTrabajador.AntiguedadDias == null ? item.DatosTrabajador.AntiguedadMeses.ToString().PadLeft(3, '0').Trim() : "000") + "\t");
+                    exportacion.Append((item.DatosTrabajador.AntiguedadMeses != null ? item.DatosTrabajador.AntiguedadMeses.ToString().PadLeft(3, '0').Trim() : "000") + "\t");
                     //18.2 Numero dias
-                    exportacion.Append((item.DatosTrabajador.AntiguedadMeses == null ? item.DatosTrabajador.AntiguedadDias.ToString().PadLeft(2, '0').Trim() : "00") + "\t");
+                    exportacion.Append((item.DatosTrabajador.AntiguedadDias != null ? item.DatosTrabajador.AntiguedadDias.ToString().PadLeft(2, '0').Trim() : "00") + "\t");
                     //19.Tipo de contrato
                     exportacion.Append((item.DatosTrabajador.TipoContrato != null && !string.IsNullOrEmpty(item.DatosTrabajador.TipoContrato.Codigo) ? item.DatosTrabajador.TipoContrato.Codigo + "\t" : "\t"));
                     //20.Regimen de la Seguridad Social
