@@ -139,15 +139,18 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     result.Append(!string.IsNullOrEmpty(R.NombreCompleto) ? R.NombreCompleto.ToString().Trim() + "\t" : "\t");
                     result.Append(!string.IsNullOrEmpty(R.EnCalidad) ? R.EnCalidad.ToString().Trim() + "\t" : "\t");
                     result.Append(!string.IsNullOrEmpty(R.LugarExpedicion) ? R.LugarExpedicion.ToString().Trim() + "\t" : "\t");
-                    // Six trailing empty fields keep the signature line at its fixed column count.
-                    // Without the [PIE] tag the importer spots a signature line by having exactly
-                    // 9 tab-split fields.
+                    // Five trailing empty fields keep the signature line at its fixed column count,
+                    // and the batch layout adds a sixth after its [PIE] tag. Without the tag the
+                    // importer spots a signature line by having exactly 9 tab-split fields.
                     result.Append("\t");
                     result.Append("\t");
                     result.Append("\t");
                     result.Append("\t");
                     result.Append("\t");
-                    result.Append("\t");
+                    if (lstRelaciones[0].FormatoRemesa == "2")
+                    {
+                        result.Append("\t");
+                    }
                     result.Append(Environment.NewLine);
                 }
 
@@ -249,7 +252,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                 if (t == null || !okAccidente)
                                 {
                                     result.NumeroFicherosErroneos += 1;
-                                    result.NumeroPartes += 1;
                                 }
                                 else
                                 {
@@ -308,6 +310,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                 result.NumeroPartes += 1;
                                 okAccidente = false;
                             }
+                        }
+                        catch (Comun.Exceptions.Data.DataAccessException)
+                        {
+                            throw;
                         }
                         catch (Exception)
                         {
@@ -489,6 +495,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                 }
 
                             }
+                        }
+                        catch (Comun.Exceptions.Data.DataAccessException)
+                        {
+                            throw;
                         }
                         catch (Exception)
                         {

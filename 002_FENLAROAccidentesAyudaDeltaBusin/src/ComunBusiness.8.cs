@@ -83,6 +83,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                 }
                             }
                         }
+                        catch (DataAccessException)
+                        {
+                            throw;
+                        }
                         catch (Exception)
                         {
                             totalLineasErroneas++;
@@ -200,6 +204,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                                 }
                             }
+                        }
+                        catch (DataAccessException)
+                        {
+                            throw;
                         }
                         catch (Exception)
                         {

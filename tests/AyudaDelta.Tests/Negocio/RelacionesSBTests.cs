@@ -162,6 +162,47 @@ namespace AyudaDelta.Tests.Negocio
             }
         }
 
+        /// <summary>
+        /// Sin formato CAT365 las líneas no llevan etiqueta: la de firma se reconoce por sus 9 campos,
+        /// así que el fichero generado se importa y devuelve la relación con su accidentado.
+        /// </summary>
+        [Fact]
+        public void GenerarRemesa_SinCAT365_ImportarloDevuelveLaRelacion()
+        {
+            using (BaseDatosPrueba bd = new BaseDatosPrueba())
+            {
+                RelacionSBBusiness relaciones = new RelacionSBBusiness(bd.Fachada, MensajesUsuario.Current);
+                RelacionSBDetail nueva = DatosNegocio.NuevaRelacion(3, "PEPE PEREZ");
+                nueva.FormatoRemesa = "1";
+                RelacionSBKey clave = relaciones.GrabarNuevo(nueva).RelacionSBKey;
+                string codigoRemesa = relaciones.ObtenerSiguienteCodigoRemesa().CodRemesa;
+                ComunBusiness comun = new ComunBusiness(bd.Fachada, MensajesUsuario.Current);
+
+                comun.GenerarRemesa(new FicheroBase
+                {
+                    TipoParte = TipoParte.RelacionSB,
+                    ListaRelaciones = new BindingList<RelacionSBKey> { clave },
+                    Ruta = bd.Carpeta,
+                    NombreFichero = codigoRemesa,
+                    NombreFicheroUsuario = codigoRemesa + ".rsb"
+                });
+                string fichero = bd.Carpeta + "\\" + codigoRemesa + ".rsb";
+                byte[] contenido = File.ReadAllBytes(fichero);
+                File.Delete(fichero);
+
+                FicheroResponse importado = comun.ImportacionFicheros(new FicheroBase
+                {
+                    TipoParte = TipoParte.RelacionSB,
+                    Formato = "1",
+                    Contract = FileDataContract.FromFile(contenido, codigoRemesa + ".rsb")
+                });
+                Assert.Equal(0, importado.NumeroFicherosErroneos);
+                RelacionSBDetail relacion = Assert.Single(importado.ListaRelaciones);
+                Assert.Equal("LUIS PEREZ", relacion.NombreCompleto);
+                Assert.Equal("PEPE PEREZ", Assert.Single(relacion.Accidentados).NombreCompleto);
+            }
+        }
+
         #endregion
 
         #region Impresión en PDF
