@@ -141,6 +141,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                         if (rsbDetalle == null)
                                         {
                                             totalLineasErroneas++;
+                                            rsbDetalle = new RelacionSBDetail();
                                             flagErroneo = true;
                                         }
                                         else
@@ -157,6 +158,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                         if (trabajadorDetalle == null)
                                         {
                                             totalLineasErroneas++;
+                                            flagAccidentados = false;
+                                            flagCabecera = true;
+                                            rsbDetalle = new RelacionSBDetail();
+                                            trabajadorDetalle = new TrabajadorSB();
                                             flagErroneo = true;
                                         }
                                         else
