@@ -625,7 +625,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     else if (Trabajadores.EstadoLogico == EstadoLogico.Borrado)
                     {
                         // A deleted worker is identified by report, worker code, NAF and IPF.
-                        relacionSBData.BorrarDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, Trabajadores.CodTrabSB, Trabajadores.Naff.ToStringSinBarras(), Trabajadores.iPF.TipoIPF.ToString(), Trabajadores.IPF.ClaveIPF);
+                        relacionSBData.BorrarDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, Trabajadores.CodTrabSB, Trabajadores.Naff.ToStringSinBarras(), Trabajadores.IPF.TipoIPF.ToString(), Trabajadores.IPF.ClaveIPF);
 
                     }
                 }
