@@ -110,10 +110,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
 
         /// <summary>
-        /// Saves every snapshot in one transaction. Any failure rolls back the whole batch.
+        /// Saves every snapshot in one transaction. Any failure rolls back the whole batch when
+        /// Grabar opened the transaction; a transaction opened by the caller is left to the caller.
         /// </summary>
         public SeguridadResponse Grabar(BindingList<SeguridadSnapshot> List)
         {
+            bool transaccionPropia = false;
             try
             {
                 SeguridadResponse response = new SeguridadResponse();
@@ -121,6 +123,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // Joins a transaction the caller already opened instead of starting a nested one.
                 if (!fachadaDatos.TransaccionAbierta) {
 					fachadaDatos.Transaccion_Comenzar();
+					transaccionPropia = true;
 				}
 
                 foreach (SeguridadSnapshot entities in List)
@@ -166,7 +169,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             {
                 // Rollback happens here, before the finally block checks for an open transaction
                 // to commit.
-                if (fachadaDatos.TransaccionAbierta)
+                if (transaccionPropia && fachadaDatos.TransaccionAbierta)
                 {
                     fachadaDatos.Transaccion_TerminarMal();
                 }
@@ -174,7 +177,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             }
             catch (DataAccessException)
             {
-                if (fachadaDatos.TransaccionAbierta)
+                if (transaccionPropia && fachadaDatos.TransaccionAbierta)
                 {
                     fachadaDatos.Transaccion_TerminarMal();
                 }
@@ -182,7 +185,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             }
             catch (Exception e)
             {
-                if (fachadaDatos.TransaccionAbierta)
+                if (transaccionPropia && fachadaDatos.TransaccionAbierta)
                 {
                     fachadaDatos.Transaccion_TerminarMal();
                 }
@@ -191,9 +194,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             }
             finally
             {
-                // On success this commits whatever transaction is still open, including one
-                // started by the caller.
-                if (fachadaDatos.TransaccionAbierta) {
+                // On success this commits the transaction only when Grabar started it; one
+                // started by the caller stays open.
+                if (transaccionPropia && fachadaDatos.TransaccionAbierta) {
 					fachadaDatos.Transaccion_TerminarBien();
 				}
             }
