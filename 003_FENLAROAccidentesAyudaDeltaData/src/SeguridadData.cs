@@ -148,9 +148,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                     where.Append(" usuario = @usuario AND ");
                     parametros.Add(fachadaDatos.IncluirParametro("@usuario", usuario, DbType.String));
                 }
+                else
+                {
+                    where.Append(" 1 = 0 AND ");
+                }
 
-                // With no login the query has no filter and the first row of the whole table is
-                // returned.
+                // With no login the query matches no row, so the DEFAULT row is read below.
                 if (where.ToString().Trim() != "WHERE")
                 {
                     sql.Append(where.ToString().Substring(0, where.ToString().Length - 4));
@@ -391,12 +394,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                 StringBuilder where = new StringBuilder("WHERE ");
                 List<IDbDataParameter> parametros = new List<IDbDataParameter>();
 
-                // With no login the WHERE is never added and the DELETE removes every row in
-                // Seguridad.
+                // With no login the WHERE matches no row and the DELETE removes nothing.
                 if (!string.IsNullOrEmpty(usuario))
                 {
                     where.Append(" usuario = @usuario AND ");
                     parametros.Add(fachadaDatos.IncluirParametro("@usuario", usuario, DbType.String));
+                }
+                else
+                {
+                    where.Append(" 1 = 0 AND ");
                 }
 
                 if (where.ToString().Trim() != "WHERE")

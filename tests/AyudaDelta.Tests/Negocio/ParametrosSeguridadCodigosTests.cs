@@ -88,6 +88,10 @@ namespace AyudaDelta.Tests.Negocio
                 negocio.Grabar(new BindingList<SeguridadSnapshot> { usuario });
                 Assert.Null(negocio.Obtener(new SeguridadQuery { Usuario = "ana" }));
                 Assert.Equal(new[] { 1, 1, 1, 0 }, negocio.TieneAccesoA("ana", operaciones, null));
+
+                // Una fila borrada sin usuario no borra ninguna: sigue la fila DEFAULT
+                negocio.Grabar(new BindingList<SeguridadSnapshot> { new SeguridadSnapshot { Usuario = "", EstadoLogico = EstadoLogico.Borrado } });
+                Assert.Equal(new[] { 1, 1, 1, 0 }, negocio.TieneAccesoA("ana", operaciones, null));
             }
         }
 
