@@ -337,6 +337,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.CodigoDescripcion.ViewModel
 
             switch (propiedad) {
                 case "TamanioPaginacion":
+                    if (Paginacion == null)
+                        break;
                     Paginacion.PageSize = TamanioPaginacion;
                     if (EnabledPaginacion)
                         BuscarExecute();
