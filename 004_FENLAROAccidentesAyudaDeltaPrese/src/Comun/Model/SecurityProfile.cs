@@ -45,7 +45,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Model
 
         public Boolean OperacionPermitida(string operacion)
         {
-            return operacionesChequeadas.Contains(new KeyValuePair<String, Boolean>(operacion, true));
+            return operacionesChequeadas.Contains(new KeyValuePair<String, Boolean>(Clave(this.identidad, operacion), true));
+        }
+
+        private static string Clave(string identidad, string operacion)
+        {
+            return identidad + "\n" + operacion;
         }
 
         private IDictionary<string, bool> TieneAccesoA(string[] operations, Hashtable parameters)
@@ -82,7 +87,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Model
 
             foreach(string operation in operations)
             {
-                if (operacionesChequeadas.ContainsKey(operation))
+                if (operacionesChequeadas.ContainsKey(Clave(this.identidad, operation)))
                 {
                     continue;
                 }
@@ -95,7 +100,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.Model
 
                 foreach (var resultado in result)
                 {
-                    operacionesChequeadas.Add(resultado.Key, resultado.Value);
+                    operacionesChequeadas.Add(Clave(this.identidad, resultado.Key), resultado.Value);
                 } 
             }
         }
