@@ -93,18 +93,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
                     // TotalBaseAB is built from B1, and B2 is then added on top. The B2 branch
                     // repeats the same steps so that either edit gives the same total.
-                    if (detalle.DatosEconomicos.BaseBHorasExtra.HasValue)
-                        detalle.DatosEconomicos.TotalBaseAB = detalle.DatosEconomicos.BaseBHorasExtra.Value;
+                    detalle.DatosEconomicos.TotalBaseAB = detalle.DatosEconomicos.BaseBHorasExtra;
 
                     if (detalle.DatosEconomicos.BaseBOtrosConceptos.HasValue)
-                        detalle.DatosEconomicos.TotalBaseAB = detalle.DatosEconomicos.TotalBaseAB + detalle.DatosEconomicos.BaseBOtrosConceptos.Value;
+                        detalle.DatosEconomicos.TotalBaseAB = (detalle.DatosEconomicos.TotalBaseAB ?? 0) + detalle.DatosEconomicos.BaseBOtrosConceptos.Value;
 
                     if (detalle.DatosEconomicos.TotalBaseAB.HasValue)
                         detalle.DatosEconomicos.TotalBaseAB = Math.Round(detalle.DatosEconomicos.TotalBaseAB.Value, 2, MidpointRounding.AwayFromZero);
 
                     // The yearly total is spread over 365 days. For example, 3650.00 gives 10.00.
                     // This becomes both the B average and subsidy B.
-                    this.valorAuxiliarBaseBPromedio = Math.Round((detalle.DatosEconomicos.TotalBaseAB.Value / 365), 2, MidpointRounding.AwayFromZero);
+                    this.valorAuxiliarBaseBPromedio = detalle.DatosEconomicos.TotalBaseAB.HasValue ? Math.Round((detalle.DatosEconomicos.TotalBaseAB.Value / 365), 2, MidpointRounding.AwayFromZero) : (double?)null;
 
                     detalle.DatosEconomicos.BaseBPromedio = valorAuxiliarBaseBPromedio;
                     detalle.DatosEconomicos.SubsidioBaseB = valorAuxiliarBaseBPromedio;
@@ -114,16 +113,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     if (!Detalle.DatosEconomicos.BaseBOtrosConceptos.HasValue)
                         Detalle.DatosEconomicos.SetPropertyError("BaseBOtrosConceptos", this.MensajesUsuario.ObtenerMensajeFuncional("D0015", "B.2 por otros conceptos"));
 
-                    if (detalle.DatosEconomicos.BaseBHorasExtra.HasValue)
-                        detalle.DatosEconomicos.TotalBaseAB = detalle.DatosEconomicos.BaseBHorasExtra.Value;
+                    detalle.DatosEconomicos.TotalBaseAB = detalle.DatosEconomicos.BaseBHorasExtra;
 
                     if (detalle.DatosEconomicos.BaseBOtrosConceptos.HasValue)
-                        detalle.DatosEconomicos.TotalBaseAB = detalle.DatosEconomicos.TotalBaseAB + detalle.DatosEconomicos.BaseBOtrosConceptos.Value;
+                        detalle.DatosEconomicos.TotalBaseAB = (detalle.DatosEconomicos.TotalBaseAB ?? 0) + detalle.DatosEconomicos.BaseBOtrosConceptos.Value;
 
                     if (detalle.DatosEconomicos.TotalBaseAB.HasValue)
                         detalle.DatosEconomicos.TotalBaseAB = Math.Round(detalle.DatosEconomicos.TotalBaseAB.Value, 2, MidpointRounding.AwayFromZero);
 
-                    this.valorAuxiliarBaseBPromedio = Math.Round((detalle.DatosEconomicos.TotalBaseAB.Value / 365), 2, MidpointRounding.AwayFromZero);
+                    this.valorAuxiliarBaseBPromedio = detalle.DatosEconomicos.TotalBaseAB.HasValue ? Math.Round((detalle.DatosEconomicos.TotalBaseAB.Value / 365), 2, MidpointRounding.AwayFromZero) : (double?)null;
 
                     detalle.DatosEconomicos.BaseBPromedio = valorAuxiliarBaseBPromedio;
                     detalle.DatosEconomicos.SubsidioBaseB = valorAuxiliarBaseBPromedio;
@@ -243,7 +241,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         detalle.DatosFirma.SetPropertyError("FechaExpedicion", this.MensajesUsuario.ObtenerMensajeFuncional("AD153"));
                     break;
                 case @"Entidad":
-                    Detalle.DatosFirma.Entidad.SetPropertyError("Codigo", null);
+                    if (Detalle.DatosFirma.Entidad != null)
+                        Detalle.DatosFirma.Entidad.SetPropertyError("Codigo", null);
                     // A code with no description means the lookup did not resolve it.
                     if (Detalle.DatosFirma.Entidad != null && !string.IsNullOrEmpty(Detalle.DatosFirma.Entidad.Codigo) && string.IsNullOrEmpty(Detalle.DatosFirma.Entidad.Descripcion))
                     {
@@ -251,7 +250,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     }
                     // The insuring entity is only required for companies that are not
                     // self-insured.
-                    if (!detalle.DatosEmpresa.AutoAseguradora && (detalle.DatosFirma.Entidad == null || string.IsNullOrEmpty(detalle.DatosFirma.Entidad.Codigo)))
+                    if (!detalle.DatosEmpresa.AutoAseguradora && detalle.DatosFirma.Entidad != null && string.IsNullOrEmpty(detalle.DatosFirma.Entidad.Codigo))
                         detalle.DatosFirma.Entidad.SetPropertyError("Codigo", this.MensajesUsuario.ObtenerMensajeFuncional("D0015", "La Entidad"));
                     break;
                 case @"NumExpediente":
