@@ -328,8 +328,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
         /// <summary>
         /// Runs on a worker thread. A rejected save is handed to RunWorkerCompleted through
         /// e.Result. A successful save leaves e.Result null, which the completion handler reads as
-        /// success. An exception caught here is handled on the worker thread, so e.Error stays null
-        /// and the completion handler treats the save as successful.
+        /// success. An exception caught here is handled and rethrown, so it reaches the completion
+        /// handler as e.Error.
         /// </summary>
         private void BgwGrabar_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -352,6 +352,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
             {
                 string[] parameters = { "Grabar", "ParametrosViewModel.GrabarExecute" };
                 HandleException(ex, "Accidentes.AyudaDelta.Presentation Policy", "D0001", parameters);
+                throw;
             }
         }
 

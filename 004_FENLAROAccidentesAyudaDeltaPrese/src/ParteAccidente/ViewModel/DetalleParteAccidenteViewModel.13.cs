@@ -141,6 +141,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 else
                 {
                     result = ParteAccidenteBussiness.Grabar(Detalle);
+                    if (!result.ValidationResults.IsValidResponse)
+                    {
+                        e.Result = result;
+                        return;
+                    }
 
                     Detalle.ClaveAccidente = new ParteAccidenteKey
                     {
@@ -182,6 +187,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
             catch (Exception ex)
             {
                 HandleException(ex, "Accidentes.AyudaDelta.Presentation Policy", "D0001", new string[] { "Grabar Parte", "DetalleParteAccidenteViewModel.GrabarParte" });
+                throw;
             }
         }
 
