@@ -162,13 +162,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     SplashWindowAsync.CloseSplashWindowWithNoFadeout();
                     ParteAccidenteResponse result = (ParteAccidenteResponse)e.Result;
 
-                    // A null result takes the success branch, so the success message also appears
+                    // A null result takes the error branch, so the generic error message appears
                     // when DoWork caught an exception and left e.Result unset.
-                    if (result != null && !result.ValidationResults.IsValidResponse)
+                    if (result == null || !result.ValidationResults.IsValidResponse)
                     {
                         // The error message from the response is shown when it has text; otherwise
                         // the generic AD151 message is shown.
-                        if (!String.IsNullOrEmpty(result.ValidationResults.ErrorMessage))
+                        if (result != null && !String.IsNullOrEmpty(result.ValidationResults.ErrorMessage))
                             this.ShowErrorMessageBox(result.ValidationResults.ErrorMessage);
                         else
                             this.ShowErrorMessageBox(this.MensajesUsuario.ObtenerMensajeFuncional("AD151", "de borrado del parte"));
@@ -178,15 +178,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     {
                         this.ShowInfoMessageBox(this.MensajesUsuario.ObtenerMensajeFuncional("AD150"));
                         IEnumerable<ConsultaParteAccidenteViewModel> viewModels = LocatorViewModel.Workspaces.Where(op => op is ConsultaParteAccidenteViewModel && LocatorViewModel.Workspaces.Contains(op)).Select(op => ((ConsultaParteAccidenteViewModel)op));
-                        // The matching workspaces are copied to a list first, because the loop
-                        // removes items from Workspaces and a lazy query over that same collection
-                        // would then be enumerated while it changes.
+                        // The matching workspaces are copied to a list first, because this view
+                        // is then removed from Workspaces and a lazy query over that same
+                        // collection would be enumerated while it changes.
                         List<ConsultaParteAccidenteViewModel> lstview = viewModels.ToList<ConsultaParteAccidenteViewModel>();
+                        LocatorViewModel.Workspaces.Remove(this);
                         foreach (var viewModel in lstview)
                         {
-                            // This closes this detail view. It runs once per open search view, and
-                            // does not run at all when no search view is open.
-                            LocatorViewModel.Workspaces.Remove(this);
                             // Each open report search runs again, so the deleted report no longer
                             // appears in its results.
                             viewModel.BuscarExecute(false);

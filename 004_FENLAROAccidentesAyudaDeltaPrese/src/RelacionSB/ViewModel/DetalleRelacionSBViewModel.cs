@@ -1345,9 +1345,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 else
                 {
                     SplashWindowAsync.CloseSplashWindowWithNoFadeout();
-                    if (e.Result != null && ((RelacionSBResponse)e.Result).ValidationResults.IsValidResponse == false)
+                    if (e.Result == null || ((RelacionSBResponse)e.Result).ValidationResults.IsValidResponse == false)
                     {
-                        if (!String.IsNullOrEmpty(((RelacionSBResponse)e.Result).ValidationResults.ErrorMessage)
+                        if (e.Result != null && !String.IsNullOrEmpty(((RelacionSBResponse)e.Result).ValidationResults.ErrorMessage)
                             )
                             ShowErrorMessageBox(((RelacionSBResponse)e.Result).ValidationResults.ErrorMessage);
                         else
@@ -1362,11 +1362,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                             .Select(op => (ConsultaRelacionSBViewModel)op);
                         var lista = firstOrDefault.ToList();
 
+                        // After a delete this screen closes and the list screens run their
+                        // search again.
+                        LocatorViewModel.Workspaces.Remove(this);
                         foreach (var consultaRelacionSBViewModel in lista)
                         {
-                            // After a delete this screen closes and the list screens run their
-                            // search again.
-                            LocatorViewModel.Workspaces.Remove(this);
                             consultaRelacionSBViewModel.BuscarExecute(false);
                         }
                     }
