@@ -88,6 +88,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     if (UIState == UIState.Edicion)
                     {
                         Detalle = ParteAccidenteDetail.Clonar(detalleClone);
+                        string lugar = Detalle.DatosLugar.Lugar;
+                        this.IsLugarCheckedList = new bool[4] { lugar != "3" && lugar != "4" && lugar != "2", lugar == "3", lugar == "4", lugar == "2" };
+                        this.IsCentroTrabajoCheckedList = new bool[2] { Detalle.DatosLugar.PerteneceEmpresa != "1", Detalle.DatosLugar.PerteneceEmpresa == "1" };
                         UIEnabled = false;
                         UIState = UIState.Visualizacion;
                     }
