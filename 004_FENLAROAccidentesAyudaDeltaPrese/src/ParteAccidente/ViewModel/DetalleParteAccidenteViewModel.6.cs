@@ -199,7 +199,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         // signing entity falls back to the mutual from param, or to an empty code
                         // when there is none.
                         detalle.DatosEmpresa.CodAutoAseguradora = "";
-                        detalle.DatosFirma.Entidad.Codigo = param.Mutua != null && !string.IsNullOrEmpty(param.Mutua.Codigo) ? param.Mutua.Codigo : "";
+                        detalle.DatosFirma.Entidad.Codigo = param != null && param.Mutua != null && !string.IsNullOrEmpty(param.Mutua.Codigo) ? param.Mutua.Codigo : "";
                         detalle_datosfirma_entidad_ValidarPropertyChanged("Codigo");
                     }
                     // The order matters: the company code is revalidated first, then the entity
