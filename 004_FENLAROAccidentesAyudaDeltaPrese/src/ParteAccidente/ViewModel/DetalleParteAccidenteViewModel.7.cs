@@ -30,8 +30,16 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
         public void detalle_datosEmpresas_CNAE()
         {
             // This resets the error first, so a corrected code stops showing the previous message.
-            this.Detalle.DatosEmpresa.CodigoCNAE.SetPropertyError("Codigo", null);
-            if (this.Detalle.DatosEmpresa.CodigoCNAE == null || string.IsNullOrEmpty(this.Detalle.DatosEmpresa.CodigoCNAE.Codigo))
+            ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("CodigoCNAE", null);
+            if (this.Detalle.DatosEmpresa.CodigoCNAE != null)
+            {
+                this.Detalle.DatosEmpresa.CodigoCNAE.SetPropertyError("Codigo", null);
+            }
+            if (this.Detalle.DatosEmpresa.CodigoCNAE == null)
+            {
+                ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("CodigoCNAE", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El Código de la Actividad Económica Ppal."));
+            }
+            else if (string.IsNullOrEmpty(this.Detalle.DatosEmpresa.CodigoCNAE.Codigo))
             {
                 this.Detalle.DatosEmpresa.CodigoCNAE.SetPropertyError("Codigo", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El Código de la Actividad Económica Ppal."));
             }
@@ -48,8 +56,16 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
             // This clears any earlier error so that at most one message remains after this check.
             // The branches below are exclusive, so missing, unresolved and "99" each give a single
             // message.
-            this.Detalle.DatosEmpresa.Provincia.SetPropertyError("Codigo", null);
-            if (this.Detalle.DatosEmpresa.Provincia == null || string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Provincia.Codigo))
+            ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Provincia", null);
+            if (this.Detalle.DatosEmpresa.Provincia != null)
+            {
+                this.Detalle.DatosEmpresa.Provincia.SetPropertyError("Codigo", null);
+            }
+            if (this.Detalle.DatosEmpresa.Provincia == null)
+            {
+                ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Provincia", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "La Provincia"));
+            }
+            else if (string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Provincia.Codigo))
             {
                 this.Detalle.DatosEmpresa.Provincia.SetPropertyError("Codigo", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "La Provincia"));
             }
@@ -64,7 +80,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
             // This runs whatever error was set above. It depends only on the province having a
             // description, meaning its code was resolved.
-            if (!string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Provincia.Descripcion))
+            if (this.Detalle.DatosEmpresa.Provincia != null && !string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Provincia.Descripcion))
             {
                 // The municipality is kept only when its first two characters equal the province
                 // code. With province "46", municipality "46250" stays and "28079" is cleared. An
@@ -86,8 +102,16 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
         public void detalle_datosEmpresas_Municipio()
         {
-            this.Detalle.DatosEmpresa.Municipio.SetPropertyError("Codigo", null);
-            if (this.Detalle.DatosEmpresa.Municipio == null || string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Municipio.Codigo))
+            ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Municipio", null);
+            if (this.Detalle.DatosEmpresa.Municipio != null)
+            {
+                this.Detalle.DatosEmpresa.Municipio.SetPropertyError("Codigo", null);
+            }
+            if (this.Detalle.DatosEmpresa.Municipio == null)
+            {
+                ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Municipio", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El Municipio"));
+            }
+            else if (string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Municipio.Codigo))
             {
                 this.Detalle.DatosEmpresa.Municipio.SetPropertyError("Codigo", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El Municipio"));
             }
