@@ -168,7 +168,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel
 
             // Only a new or missing entry opens the dialog. An entry that already exists is never
             // replaced.
-            if ((documento == null) || (documento.EstadoLogico == EstadoLogico.Nuevo))
+            if ((documento == null) || (documento.EstadoLogico == EstadoLogico.Nuevo && (LstFicheros == null || !LstFicheros.Contains(documento))))
             {
 
                 if (ShowOpenFileDialog(openFileDialog) == DialogResult.OK)
