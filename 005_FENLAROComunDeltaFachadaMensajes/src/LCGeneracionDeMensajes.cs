@@ -536,7 +536,16 @@ namespace FENLARO.Comun.Delta.Fachada.MensajesUsuario
                 for (i = 0; i < rutaFichero.Length; i++)
                 {
                     if (rutaFichero[i] != null && rutaFichero[i].Length > 0)
-                        ProcesarFichero(rutaFichero[i], hashMensajes);
+                    {
+                        try
+                        {
+                            ProcesarFichero(rutaFichero[i], hashMensajes);
+                        }
+                        catch (Exception ex)
+                        {
+                            GeneraTrazaError(LCGeneracionDeMensajes.CategoriaLogModuloMensajes, 0, ex.Message);
+                        }
+                    }
                 }
             }
 
@@ -598,9 +607,8 @@ namespace FENLARO.Comun.Delta.Fachada.MensajesUsuario
                     {
                         Lector.MoveToElement();
                         // Assumes every element with an id has a funcional element after it; if it
-                        // is missing, Read keeps returning false at end of file and this loop
-                        // never ends.
-                        while (!Lector.Name.Equals("funcional"))
+                        // is missing, this loop stops at end of file.
+                        while (!Lector.Name.Equals("funcional") && !Lector.EOF)
                         {
                             Lector.Read();
                         }
@@ -608,7 +616,7 @@ namespace FENLARO.Comun.Delta.Fachada.MensajesUsuario
                         // element yields the next node's value instead.
                         Lector.Read();
                         message.mensajeFuncional = Lector.Value.Trim();
-                        while (!Lector.Name.Equals("tecnico"))
+                        while (!Lector.Name.Equals("tecnico") && !Lector.EOF)
                         {
                             Lector.Read();
                         }
