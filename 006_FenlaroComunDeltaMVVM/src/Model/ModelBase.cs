@@ -36,6 +36,7 @@ namespace Fenlaro.Comun.Delta.MVVM.Model
 
         #region Eventos
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         #endregion
