@@ -363,7 +363,7 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
         #region CommandLine
 
         private const string DEFAULT_APPS_ROOT_PATH    = @"C:\adecnet\Aplicaciones_Net\{0}";
-        private const string COMMAND_LINE_TO_CALL_WPF  = @"-wpf:{0} /aplicacion:{1} /formulario:{2} /parametros:{3} /sesion:{4}";
+        private const string COMMAND_LINE_TO_CALL_WPF  = @"-wpf:{0} /aplicacion:""{1}"" /formulario:""{2}"" /parametros:""{3}"" /sesion:{4}";
         private const string CONFIG_APPS_ROOT_PATH     = @"RutaAplicacionesNet";
         #endregion
         #region Nombre de fichero en memoria
