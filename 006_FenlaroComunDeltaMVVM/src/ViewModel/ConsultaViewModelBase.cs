@@ -200,7 +200,7 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
                     TraerVisibility = Visibility.Visible;
                     break;
                 default:
-                    traerVisibility = Visibility.Collapsed;
+                    TraerVisibility = Visibility.Collapsed;
                     break;
             }
 
