@@ -348,8 +348,8 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
 
         ~ViewModelBase()
         {
-            // The finalizer path releases no managed references. It only sets the flag and raises
-            // Disposed, which then runs on the finalizer thread.
+            // The finalizer path releases no managed references and does not raise Disposed.
+            // It only sets the flag.
             Dispose(false);
         }
 
@@ -384,7 +384,8 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
                 }
                 // Set before OnDisposed, so a handler that calls Dispose again returns at once.
                 disposed = true;
-                OnDisposed();
+                if (disposing)
+                    OnDisposed();
             }
         }
         #endregion // IDisposable Members
