@@ -162,9 +162,9 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
                     process.Start();
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show(ex.Message, "Excel", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
