@@ -61,8 +61,8 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole.Logging
             var endPattern = fileNamePattern.IndexOf("}");
 
             patternToRemoveOldfiles = string.Format("{0}*{1}", fileNamePattern.Substring(0, initPattern), fileNamePattern.Substring(endPattern + 1));
-            // A pattern starting at index 0 is not replaced.
-            if (initPattern > 0 && endPattern > 0)
+            // A pattern at any position, including index 0, is replaced.
+            if (initPattern >= 0 && endPattern > 0)
                 format = fileNamePattern.Substring(initPattern + 1, endPattern - initPattern - 1);
 
             return (format.Length > 0) ?
