@@ -69,14 +69,14 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                     throw new Exception("No se ha descomprimido correctamente el fichero de la versión");
                 }
 
-                // Each step overwrites the result of the one before, so only the outcome of
-                // CompactBD reaches the caller. UpdateComponents reports failure by returning
+                // Each step's result is combined with the ones before, so a failure in any step
+                // reaches the caller. UpdateComponents reports failure by returning
                 // false rather than throwing, so the flow carries on after it.
                 actualizado = UpdateComponents(updaterArgs, pathToWork, pathToCopy);
-                actualizado = UpdateData(updaterArgs, pathToWork, pathToCopy, connstring);
+                actualizado &= UpdateData(updaterArgs, pathToWork, pathToCopy, connstring);
                 // The database is expected in the Data subfolder of the install folder, the same
                 // place UpdateData opens.
-                actualizado = CompactBD(updaterArgs, pathToCopy + "\\Data", connstring);
+                actualizado &= CompactBD(updaterArgs, pathToCopy + "\\Data", connstring);
             }
             catch (Exception exc)
             {
@@ -118,7 +118,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                     // Everything runs in one transaction in this order: SQL files sorted by name (the
                     // schema first, then the seed files), then CSV loads, then .dat statements, then
                     // the user row. The commit happens only if
-                    // nothing escapes, and the per-file helpers log and swallow their own errors.
+                    // nothing escapes, and the per-file helpers log their errors and rethrow them.
                     var sqlFiles = Directory.EnumerateFiles(pathToWork + Path.DirectorySeparatorChar, "*.*", SearchOption.AllDirectories)
                                         .Where(f => f.EndsWith(".sql")).OrderBy(f => f, StringComparer.Ordinal);
                     foreach (var sqlFile in sqlFiles)
@@ -369,6 +369,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                             throw new IOException(string.Format("La entrada '{0}' del paquete queda fuera del directorio de destino", part.Uri));
                         }
 
+                        Directory.CreateDirectory(Path.GetDirectoryName(rutaDestino));
                         Stream source = part.GetStream();
                         FileStream target = new FileStream(
                             rutaDestino,
@@ -406,9 +407,13 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                 stream.Close();
 
                 // Statements are split on every ';', including any inside string literals. A
-                // trailing ';' leaves an empty or whitespace-only piece, which is also executed.
+                // trailing ';' leaves an empty or whitespace-only piece, which is skipped.
                 foreach (var scriptCode in sql.Split(';'))
                 {
+                    if (string.IsNullOrWhiteSpace(scriptCode))
+                    {
+                        continue;
+                    }
                     var command = new SqlCeCommand(scriptCode, connection, transaction);
                     command.ExecuteNonQuery();
                 }
@@ -418,6 +423,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                 var message = string.Format("ERROR: {0}", exc.InnerException ?? exc); 
                 Console.WriteLine(message);
                 Logger.WriteError(updaterArgs, message);
+                throw;
             }
         }
 
@@ -468,6 +474,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                 var message = string.Format("ERROR: {0}", exc.InnerException ?? exc);
                 Console.WriteLine(message);
                 Logger.WriteError(updaterArgs, message);
+                throw;
             }
         }
 
@@ -519,6 +526,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                 var message = string.Format("ERROR: {0}", exc.InnerException ?? exc);
                 Console.WriteLine(message);
                 Logger.WriteError(updaterArgs, message);
+                throw;
             }
         }
 

@@ -33,18 +33,19 @@ namespace AyudaDelta.Tests.Actualizador
         }
 
         [Fact]
-        public void CreateDB_FicheroConError_SeRegistraYSigueConLosDemas()
+        public void CreateDB_FicheroConError_SeRegistraYNoGrabaNinguno()
         {
             using (CarpetaPruebas carpeta = new CarpetaPruebas())
             {
                 File.WriteAllText(Path.Combine(carpeta.Datos, "01_Esquema.sql"), "CREATE TABLE Prueba (Codigo TEXT);\n");
-                // El texto del error contiene llaves: el registro del error no debe abortar la creación
+                // El texto del error contiene llaves: el registro del error no debe cambiar el resultado
                 File.WriteAllText(Path.Combine(carpeta.Datos, "02_Erroneo.sql"), "INSERT INTO Prueba VALUES {'A'};\n");
                 File.WriteAllText(Path.Combine(carpeta.Datos, "03_Datos.sql"), "INSERT INTO Prueba VALUES ('B');\n");
 
-                Assert.True(new UpdaterRunner("App").CreateDB(new string[0], carpeta.Datos, CarpetaPruebas.CONNSTRING));
+                Assert.False(new UpdaterRunner("App").CreateDB(new string[0], carpeta.Datos, CarpetaPruebas.CONNSTRING));
 
-                Assert.Equal(1, carpeta.Consultar("SELECT COUNT(*) FROM Prueba WHERE Codigo = 'B'"));
+                // Todo se deshace en la misma transacción: ni el esquema ni los demás ficheros quedan grabados
+                Assert.Equal(0, carpeta.Consultar("SELECT COUNT(*) FROM sqlite_master WHERE name = 'Prueba'"));
             }
         }
 
