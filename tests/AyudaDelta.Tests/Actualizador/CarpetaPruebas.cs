@@ -34,7 +34,7 @@ namespace AyudaDelta.Tests.Actualizador
         #region Métodos
 
         /// <summary>
-        /// Carpeta Data que se distribuye con la aplicación (004)
+        /// Carpeta Data que se distribuye con la aplicación (FENLARO.Accidentes.AyudaDelta.Presentation)
         /// </summary>
         internal static string CarpetaDatosAplicacion()
         {
@@ -43,7 +43,7 @@ namespace AyudaDelta.Tests.Actualizador
             {
                 dir = dir.Parent;
             }
-            return Path.Combine(dir.FullName, "004_FENLAROAccidentesAyudaDeltaPrese", "Data");
+            return Path.Combine(dir.FullName, "FENLARO.Accidentes.AyudaDelta.Presentation", "Data");
         }
 
         /// <summary>
