@@ -802,7 +802,7 @@ namespace Fenlaro.Comun.Delta.MVVM
             
         }
 
-        private static void traducerInfraRichTextbox()
+        private static void traducirInfraRichTextbox()
         {
 
         }

@@ -19,7 +19,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
     public static class Program
     {
         private const int DEFAULT_SLEEPING_TIME = 1000;                 // 1 segundo
-        private const int DEFAUTL_WAITING_TIME = 60000;                 // 1 minuto
+        private const int DEFAULT_WAITING_TIME = 60000;                 // 1 minuto
         private const int DEFAULT_MAX_RETRIES = 0;                      // Sin reintentos
         private const double DEFAULT_FADEOUT_SECONDS_DURATION = 0.5;    // Duracion en segundos del cierre con 'Desvanecimiento' o sin él.
 
@@ -32,7 +32,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
         #region User mensajes
         private const string DEFAULT_MODULE_NAME = "Default";
         private const string MSG_CREANDO_DATOS = "Espere por favor. Creando base de datos ...";
-        private const string MSG_REALIZANDO_MATENIMIENTO = "Espere por favor. Realizando mantenimiento de base de datos ...";
+        private const string MSG_REALIZANDO_MANTENIMIENTO = "Espere por favor. Realizando mantenimiento de base de datos ...";
         private const string MSG_ACTUALIZANDO_COMPONENTES = "Espere por favor. Actualizando componentes ...";
         private const string MSG_DESCARGANDO_COMPONENTES = "Espere por favor. Descargando componentes ...";
         private const string MSG_INICIANDO_APLICACION = "Iniciando aplicación ...";
@@ -87,7 +87,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                     String strWaitingMillisec = ConfigurationManager.AppSettings[CONFIG_TIMEOUT_MILLISECONDS];
                     if (string.IsNullOrWhiteSpace(strWaitingMillisec))
                     {
-                        waitingMilliseconds = DEFAUTL_WAITING_TIME;
+                        waitingMilliseconds = DEFAULT_WAITING_TIME;
                     }
                     else
                     {
@@ -259,7 +259,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                         {
                             if (!arguments.SilenceMode)
                             {
-                                SplashWindowAsync.AddMessage(MSG_REALIZANDO_MATENIMIENTO);
+                                SplashWindowAsync.AddMessage(MSG_REALIZANDO_MANTENIMIENTO);
                             }
                             string basePath = Path.GetDirectoryName(arguments.AppExe) + "\\Data";
 
@@ -283,12 +283,12 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                                 {
                                     SplashWindowAsync.AddMessage(MSG_ACTUALIZANDO_COMPONENTES);
                                 }
-                                Process[] myecxeption = Process.GetProcesses();
-                                for (int vg = 0; vg < myecxeption.Length; vg++ )
+                                Process[] procesos = Process.GetProcesses();
+                                for (int i = 0; i < procesos.Length; i++ )
                                 {
-                                    if (myecxeption[vg].ProcessName.Contains(Path.GetFileNameWithoutExtension(arguments.AppExe)))
+                                    if (procesos[i].ProcessName.Contains(Path.GetFileNameWithoutExtension(arguments.AppExe)))
                                     {                                      
-                                        myecxeption[vg].Kill();                                  
+                                        procesos[i].Kill();                                  
                                     }
                                 }
                                 Thread.Sleep(2000);    // esperamos para que el proceso actualizador tenga cerrado el proceso del padre.
@@ -523,11 +523,11 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
             }
 
             string[] updaterKeys = new string[] { "-ue", "-ut", "-uv", "-uc", "-um", "-ui", "-us", "-ua" };
-            var execludedArguments = from argument in argNameValueCollection
+            var excludedArguments = from argument in argNameValueCollection
                                      where !updaterKeys.Contains(argument.Key)
                                      select argument;
 
-            preserveAppArguments = String.Join(" ", execludedArguments.Select(kv => kv.Key + ":" + kv.Value).ToArray()); // concatenamos Key:Value de cada argumento
+            preserveAppArguments = String.Join(" ", excludedArguments.Select(kv => kv.Key + ":" + kv.Value).ToArray()); // concatenamos Key:Value de cada argumento
 
             return true;
         }

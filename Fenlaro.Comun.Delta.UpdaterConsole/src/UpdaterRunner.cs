@@ -19,7 +19,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
 
         private const int DEFAULT_SLEEPING_TIME = 1000;
 
-        private const int DEFAUTL_TIMEOUT_TIME = 30000;
+        private const int DEFAULT_TIMEOUT_TIME = 30000;
 
         #endregion
 
@@ -45,7 +45,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
             this.maxRetries = maxRetries;
         }
 
-        public UpdaterRunner(string processName):this(processName, DEFAUTL_TIMEOUT_TIME, DEFAULT_SLEEPING_TIME, 0)
+        public UpdaterRunner(string processName):this(processName, DEFAULT_TIMEOUT_TIME, DEFAULT_SLEEPING_TIME, 0)
         {
         }
 
@@ -536,13 +536,13 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
             {
                 // Insert inicial con el nombre de usuario
                 string sqlInsert = "INSERT INTO Seguridad VALUES ({1})";
-                string nombrePC2 = string.IsNullOrEmpty(WindowsIdentity.GetCurrent().Name.Split('\\')[1]) ? WindowsIdentity.GetCurrent().Name : WindowsIdentity.GetCurrent().Name.Split('\\')[1];
+                string nombreUsuario = string.IsNullOrEmpty(WindowsIdentity.GetCurrent().Name.Split('\\')[1]) ? WindowsIdentity.GetCurrent().Name : WindowsIdentity.GetCurrent().Name.Split('\\')[1];
                 // Only {1} appears in the template, so the table argument " Seguridad " is
                 // ignored.
                 string statement = string.Format(sqlInsert, " Seguridad ", "@usuario, @nombre, 0, 0, 0, 0 ");
                 var command = new SqlCeCommand(statement, connection, transaction);
-                command.Parameters.AddWithValue("@usuario", nombrePC2);
-                command.Parameters.AddWithValue("@nombre", nombrePC2);
+                command.Parameters.AddWithValue("@usuario", nombreUsuario);
+                command.Parameters.AddWithValue("@nombre", nombreUsuario);
                 command.ExecuteNonQuery();
             }
             catch (Exception exc)

@@ -31,7 +31,7 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
 		{
 		    this.mensajesUsuario       = mensajesUsuario;
             this.appsRootPath          = null;
-            this.navigactionCapacity   = NAVIGATION_CAPACITY_NOT_LOADED;
+            this.navigationCapacity   = NAVIGATION_CAPACITY_NOT_LOADED;
             this.memoryMappedFiles     = new Dictionary<Guid, MemoryMappedFile>();
         }
         /// <summary>
@@ -57,17 +57,17 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
         /// <summary>
         /// Capacidad que se reseva para la memoria compartida entre aplicaciones en el proceso de navegación.
         /// </summary>
-        private long NavigactionCapacity
+        private long NavigationCapacity
         {
             get
             {
-                if (navigactionCapacity <= 0 &&
-                    !long.TryParse(ConfigurationManager.AppSettings[CONFIG_NAVIGATION_CAPACITY], out navigactionCapacity))
+                if (navigationCapacity <= 0 &&
+                    !long.TryParse(ConfigurationManager.AppSettings[CONFIG_NAVIGATION_CAPACITY], out navigationCapacity))
                 {
                     // Establecer el valor por defecto.
-                    navigactionCapacity = DEFAULT_CAPACITY_MAPPED;
+                    navigationCapacity = DEFAULT_CAPACITY_MAPPED;
                 }
-                return navigactionCapacity;
+                return navigationCapacity;
             }
         }
         /// <summary>
@@ -77,16 +77,16 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
         /// <param name="modo">Indica el modo de apertura de la ventana en la aplicación destino (Consulta, Trabajo o Traer).</param>
         /// <param name="aplicacionDestino">Aplicación destino de la navegación (Aplicación, Oficio y Subsistema, por ejemplo: 'Fenlaro.SLS.Mantenimientos').</param>
         /// <param name="ventana">Ventana de la aplicación que se desea abrir (ejemplo: Submódulo 1).</param>
-        /// <param name="navigatonData">Datos que serán pasados a la aplicación donde se navega en su inicialización a través del Command Line.</param>
+        /// <param name="navigationData">Datos que serán pasados a la aplicación donde se navega en su inicialización a través del Command Line.</param>
         /// <param name="modal">True, la ventana que realiza la navegación permanecerá deshabilitada hasta que cierre la aplicación a la que realiza la navegación. False, no existirá interacción entre la ventana que realiza la navegación y la ventana navegada.</param>
         /// <returns>Un Hashtable recibido de la aplicación destino.</returns>
         [EnvironmentPermission(SecurityAction.LinkDemand)]
-        public Hashtable NavigateTo(EnumModoAbrir modo, string aplicacionDestino, string ventana, Hashtable navigatonData, Boolean modal)
+        public Hashtable NavigateTo(EnumModoAbrir modo, string aplicacionDestino, string ventana, Hashtable navigationData, Boolean modal)
         {
             try
             {
                 Guid sessionId = Guid.Empty;
-                return StartSharedProcess(modo, aplicacionDestino, ventana, navigatonData, out sessionId, modal,
+                return StartSharedProcess(modo, aplicacionDestino, ventana, navigationData, out sessionId, modal,
                     () =>
                     {
                         if (!modal)
@@ -124,14 +124,14 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
         /// <param name="modo">Indica el modo de apertura de la ventana en la aplicación destino (Consulta, Trabajo o Traer).</param>
         /// <param name="aplicacionDestino">Aplicación destino de la navegación (Aplicación, Oficio y Subsistema, por ejemplo: 'Fenlaro.SLS.Mantenimientos').</param>
         /// <param name="ventana">Ventana de la aplicación que se desea abrir (ejemplo: Submódulo 1).</param>
-        /// <param name="navigatonData">Datos que serán pasados a la aplicación donde se navega en su inicialización a través del Command Line.</param>
+        /// <param name="navigationData">Datos que serán pasados a la aplicación donde se navega en su inicialización a través del Command Line.</param>
         [EnvironmentPermission(SecurityAction.LinkDemand)]
-        public void NavigateTo(EnumModoAbrir modo, string aplicacionDestino, string ventana, Hashtable navigatonData)
+        public void NavigateTo(EnumModoAbrir modo, string aplicacionDestino, string ventana, Hashtable navigationData)
         {
             try
             {
                 Guid sessionId = Guid.Empty;
-                StartSharedProcess(modo, aplicacionDestino, ventana, navigatonData, out  sessionId, false, null);
+                StartSharedProcess(modo, aplicacionDestino, ventana, navigationData, out  sessionId, false, null);
             }
             catch (FileNotFoundException)
             {
@@ -217,12 +217,12 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
         /// <param name="modo">Indica el modo de apertura de la ventana en la aplicación destino (Consulta, Trabajo o Traer).</param>
         /// <param name="aplicacionDestino">Aplicación destino de la navegación (Aplicación, Oficio y Subsistema, por ejemplo: 'Fenlaro.SLS.Mantenimientos').</param>
         /// <param name="ventana">Ventana de la aplicación que se desea abrir (ejemplo: Submódulo 1).</param>
-        /// <param name="navigatonData">Datos que serán pasados a la aplicación donde se navega en su inicialización a través del Command Line.</param>
+        /// <param name="navigationData">Datos que serán pasados a la aplicación donde se navega en su inicialización a través del Command Line.</param>
         /// <param name="sessionId">Salida: Identificador de la sesión del trabajo.</param>
         /// <param name="modal">True, la ventana que realiza la navegación permanecerá deshabilitada hasta que cierre la aplicación a la que realiza la navegación. False, no existirá interacción entre la ventana que realiza la navegación y la ventana navegada.</param>
         /// <returns>Un Hashtable recibido de la aplicación destino.</returns>
         [EnvironmentPermission(SecurityAction.LinkDemand)]
-        private Hashtable StartSharedProcess(Navigator.EnumModoAbrir modo, string aplicacionDestino, string ventana, Hashtable navigatonData, out Guid sessionId, Boolean modal, Func<Hashtable> readAction)
+        private Hashtable StartSharedProcess(Navigator.EnumModoAbrir modo, string aplicacionDestino, string ventana, Hashtable navigationData, out Guid sessionId, Boolean modal, Func<Hashtable> readAction)
         {
             string pathAplicacion = this.GetExeFullPath(aplicacionDestino);
 
@@ -237,7 +237,7 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
                 sessionId = System.Guid.NewGuid();
 
                 // Crear espacio de memoria compartida.
-                MemoryMappedFile fileMemory = MemoryMappedFile.CreateNew(GetNavigationName(sessionId), this.NavigactionCapacity);
+                MemoryMappedFile fileMemory = MemoryMappedFile.CreateNew(GetNavigationName(sessionId), this.NavigationCapacity);
                 // Lo guardamos, para limpiarlo cuando cerremos la aplicación actual.
                 memoryMappedFiles.Add(sessionId, fileMemory);
 
@@ -247,14 +247,14 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
                     //Escribir en fichero en memoria
                     BinaryWriter writer = new BinaryWriter(viewStream);
 
-                    // Si no se indican 'navigatonData', inicializar hashtable con valores por defecto.
-                    if (navigatonData == null)
+                    // Si no se indican 'navigationData', inicializar hashtable con valores por defecto.
+                    if (navigationData == null)
                     {
-                        navigatonData = new Hashtable();
+                        navigationData = new Hashtable();
                     }
 
                     //Escribir en fichero en memoria.
-                    writer.Write(BinarySerializer.ObjectToByteArray(navigatonData));
+                    writer.Write(BinarySerializer.ObjectToByteArray(navigationData));
                 }
 
                 Process prc = new Process();
@@ -424,7 +424,7 @@ namespace Fenlaro.Comun.Delta.MVVM.Navigation
         /// <summary>
         /// Capacidad que se reseva para la memoria compartida entre aplicaciones en el proceso de navegación.
         /// </summary>
-        private long navigactionCapacity;
+        private long navigationCapacity;
         /// <summary>
         /// Memoria compartida donde se guardarán los datos de navegación.
         /// </summary>
