@@ -307,16 +307,16 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                 double dDigitoControl = double.Parse(digitoControl);
                 double dSliceCCC = double.Parse(sliceCCC);
 
-                double division = dSliceCCC % 97;
-                // division2 becomes the largest multiple of 97 not above the slice, so slice minus
-                // division2 is the remainder compared with the control.
-                double division2 = (dSliceCCC - division) / 97;
-                division2 = division2 * 97;
+                double resto = dSliceCCC % 97;
+                // multiplo becomes the largest multiple of 97 not above the slice, so slice minus
+                // multiplo is the remainder compared with the control.
+                double multiplo = (dSliceCCC - resto) / 97;
+                multiplo = multiplo * 97;
 
                 // A zero province or sequence is rejected even when the remainder matches.
                 if (dProvincia == 0) { return false; }
                 else if (dSecuencia == 0) { return false; }
-                else if (!(dSliceCCC - division2 == dDigitoControl)) { return false; }
+                else if (!(dSliceCCC - multiplo == dDigitoControl)) { return false; }
 
                 return true;
 

@@ -257,10 +257,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                         // Remainder modulo 23 written as n - (n / 23) * 23. Example: 12345678 -
                         // 536768 * 23 = 14, giving Z. A negative Numero gives a negative
                         // remainder, hits the default, clears DigitoControl and returns false.
-                        var no = Int32.Parse(this.Numero) / 23;
-                        var rel = no * 23;
+                        var cociente = Int32.Parse(this.Numero) / 23;
+                        var multiplo = cociente * 23;
 
-                        switch (Int32.Parse(this.Numero) - rel)
+                        switch (Int32.Parse(this.Numero) - multiplo)
                         {
                             case 0: { letraDC = "T"; break; }
                             case 1: { letraDC = "R"; break; }
@@ -436,10 +436,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                             {
                                 if (this.Letra == null)
                                 {
-                                    var no = Int32.Parse(this.Numero) / 23;
-                                    var rel = no * 23;
+                                    var cociente = Int32.Parse(this.Numero) / 23;
+                                    var multiplo = cociente * 23;
 
-                                    switch (Int32.Parse(this.Numero) - rel)
+                                    switch (Int32.Parse(this.Numero) - multiplo)
                                     {
                                         case 0: { letraDC = "T"; break; }
                                         case 1: { letraDC = "R"; break; }
@@ -763,8 +763,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                 {
                     digitoControl = 10;
                 }
-                Char[] letra = new Char[] { 'A', 'B', 'C', 'D', 'E', 'F', 'G', 'H', 'I', 'J' };
-                sLetraDC = letra[digitoControl - 1].ToString();
+                Char[] letrasControl = new Char[] { 'A', 'B', 'C', 'D', 'E', 'F', 'G', 'H', 'I', 'J' };
+                sLetraDC = letrasControl[digitoControl - 1].ToString();
             }
             resultado = true;
             return resultado;

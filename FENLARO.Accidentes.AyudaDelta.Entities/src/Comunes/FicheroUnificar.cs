@@ -194,12 +194,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
         /// </summary>
         public string ValidarEntidad()
         {
-            string Error = string.Empty;
+            string mensajeError = string.Empty;
 
             if (!this.IsValid)
-                Error = this.Error;
+                mensajeError = this.Error;
 
-            return Error;
+            return mensajeError;
         }
 
         #endregion

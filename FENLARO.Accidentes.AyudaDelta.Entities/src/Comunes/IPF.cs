@@ -582,30 +582,30 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
         /// <returns></returns>
         public static string[] FormatearIPF(int? tipoIpf, string clave)
         {
-            string letra = string.Empty;
+            string letraInicial = string.Empty;
             string numero = string.Empty;
-            string letra2 = string.Empty;
+            string letraFinal = string.Empty;
 
             switch (tipoIpf)
             {
                 case (int)Enumeraciones.TipoIPF.NIF:
-                    letra = null;
+                    letraInicial = null;
                     numero = clave.Substring((clave.Length - 9), 8).TrimStart(new char[] { '0' });
-                    letra2 = clave.Substring(clave.Length - 1, 1);
+                    letraFinal = clave.Substring(clave.Length - 1, 1);
                     break;
                 case (int)Enumeraciones.TipoIPF.NIE:
-                    letra = clave.Substring((clave.Length - 9), 1);
+                    letraInicial = clave.Substring((clave.Length - 9), 1);
                     numero = clave.Substring((clave.Length - 8), 7).TrimStart(new char[] { '0' });
-                    letra2 = clave.Substring(clave.Length - 1, 1);
+                    letraFinal = clave.Substring(clave.Length - 1, 1);
                     break;
                 case (int)Enumeraciones.TipoIPF.PAS:
-                    letra = null;
+                    letraInicial = null;
                     numero = clave;
-                    letra2 = null;
+                    letraFinal = null;
                     break;
             }
 
-            return new[] { letra, numero, letra2 };
+            return new[] { letraInicial, numero, letraFinal };
         }
         #endregion
 

@@ -297,24 +297,24 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Parametros
         /// </summary>
         public static ParametrosDetail Clonar(ParametrosDetail parametro)
         {
-            ParametrosDetail parametro_no_ref = new ParametrosDetail();
-            parametro_no_ref.Autoactualizacion = parametro.Autoactualizacion;
+            ParametrosDetail copia = new ParametrosDetail();
+            copia.Autoactualizacion = parametro.Autoactualizacion;
             // The CIF documents are assigned by reference, so the copy shares them with the
             // source. Only Mutua gets a new object.
-            parametro_no_ref.DocuEmpresaCAT365 = parametro.DocuEmpresaCAT365;
-            parametro_no_ref.DocuMutuaCAT365 = parametro.DocuMutuaCAT365;
-            parametro_no_ref.DocuPersonaCAT365 = parametro.DocuPersonaCAT365;
-            parametro_no_ref.TipoEmpresaCAT365 = parametro.TipoEmpresaCAT365;
-            parametro_no_ref.TipoMutuaCAT365 = parametro.TipoMutuaCAT365;
-            parametro_no_ref.TipoPersonaCAT365 = parametro.TipoPersonaCAT365;
-            parametro_no_ref.LimiteMensual = parametro.LimiteMensual;
+            copia.DocuEmpresaCAT365 = parametro.DocuEmpresaCAT365;
+            copia.DocuMutuaCAT365 = parametro.DocuMutuaCAT365;
+            copia.DocuPersonaCAT365 = parametro.DocuPersonaCAT365;
+            copia.TipoEmpresaCAT365 = parametro.TipoEmpresaCAT365;
+            copia.TipoMutuaCAT365 = parametro.TipoMutuaCAT365;
+            copia.TipoPersonaCAT365 = parametro.TipoPersonaCAT365;
+            copia.LimiteMensual = parametro.LimiteMensual;
             // If the source's Mutua is null, the copy keeps the MUTUAS-typed default from its
             // constructor instead of becoming null.
             if (parametro.Mutua != null)
             {
                 // Tipo is copied explicitly, so the copy keeps the source's type and not the
                 // default.
-                parametro_no_ref.Mutua = new CodigoDescripcionDetail()
+                copia.Mutua = new CodigoDescripcionDetail()
                 {
                     Codigo = parametro.Mutua.Codigo,
                     Descripcion = parametro.Mutua.Descripcion,
@@ -322,13 +322,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Parametros
                     CerosIzq = parametro.Mutua.CerosIzq
                 };
             }   
-            parametro_no_ref.TipoPresentacion = parametro.TipoPresentacion;
-            parametro_no_ref.TipoRepresentacion = parametro.TipoRepresentacion;
-            parametro_no_ref.UsuarioModificacion = parametro.UsuarioModificacion;
-            parametro_no_ref.FechaModificacion = parametro.FechaModificacion;
+            copia.TipoPresentacion = parametro.TipoPresentacion;
+            copia.TipoRepresentacion = parametro.TipoRepresentacion;
+            copia.UsuarioModificacion = parametro.UsuarioModificacion;
+            copia.FechaModificacion = parametro.FechaModificacion;
             // Set last, after every setter has run, so the fresh copy reports no pending changes.
-            parametro_no_ref.EstadoLogico = EstadoLogico.Inalterado;
-            return parametro_no_ref;
+            copia.EstadoLogico = EstadoLogico.Inalterado;
+            return copia;
 
         }
 

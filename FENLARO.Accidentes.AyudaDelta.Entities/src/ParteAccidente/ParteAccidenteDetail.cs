@@ -174,36 +174,36 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente
         /// <summary>
         /// Devuelve una copia del detalle del parte de accidente
         /// </summary>
-        /// <param name="pedido">Parte de accidente a copiar</param>
+        /// <param name="parte">Parte de accidente a copiar</param>
         /// <returns>Nuevo detalle con los datos copiados</returns>
-        public static ParteAccidenteDetail Clonar(ParteAccidenteDetail pedido)
+        public static ParteAccidenteDetail Clonar(ParteAccidenteDetail parte)
         {
             // The copy starts from constructor defaults, and each section is copied through its
-            // own type's Clonar. pedido must not be null.
-            ParteAccidenteDetail PedidoClonar = new ParteAccidenteDetail();
-            PedidoClonar.DatosAccidente = Comunes.Accidente.Clonar(pedido.DatosAccidente);
-            PedidoClonar.DatosAsistenciales = Comunes.Asistenciales.Clonar(pedido.DatosAsistenciales);
-            PedidoClonar.DatosCabecera = Comunes.Cabecera.Clonar(pedido.DatosCabecera);
-            PedidoClonar.DatosTrabajador = Comunes.Trabajador.Clonar(pedido.DatosTrabajador);            
-            PedidoClonar.DatosEconomicos = Comunes.Economicos.Clonar(pedido.DatosEconomicos);
-            PedidoClonar.DatosFirma = Comunes.Firma.Clonar(pedido.DatosFirma);
-            PedidoClonar.DatosEmpresa = Empresas.EmpresaDetail.Clonar(pedido.DatosEmpresa);
-            PedidoClonar.DatosLugar = Comunes.LugarCentro.Clonar(pedido.DatosLugar);
+            // own type's Clonar. parte must not be null.
+            ParteAccidenteDetail copia = new ParteAccidenteDetail();
+            copia.DatosAccidente = Comunes.Accidente.Clonar(parte.DatosAccidente);
+            copia.DatosAsistenciales = Comunes.Asistenciales.Clonar(parte.DatosAsistenciales);
+            copia.DatosCabecera = Comunes.Cabecera.Clonar(parte.DatosCabecera);
+            copia.DatosTrabajador = Comunes.Trabajador.Clonar(parte.DatosTrabajador);            
+            copia.DatosEconomicos = Comunes.Economicos.Clonar(parte.DatosEconomicos);
+            copia.DatosFirma = Comunes.Firma.Clonar(parte.DatosFirma);
+            copia.DatosEmpresa = Empresas.EmpresaDetail.Clonar(parte.DatosEmpresa);
+            copia.DatosLugar = Comunes.LugarCentro.Clonar(parte.DatosLugar);
             // Only CodParte and the Ipf type and key are copied. The key's Ccc, dates and ActeReca
             // are not, and neither are Impreso, Estado, Nombre, Ccc, FechaAccidente, Mutua, the
             // remesa fields or the three flags. With a null ClaveAccidente, the copy keeps the
             // empty key from its constructor.
-            if(pedido.ClaveAccidente != null)
+            if(parte.ClaveAccidente != null)
             {
                 // A fresh key is built so the copy never shares a key instance with the source.
-                PedidoClonar.ClaveAccidente = new ParteAccidenteKey();
-                PedidoClonar.ClaveAccidente.CodParte = pedido.ClaveAccidente.CodParte;
+                copia.ClaveAccidente = new ParteAccidenteKey();
+                copia.ClaveAccidente.CodParte = parte.ClaveAccidente.CodParte;
                 // This relies on the new key's constructor having created Ipf. The source's Ipf
                 // must be non-null.
-                PedidoClonar.ClaveAccidente.Ipf.TipoIPF = pedido.ClaveAccidente.Ipf.TipoIPF;
-                PedidoClonar.ClaveAccidente.Ipf.ClaveIPF = pedido.ClaveAccidente.Ipf.ClaveIPF;
+                copia.ClaveAccidente.Ipf.TipoIPF = parte.ClaveAccidente.Ipf.TipoIPF;
+                copia.ClaveAccidente.Ipf.ClaveIPF = parte.ClaveAccidente.Ipf.ClaveIPF;
             }
-            return PedidoClonar;
+            return copia;
         }
     }
 

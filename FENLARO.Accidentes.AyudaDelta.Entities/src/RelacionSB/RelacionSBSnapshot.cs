@@ -337,13 +337,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB
         /// </summary>
         public static RelacionSBSnapshot Clonar(RelacionSBSnapshot detalle)
         {
-            RelacionSBSnapshot PedidoClonar = new RelacionSBSnapshot();
+            RelacionSBSnapshot copia = new RelacionSBSnapshot();
             // The copy starts with Anio null, so this raises change and validation notifications
             // only when detalle.Anio has a value.
-            PedidoClonar.Anio = detalle.Anio;
+            copia.Anio = detalle.Anio;
            
 
-            return PedidoClonar;
+            return copia;
         }
 
         #endregion
