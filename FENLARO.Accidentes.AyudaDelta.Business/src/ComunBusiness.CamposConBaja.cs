@@ -238,11 +238,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             campos.Add("medicoAsistencial", detalle.DatosAsistenciales != null && !string.IsNullOrEmpty(detalle.DatosAsistenciales.NombreMedico) ? detalle.DatosAsistenciales.NombreMedico.ToString() : string.Empty);
             campos.Add("domicilioAsistencial", detalle.DatosAsistenciales != null && !string.IsNullOrEmpty(detalle.DatosAsistenciales.DomicilioMedico) ? detalle.DatosAsistenciales.DomicilioMedico.ToString() : string.Empty);
             campos.Add("tlfAsistencial", detalle.DatosAsistenciales != null && !string.IsNullOrEmpty(detalle.DatosAsistenciales.TlfMedico) ? detalle.DatosAsistenciales.TlfMedico.ToString() : string.Empty);
-            string resurTipoAsistenciaDes = "";
+            string tipoAsistenciaDes = "";
             if (detalle.DatosAsistenciales != null && !string.IsNullOrWhiteSpace(detalle.DatosAsistenciales.TipoAsistencia))
-                resurTipoAsistenciaDes = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.DecodeEnumTipoAsistenciaDes(
+                tipoAsistenciaDes = FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.DecodeEnumTipoAsistenciaDes(
                     FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.EnumMapper.CodeEnumTipoAsistencia(detalle.DatosAsistenciales.TipoAsistencia));
-            campos.Add("asistenciaAsistencial", resurTipoAsistenciaDes);
+            campos.Add("asistenciaAsistencial", tipoAsistenciaDes);
             campos.Add("hospitalizadoAsistencial", detalle.DatosAsistenciales == null || !detalle.DatosAsistenciales.Hospitalizado.HasValue ? "" : detalle.DatosAsistenciales.Hospitalizado.Value ? "Sí" : "No");
             // "{0:0.00}" always prints two decimals and uses the current culture's decimal
             // separator: 1234.5 prints "1234,50" under a Spanish culture and "1234.50" under the

@@ -152,7 +152,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             new Aspose.Words.License().SetLicense("Aspose.Total.lic");
             Document documento = null;
             int i = 0;
-            int j = 0;
+            int longitud = 0;
 
             try
             {
@@ -220,10 +220,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                 // The whole stream is copied into a byte array of the same length after rewinding
                 // to the start.
-                j = (int)ms.Length;
-                result = new byte[j];
+                longitud = (int)ms.Length;
+                result = new byte[longitud];
                 ms.Seek(0, SeekOrigin.Begin);
-                ms.Read(result, 0, j);                   
+                ms.Read(result, 0, longitud);                   
 
                 fileDataContract.FileData = result;
 

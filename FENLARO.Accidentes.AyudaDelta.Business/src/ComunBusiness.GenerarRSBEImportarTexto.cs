@@ -52,7 +52,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     result.Append(Environment.NewLine);
                 }
 
-                foreach (RelacionSBDetail R in lstRelaciones)
+                foreach (RelacionSBDetail relacion in lstRelaciones)
                 {
                     if (lstRelaciones[0].FormatoRemesa == "2")
                     {
@@ -76,58 +76,58 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     // an unbatched file be read back.
                     result.Append("000000000000\t");
                     // The month is padded to two digits, so 3 becomes "03".
-                    result.Append(R.Mes.ToString().PadLeft(2, '0') + "\t");
-                    result.Append(R.Anio.ToString() + "\t");
+                    result.Append(relacion.Mes.ToString().PadLeft(2, '0') + "\t");
+                    result.Append(relacion.Anio.ToString() + "\t");
                     // The mutual code is written with an "M" suffix, for example 123 becomes
                     // "123M".
-                    result.Append(R.Mutua != null ? R.Mutua.Codigo.ToString().Trim() + "M\t" : "\t");
-                    result.Append(!string.IsNullOrEmpty(R.RazonSocial) ? R.RazonSocial.ToString().Trim() + "\t" : "\t");
-                    result.Append(R.CIFEmpresa != null ? R.CIFEmpresa.ToStringSinGuiones().Trim() + "\t" : "\t");
+                    result.Append(relacion.Mutua != null ? relacion.Mutua.Codigo.ToString().Trim() + "M\t" : "\t");
+                    result.Append(!string.IsNullOrEmpty(relacion.RazonSocial) ? relacion.RazonSocial.ToString().Trim() + "\t" : "\t");
+                    result.Append(relacion.CIFEmpresa != null ? relacion.CIFEmpresa.ToStringSinGuiones().Trim() + "\t" : "\t");
                     // The CCC is written only when it has a sequence; otherwise the field is empty
                     // but its tab is kept.
-                    result.Append((R.CccCentro != null && R.CccCentro.Secuencia.HasValue ? R.CccCentro.ToStringSinBarras() : string.Empty) + "\t");
+                    result.Append((relacion.CccCentro != null && relacion.CccCentro.Secuencia.HasValue ? relacion.CccCentro.ToStringSinBarras() : string.Empty) + "\t");
                     // Unlike CccCentro, NaffCentro is dereferenced without a null check, so this
                     // line requires that NaffCentro is never null.
-                    result.Append((R.NaffCentro.Secuencia.HasValue && !string.IsNullOrWhiteSpace(R.NaffCentro.Secuencia.ToString()) ? R.NaffCentro.ToStringSinBarras() : string.Empty) + "\t");
-                    result.Append(R.ProvinciaCentro != null ? R.ProvinciaCentro.Codigo.ToString().Trim() + "\t" : "\t");
-                    result.Append(R.MunicipioCentro != null ? R.MunicipioCentro.Codigo.ToString().Trim() + "\t" : "\t");
-                    result.Append(R.DesCNAE != null ? R.DesCNAE.ToString().Trim() + "\t" : "\t");
-                    result.Append(R.CodigoCNAE != null ? R.CodigoCNAE.Codigo.ToString().Trim() + "\t" : "\t");
+                    result.Append((relacion.NaffCentro.Secuencia.HasValue && !string.IsNullOrWhiteSpace(relacion.NaffCentro.Secuencia.ToString()) ? relacion.NaffCentro.ToStringSinBarras() : string.Empty) + "\t");
+                    result.Append(relacion.ProvinciaCentro != null ? relacion.ProvinciaCentro.Codigo.ToString().Trim() + "\t" : "\t");
+                    result.Append(relacion.MunicipioCentro != null ? relacion.MunicipioCentro.Codigo.ToString().Trim() + "\t" : "\t");
+                    result.Append(relacion.DesCNAE != null ? relacion.DesCNAE.ToString().Trim() + "\t" : "\t");
+                    result.Append(relacion.CodigoCNAE != null ? relacion.CodigoCNAE.Codigo.ToString().Trim() + "\t" : "\t");
                     // A missing workforce count is written as 0 and is also stored back on the
                     // relation, so the caller's object changes.
-                    if (!R.Plantilla.HasValue)
+                    if (!relacion.Plantilla.HasValue)
                     {
-                        R.Plantilla = 0;
+                        relacion.Plantilla = 0;
                         result.Append("0\t");
                         result.Append(Environment.NewLine);
                     }
                     else
                     {
-                        result.Append(R.Plantilla.HasValue ? R.Plantilla.ToString().Trim() + "\t" : "\t");
+                        result.Append(relacion.Plantilla.HasValue ? relacion.Plantilla.ToString().Trim() + "\t" : "\t");
                         result.Append(Environment.NewLine);
                     }
 
-                    foreach (TrabajadorSB ob in R.Accidentados)
+                    foreach (TrabajadorSB trabajador in relacion.Accidentados)
                     {
 
                         if (lstRelaciones[0].FormatoRemesa == "2")
                         {
                             result.Append("[ACC]\t");
                         }
-                        result.Append(!string.IsNullOrEmpty(ob.NombreCompleto) ? ob.NombreCompleto.ToString().Trim() + "\t" : "\t");
-                        result.Append(!string.IsNullOrEmpty(ob.Sexo) ? ob.Sexo.ToString().Trim() + "\t" : "\t");
-                        result.Append(ob.Naff != null ? ob.Naff.ToStringSinBarras().Trim() + "\t" : "\t");
+                        result.Append(!string.IsNullOrEmpty(trabajador.NombreCompleto) ? trabajador.NombreCompleto.ToString().Trim() + "\t" : "\t");
+                        result.Append(!string.IsNullOrEmpty(trabajador.Sexo) ? trabajador.Sexo.ToString().Trim() + "\t" : "\t");
+                        result.Append(trabajador.Naff != null ? trabajador.Naff.ToStringSinBarras().Trim() + "\t" : "\t");
                         // IPF type and key are joined with no separator between them.
-                        result.Append(ob.IPF != null ? ob.IPF.TipoIPF.ToString().Trim() + ob.IPF.ClaveIPF.ToString().Trim() + "\t" : "\t");
-                        result.Append(ob.Contrato != null ? ob.Contrato.ToString().Trim() + "\t" : "\t");
+                        result.Append(trabajador.IPF != null ? trabajador.IPF.TipoIPF.ToString().Trim() + trabajador.IPF.ClaveIPF.ToString().Trim() + "\t" : "\t");
+                        result.Append(trabajador.Contrato != null ? trabajador.Contrato.ToString().Trim() + "\t" : "\t");
                         // The accident date is written as ddMMyyyy; a missing date leaves the
                         // field empty.
-                        result.Append(!ob.FechaAccidente.HasValue ? "\t" : ob.FechaAccidente.Value.Day.ToString().PadLeft(2, '0') +
-                                                  ob.FechaAccidente.Value.Month.ToString().PadLeft(2, '0') +
-                                                  ob.FechaAccidente.Value.Year.ToString() + "\t");
-                        result.Append(ob.FormaLesion != null ? ob.FormaLesion.Codigo.ToString().Trim() + "\t" : "\t");
-                        result.Append(ob.ParteCuerpo != null ? ob.ParteCuerpo.Codigo.ToString().Trim() + "\t" : "\t");
-                        result.Append(ob.Lesion != null ? ob.Lesion.Codigo.ToString().Trim() + "\t" : "\t");
+                        result.Append(!trabajador.FechaAccidente.HasValue ? "\t" : trabajador.FechaAccidente.Value.Day.ToString().PadLeft(2, '0') +
+                                                  trabajador.FechaAccidente.Value.Month.ToString().PadLeft(2, '0') +
+                                                  trabajador.FechaAccidente.Value.Year.ToString() + "\t");
+                        result.Append(trabajador.FormaLesion != null ? trabajador.FormaLesion.Codigo.ToString().Trim() + "\t" : "\t");
+                        result.Append(trabajador.ParteCuerpo != null ? trabajador.ParteCuerpo.Codigo.ToString().Trim() + "\t" : "\t");
+                        result.Append(trabajador.Lesion != null ? trabajador.Lesion.Codigo.ToString().Trim() + "\t" : "\t");
 
                         result.Append(Environment.NewLine);
 
@@ -136,9 +136,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     {
                         result.Append("[PIE]\t");
                     }
-                    result.Append(!string.IsNullOrEmpty(R.NombreCompleto) ? R.NombreCompleto.ToString().Trim() + "\t" : "\t");
-                    result.Append(!string.IsNullOrEmpty(R.EnCalidad) ? R.EnCalidad.ToString().Trim() + "\t" : "\t");
-                    result.Append(!string.IsNullOrEmpty(R.LugarExpedicion) ? R.LugarExpedicion.ToString().Trim() + "\t" : "\t");
+                    result.Append(!string.IsNullOrEmpty(relacion.NombreCompleto) ? relacion.NombreCompleto.ToString().Trim() + "\t" : "\t");
+                    result.Append(!string.IsNullOrEmpty(relacion.EnCalidad) ? relacion.EnCalidad.ToString().Trim() + "\t" : "\t");
+                    result.Append(!string.IsNullOrEmpty(relacion.LugarExpedicion) ? relacion.LugarExpedicion.ToString().Trim() + "\t" : "\t");
                     // Five trailing empty fields keep the signature line at its fixed column count,
                     // and the batch layout adds a sixth after its [PIE] tag. Without the tag the
                     // importer spots a signature line by having exactly 9 tab-split fields.
@@ -192,8 +192,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 bool okAccidente = false;
                 string line;
                 string Codigo = string.Empty;
-                string expreXML = "^[0-9]+$";
-                BindingList<ParteAccidenteDetail> _datosErroneoTramite = new BindingList<ParteAccidenteDetail>();
+                string patronSoloDigitos = "^[0-9]+$";
+                BindingList<ParteAccidenteDetail> partesAImportar = new BindingList<ParteAccidenteDetail>();
                 using (StreamReader reader = new StreamReader(new MemoryStream(detalle.Contract.FileData), Encoding.Default))
                 {
                     while ((line = reader.ReadLine()) != null)
@@ -246,10 +246,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                             // A line is a record if its first 12 characters are all digits
                             // (unbatched) or it starts with [PAT] (batched).
-                            if (Regex.IsMatch(Codigo, expreXML) || line.StartsWith("[PAT]"))
+                            if (Regex.IsMatch(Codigo, patronSoloDigitos) || line.StartsWith("[PAT]"))
                             {
-                                ParteAccidenteDetail t = DescomponerLinea(line, esRemesa);
-                                if (t == null || !okAccidente)
+                                ParteAccidenteDetail parteLeido = DescomponerLinea(line, esRemesa);
+                                if (parteLeido == null || !okAccidente)
                                 {
                                     result.NumeroFicherosErroneos += 1;
                                 }
@@ -258,17 +258,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                     // Only the key fields and the company identifiers are copied
                                     // for validation. A missing FechaAccidente or FechaBaja throws
                                     // here and is counted as erroneous by the inner catch.
-                                    ParteAccidenteDetail p = new ParteAccidenteDetail()
+                                    ParteAccidenteDetail parteClave = new ParteAccidenteDetail()
                                     {
                                         ClaveAccidente = new ParteAccidenteKey()
                                         {
-                                            FechaAccidente = t.DatosAccidente.FechaAccidente.Value,
-                                            FechaBaja = t.DatosAccidente.FechaBaja.Value,
-                                            ActeReca = t.DatosCabecera.Tipo,
+                                            FechaAccidente = parteLeido.DatosAccidente.FechaAccidente.Value,
+                                            FechaBaja = parteLeido.DatosAccidente.FechaBaja.Value,
+                                            ActeReca = parteLeido.DatosCabecera.Tipo,
                                             Ipf = new Entities.Comunes.IPF()
                                             {
-                                                TipoIPF = t.DatosTrabajador.IPF.TipoIPF,
-                                                ClaveIPF = t.DatosTrabajador.IPF.ClaveIPF
+                                                TipoIPF = parteLeido.DatosTrabajador.IPF.TipoIPF,
+                                                ClaveIPF = parteLeido.DatosTrabajador.IPF.ClaveIPF
                                             }
                                         },
 
@@ -276,30 +276,30 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                         {
                                             Ccc = new CCC()
                                             {
-                                                Provincia = t.DatosEmpresa.Ccc != null ? t.DatosEmpresa.Ccc.Provincia : (int?)null,
-                                                Secuencia = t.DatosEmpresa.Ccc != null ? t.DatosEmpresa.Ccc.Secuencia : (int?)null,
-                                                Control = t.DatosEmpresa.Ccc != null ? t.DatosEmpresa.Ccc.Control : (int?)null
+                                                Provincia = parteLeido.DatosEmpresa.Ccc != null ? parteLeido.DatosEmpresa.Ccc.Provincia : (int?)null,
+                                                Secuencia = parteLeido.DatosEmpresa.Ccc != null ? parteLeido.DatosEmpresa.Ccc.Secuencia : (int?)null,
+                                                Control = parteLeido.DatosEmpresa.Ccc != null ? parteLeido.DatosEmpresa.Ccc.Control : (int?)null
                                             },
                                             Cif = new CIF()
                                             {
-                                                Letra = t.DatosEmpresa.Cif != null ? t.DatosEmpresa.Cif.Letra : (char?)null,
-                                                DigitoControl = t.DatosEmpresa.Cif != null ? t.DatosEmpresa.Cif.DigitoControl : (char?)null,
-                                                Numero = t.DatosEmpresa.Cif != null && !string.IsNullOrEmpty(t.DatosEmpresa.Cif.Numero) ? t.DatosEmpresa.Cif.Numero : ""
+                                                Letra = parteLeido.DatosEmpresa.Cif != null ? parteLeido.DatosEmpresa.Cif.Letra : (char?)null,
+                                                DigitoControl = parteLeido.DatosEmpresa.Cif != null ? parteLeido.DatosEmpresa.Cif.DigitoControl : (char?)null,
+                                                Numero = parteLeido.DatosEmpresa.Cif != null && !string.IsNullOrEmpty(parteLeido.DatosEmpresa.Cif.Numero) ? parteLeido.DatosEmpresa.Cif.Numero : ""
                                             }
                                         },
                                         DatosTrabajador = new Trabajador(){
-                                             Situacion = t.DatosTrabajador.Situacion
+                                             Situacion = parteLeido.DatosTrabajador.Situacion
                                         }
                                     };
 
                                     //Validaciones se guardan por separado los partes que ya están tramitados y los que no.
-                                    ResponseBase vResponse = parteBusiness.ValidarParte(p);
+                                    ResponseBase vResponse = parteBusiness.ValidarParte(parteClave);
 
                                     // Records that fail validation are kept to return to the
                                     // caller; records that pass are only counted as ignored.
                                     if (!vResponse.ValidationResults.IsValidResponse)
                                     {
-                                        _datosErroneoTramite.Add(t);
+                                        partesAImportar.Add(parteLeido);
                                     }
                                     else
                                     {
@@ -325,9 +325,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     }
 
                 }
-                if (_datosErroneoTramite.Count > 0)
+                if (partesAImportar.Count > 0)
                 {
-                    result.ListaPartes = _datosErroneoTramite;
+                    result.ListaPartes = partesAImportar;
                 }
                 return result;
             }
@@ -359,12 +359,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             FicheroResponse result = new FicheroResponse();
             try
             {
-                BindingList<RelacionSBDetail> _datosErroneoTramite = new BindingList<RelacionSBDetail>();
+                BindingList<RelacionSBDetail> relacionesAImportar = new BindingList<RelacionSBDetail>();
                 int lineaActual = 0;
                 bool esRemesa = false;
                 string line;
                 string Codigo = string.Empty;
-                string expreXML = "^[0-9]+$";
+                string patronSoloDigitos = "^[0-9]+$";
                 bool incorrectFile = false;
                 RelacionSBDetail datSB = new RelacionSBDetail();
                 TrabajadorSB accid = new TrabajadorSB();
@@ -381,7 +381,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             if (incorrectFile && !string.IsNullOrEmpty(line) && line.Length >= 12)
                             {
                                 Codigo = line.Substring(0, 12);
-                                if (Regex.IsMatch(Codigo, expreXML) || line.StartsWith("[CAB]"))
+                                if (Regex.IsMatch(Codigo, patronSoloDigitos) || line.StartsWith("[CAB]"))
                                 {
                                     incorrectFile = false;
                                 }
@@ -415,7 +415,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                 Codigo = line.Substring(0, 12);
                             }
 
-                            if (Regex.IsMatch(Codigo, expreXML) || line.StartsWith("[CAB]"))
+                            if (Regex.IsMatch(Codigo, patronSoloDigitos) || line.StartsWith("[CAB]"))
                             {
                                 // A new header replaces datSB, so any relation that never reached
                                 // its signature line is dropped without being validated.
@@ -482,7 +482,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                                     if (!vResponse.ValidationResults.IsValidResponse)
                                     {
-                                        _datosErroneoTramite.Add(datSB);
+                                        relacionesAImportar.Add(datSB);
                                     }
                                     else if (vResponse.RelacionSBKey != null && vResponse.RelacionSBKey.CodParteSB > 0)
                                     {
@@ -511,9 +511,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     }
 
                 }
-                if (_datosErroneoTramite.Count > 0)
+                if (relacionesAImportar.Count > 0)
                 {
-                    result.ListaRelaciones = _datosErroneoTramite;
+                    result.ListaRelaciones = relacionesAImportar;
                 }
                 return result;
             }

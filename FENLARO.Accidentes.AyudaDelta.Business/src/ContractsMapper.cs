@@ -38,9 +38,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             // Caps the list at 301 rows, taken in the rows' own order; with 500 rows only the
             // first 301 are mapped and the rest are dropped without notice. An empty source gives
             // an empty list.
-            var columns = 301;
+            var maxFilas = 301;
             return new BindingList<T>(
-                rows.Take(columns)
+                rows.Take(maxFilas)
                     .Select(row => map(row))
                     .ToList());        
         }

@@ -215,19 +215,19 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // Three states are passed on. An empty situation gives null, situation "1" or "2"
                 // gives true, and any other value gives false. For example, situation "3" gives
                 // false.
-                Nullable<Boolean> entNulaYesApref;
+                Nullable<Boolean> filtrarPorNif;
                 if (String.IsNullOrEmpty(detalle.DatosTrabajador.Situacion))
-                    entNulaYesApref = null;
+                    filtrarPorNif = null;
                 else if (detalle.DatosTrabajador.Situacion == "1" || detalle.DatosTrabajador.Situacion == "2")
-                    entNulaYesApref = true;
+                    filtrarPorNif = true;
                 else
-                    entNulaYesApref = false;
+                    filtrarPorNif = false;
 
                 // The CCC is sent without slashes only when it has a sequence part, and an empty
                 // string is sent otherwise. DatosEmpresa.Cif and ClaveAccidente.Ipf are
                 // dereferenced without a null check, so both must be set before calling.
-                DataRow dr = this.parteAccidenteData.ObtenerDatosCabecera(detalle.ClaveAccidente.Ipf.TipoIPF.ToString(), detalle.ClaveAccidente.Ipf.ClaveIPF, detalle.ClaveAccidente.FechaAccidente, detalle.ClaveAccidente.FechaBaja, detalle.ClaveAccidente.ActeReca, detalle.ClaveAccidente.CodParte, entNulaYesApref, detalle.DatosEmpresa.Ccc != null && detalle.DatosEmpresa.Ccc.Secuencia != null ? detalle.DatosEmpresa.Ccc.ToStringSinBarras() : "", detalle.DatosEmpresa.Cif.ToStringSinGuiones());
-                if (dr != null && !entNulaYesApref.HasValue)
+                DataRow dr = this.parteAccidenteData.ObtenerDatosCabecera(detalle.ClaveAccidente.Ipf.TipoIPF.ToString(), detalle.ClaveAccidente.Ipf.ClaveIPF, detalle.ClaveAccidente.FechaAccidente, detalle.ClaveAccidente.FechaBaja, detalle.ClaveAccidente.ActeReca, detalle.ClaveAccidente.CodParte, filtrarPorNif, detalle.DatosEmpresa.Ccc != null && detalle.DatosEmpresa.Ccc.Secuencia != null ? detalle.DatosEmpresa.Ccc.ToStringSinBarras() : "", detalle.DatosEmpresa.Cif.ToStringSinGuiones());
+                if (dr != null && !filtrarPorNif.HasValue)
                     parteValidadoResponse.ValidationResults.IsValidResponse = true;
                 else
                     parteValidadoResponse.ValidationResults.IsValidResponse = (dr != null);

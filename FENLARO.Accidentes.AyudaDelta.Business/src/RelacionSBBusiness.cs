@@ -29,7 +29,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
         /// Relative path, resolved against the process's current working directory rather than the
         /// assembly location, so it depends on where the application is started from.
         /// </summary>
-        public const string RUTA_FICHERO_CON_BAJA = "../../../Presentation/Resources/Documentos/SinBaja.docx";
+        public const string RUTA_FICHERO_SIN_BAJA = "../../../Presentation/Resources/Documentos/SinBaja.docx";
 
 
         private IRelacionSBData relacionSBData;
@@ -410,19 +410,19 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                     // Alta de trabajadores al parte de SB
 
-                    foreach (TrabajadorSB Trabajadores in key.Accidentados)
+                    foreach (TrabajadorSB trabajador in key.Accidentados)
                     {
                         // A worker counts as already present when the report, IPF type, IPF key
                         // and accident date all match. Such workers are not added again.
-                        DataRow drSB = relacionSBData.ObtenerDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, Trabajadores.IPF.TipoIPF.ToString(), Trabajadores.IPF.ClaveIPF, Trabajadores.FechaAccidente);
+                        DataRow drSB = relacionSBData.ObtenerDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, trabajador.IPF.TipoIPF.ToString(), trabajador.IPF.ClaveIPF, trabajador.FechaAccidente);
                         // The last worker code is read again on every pass, so each insert sees
                         // the previous one. For example, last code 3 gives new workers 4, then 5.
                         codTrabSB = relacionSBData.ObtenerUltimoCodTrabajadorSB(detail.ClaveRelacion.CodParteSB);
 
                         if (drSB == null)
                         {
-                            Trabajadores.CodTrabSB = ++codTrabSB;
-                            relacionSBData.CrearDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, Trabajadores.CodTrabSB, Trabajadores.NombreCompleto.ToString(), Trabajadores.Naff.ToStringSinBarras(), Trabajadores.IPF.TipoIPF.ToString(), Trabajadores.IPF.ClaveIPF, Trabajadores.Sexo, Trabajadores.Contrato, Trabajadores.FechaAccidente, Trabajadores.FormaLesion.Codigo.ToString(), Trabajadores.ParteCuerpo.Codigo.ToString(), Trabajadores.Lesion.Codigo.ToString());
+                            trabajador.CodTrabSB = ++codTrabSB;
+                            relacionSBData.CrearDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, trabajador.CodTrabSB, trabajador.NombreCompleto.ToString(), trabajador.Naff.ToStringSinBarras(), trabajador.IPF.TipoIPF.ToString(), trabajador.IPF.ClaveIPF, trabajador.Sexo, trabajador.Contrato, trabajador.FechaAccidente, trabajador.FormaLesion.Codigo.ToString(), trabajador.ParteCuerpo.Codigo.ToString(), trabajador.Lesion.Codigo.ToString());
                             // This method opens no transaction of its own. Each insert runs in
                             // whatever transaction the facade already has, or none.
                             TrabSBcreado = true;
@@ -515,13 +515,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
 
                 //Guardar los trabajadores
-                foreach (TrabajadorSB i in detail.Accidentados)
+                foreach (TrabajadorSB trabajador in detail.Accidentados)
                 {
                     // Worker codes are numbered per report. The last code is read again before
                     // each insert, so the first worker of a new report gets last + 1.
                     codTrab = relacionSBData.ObtenerUltimoCodTrabajadorSB(detail.ClaveRelacion.CodParteSB);
-                    i.CodTrabSB = codTrab.Value + 1;
-                    relacionSBData.CrearDatosTrabajadorSB((long)detail.ClaveRelacion.CodParteSB, i.CodTrabSB, i.NombreCompleto.ToString(), i.Naff.ToStringSinBarras(), i.IPF.TipoIPF.ToString(), i.IPF.ClaveIPF, i.Sexo, i.Contrato, i.FechaAccidente, i.FormaLesion.Codigo.ToString(), i.ParteCuerpo.Codigo.ToString(), i.Lesion.Codigo.ToString());
+                    trabajador.CodTrabSB = codTrab.Value + 1;
+                    relacionSBData.CrearDatosTrabajadorSB((long)detail.ClaveRelacion.CodParteSB, trabajador.CodTrabSB, trabajador.NombreCompleto.ToString(), trabajador.Naff.ToStringSinBarras(), trabajador.IPF.TipoIPF.ToString(), trabajador.IPF.ClaveIPF, trabajador.Sexo, trabajador.Contrato, trabajador.FechaAccidente, trabajador.FormaLesion.Codigo.ToString(), trabajador.ParteCuerpo.Codigo.ToString(), trabajador.Lesion.Codigo.ToString());
                 }
 
           
@@ -605,27 +605,27 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 
                 //las filas que sean nuevas las añadimos,las modificadas las cambiamos y las eliminadas las borramos
 
-                foreach (TrabajadorSB Trabajadores in detail.Accidentados.Where(i => i.EstadoLogico != EstadoLogico.Inalterado).ToList())
+                foreach (TrabajadorSB trabajador in detail.Accidentados.Where(i => i.EstadoLogico != EstadoLogico.Inalterado).ToList())
                 {
                     // A worker added and then deleted in the same edit was never stored, so it is
                     // skipped rather than inserted or deleted.
-                    if (Trabajadores.Nuevo == true && (Trabajadores.EstadoLogico != EstadoLogico.Borrado))
+                    if (trabajador.Nuevo == true && (trabajador.EstadoLogico != EstadoLogico.Borrado))
                     {
                         // New workers continue the report's numbering from the current maximum
                         // code, in the same way as GrabarNuevo.
                         codTrab = relacionSBData.ObtenerUltimoCodTrabajadorSB(detail.ClaveRelacion.CodParteSB);
-                        Trabajadores.CodTrabSB = codTrab.Value + 1;
-                        relacionSBData.CrearDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, Trabajadores.CodTrabSB, Trabajadores.NombreCompleto.ToString(), Trabajadores.Naff.ToStringSinBarras(), Trabajadores.IPF.TipoIPF.ToString(), Trabajadores.IPF.ClaveIPF, Trabajadores.Sexo, Trabajadores.Contrato, Trabajadores.FechaAccidente, Trabajadores.FormaLesion.Codigo.ToString(), Trabajadores.ParteCuerpo.Codigo.ToString(), Trabajadores.Lesion.Codigo.ToString());
+                        trabajador.CodTrabSB = codTrab.Value + 1;
+                        relacionSBData.CrearDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, trabajador.CodTrabSB, trabajador.NombreCompleto.ToString(), trabajador.Naff.ToStringSinBarras(), trabajador.IPF.TipoIPF.ToString(), trabajador.IPF.ClaveIPF, trabajador.Sexo, trabajador.Contrato, trabajador.FechaAccidente, trabajador.FormaLesion.Codigo.ToString(), trabajador.ParteCuerpo.Codigo.ToString(), trabajador.Lesion.Codigo.ToString());
 
                     }
-                    else if (Trabajadores.EstadoLogico == EstadoLogico.Modificado)
+                    else if (trabajador.EstadoLogico == EstadoLogico.Modificado)
                     {
-                        relacionSBData.ModificarDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, Trabajadores.CodTrabSB, Trabajadores.NombreCompleto.ToString(), Trabajadores.Naff.ToStringSinBarras(), Trabajadores.IPF.TipoIPF.ToString(), Trabajadores.IPF.ClaveIPF, Trabajadores.Sexo, Trabajadores.Contrato, Trabajadores.FechaAccidente, Trabajadores.FormaLesion.Codigo.ToString(), Trabajadores.ParteCuerpo.Codigo.ToString(), Trabajadores.Lesion.Codigo.ToString());
+                        relacionSBData.ModificarDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, trabajador.CodTrabSB, trabajador.NombreCompleto.ToString(), trabajador.Naff.ToStringSinBarras(), trabajador.IPF.TipoIPF.ToString(), trabajador.IPF.ClaveIPF, trabajador.Sexo, trabajador.Contrato, trabajador.FechaAccidente, trabajador.FormaLesion.Codigo.ToString(), trabajador.ParteCuerpo.Codigo.ToString(), trabajador.Lesion.Codigo.ToString());
                     }
-                    else if (Trabajadores.EstadoLogico == EstadoLogico.Borrado)
+                    else if (trabajador.EstadoLogico == EstadoLogico.Borrado)
                     {
                         // A deleted worker is identified by report, worker code, NAF and IPF.
-                        relacionSBData.BorrarDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, Trabajadores.CodTrabSB, Trabajadores.Naff.ToStringSinBarras(), Trabajadores.IPF.TipoIPF.ToString(), Trabajadores.IPF.ClaveIPF);
+                        relacionSBData.BorrarDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, trabajador.CodTrabSB, trabajador.Naff.ToStringSinBarras(), trabajador.IPF.TipoIPF.ToString(), trabajador.IPF.ClaveIPF);
 
                     }
                 }

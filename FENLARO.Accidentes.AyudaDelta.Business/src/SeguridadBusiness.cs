@@ -113,7 +113,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
         /// Saves every snapshot in one transaction. Any failure rolls back the whole batch when
         /// Grabar opened the transaction; a transaction opened by the caller is left to the caller.
         /// </summary>
-        public SeguridadResponse Grabar(BindingList<SeguridadSnapshot> List)
+        public SeguridadResponse Grabar(BindingList<SeguridadSnapshot> usuarios)
         {
             bool transaccionPropia = false;
             try
@@ -126,36 +126,36 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
 					transaccionPropia = true;
 				}
 
-                foreach (SeguridadSnapshot entities in List)
+                foreach (SeguridadSnapshot usuario in usuarios)
                 {
                     // Only alta, modificado and borrado are written. Any other state is skipped,
                     // and an empty list commits with no changes.
-                    switch (entities.EstadoLogico)
+                    switch (usuario.EstadoLogico)
                     {
                         case EstadoLogico.Nuevo:
                             seguridadData.Crear(
-                                                entities.Usuario,
-                                                entities.Nombre,
-                                                entities.Administracion,
-                                                entities.Configuracion,
-                                                entities.Borrado,
-                                                entities.Gestion
+                                                usuario.Usuario,
+                                                usuario.Nombre,
+                                                usuario.Administracion,
+                                                usuario.Configuracion,
+                                                usuario.Borrado,
+                                                usuario.Gestion
                                                 );
 
                             break;
                         case EstadoLogico.Modificado:
                             seguridadData.Modificar(
-                                                entities.Usuario,
-                                                entities.Nombre,
-                                                entities.Administracion,
-                                                entities.Configuracion,
-                                                entities.Borrado,
-                                                entities.Gestion
+                                                usuario.Usuario,
+                                                usuario.Nombre,
+                                                usuario.Administracion,
+                                                usuario.Configuracion,
+                                                usuario.Borrado,
+                                                usuario.Gestion
                                                 );
                             break;
                         case EstadoLogico.Borrado:
                             seguridadData.Borrar(
-                                                entities.Usuario
+                                                usuario.Usuario
                                                 );
 
                             break;

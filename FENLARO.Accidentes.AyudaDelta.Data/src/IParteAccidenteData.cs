@@ -56,7 +56,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
         /// Header lookup by identity document, dates, type and company; every parameter except
         /// codparte is nullable or a reference, so any of them can be left unset.
         /// </summary>
-        DataRow ObtenerDatosCabecera(string tipoIPF, string claveIPF, DateTime? fechacte, DateTime? fechabaja, string tipo, long codparte, bool? esAutonomo, string ccc, string nif);
+        DataRow ObtenerDatosCabecera(string tipoIPF, string claveIPF, DateTime? fechacte, DateTime? fechabaja, string actereca, long codparte, bool? esAutonomo, string ccc, string nif);
 
         /// <summary>
         /// Returns null when no report matches the given identity, dates and company, so callers
@@ -88,9 +88,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
         int ModificarDatosEmpresa(long codparte, string ccc, string nif, string autoaseg, string codigo, string razonsocial, long? plantilla, string domicilio, int? provincia, int? municipio,
                                       int? cp, string telefono, bool? subcontrata, bool? ett, bool? preventempresa, bool? preventajena, bool? preventmanco, bool? preventpropio,
                                       bool? preventdesig, bool? preventninguna, string descnae, string cnae);
-        int ModificarDatosLugarCentro(long codparte, string lugar, string trafico, int? paisCentro, int? provinciaCentro, int? municipioCentro, string calleCentro,
-                                        string viaCentro, string otroCentro, string pertenece, string coincide, string otraEmpresa, string cifOtra, string ccc, string razonSocial,
-                                        string domicilio, int? provincia, int? municipio, int? codPostal, string telefono, int? plantilla, string descnae, string cnae);
+        int ModificarDatosLugarCentro(long codparte, string lugar, string trafico, int? pais, int? provincia, int? municipio, string calle,
+                                        string via, string otro, string pertenece, string coincide, string otraEmpresa, string cifOtra, string cccCentro, string razonSocialCentro,
+                                        string domicilioCentro, int? provinciaCentro, int? municipioCentro, int? codPostalCentro, string telefonoCentro, int? plantillaCentro, string descnaeCentro, string cnaeCentro);
 
         /// <summary>
         /// The int results of the Modificar, Crear and Borrar methods follow the ADO.NET row count
@@ -133,9 +133,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                               string domicilio, string telefono, int? provincia, int? municipio, int? cp);
 
 
-        int CrearDatosLugarCentro(long codparte, string lugar, string trafico, int? paisCentro, int? provinciaCentro, int? municipioCentro, string calleCentro, string viaCentro, string otroCentro, string pertenece, string coincide, string otraEmpresa, string cifOtra,
-                                  string ccc, string razonSocial, string domicilio, int? provincia, int? municipio, int? codPostal, string telefono, int? plantilla, string descnae,
-                                  string cnae);
+        int CrearDatosLugarCentro(long codparte, string lugar, string trafico, int? pais, int? provincia, int? municipio, string calle, string via, string otro, string pertenece, string coincide, string otraEmpresa, string cifOtra,
+                                  string cccCentro, string razonSocialCentro, string domicilioCentro, int? provinciaCentro, int? municipioCentro, int? codPostalCentro, string telefonoCentro, int? plantillaCentro, string descnaeCentro,
+                                  string cnaeCentro);
 
         int CrearDatosAccidente(long codparte, DateTime? fechacte, DateTime? fechbaja,
                                     int? horaDia, string horaTrabajo, string habitual,

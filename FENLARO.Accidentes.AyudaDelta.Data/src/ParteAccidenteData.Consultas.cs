@@ -199,7 +199,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
         /// esAutonomo true también ha de coincidir el NIF; con false, el CCC. Los datos vacíos no filtran.
         /// </summary>
         /// <returns>Fila de PARTES del otro parte, o null si no hay ninguno</returns>
-        public DataRow ObtenerDatosCabecera(string tipoIPF, string claveIPF, DateTime? fechacte, DateTime? fechabaja, string tipo, long codparte, bool? esAutonomo, string ccc, string nif)
+        public DataRow ObtenerDatosCabecera(string tipoIPF, string claveIPF, DateTime? fechacte, DateTime? fechabaja, string actereca, long codparte, bool? esAutonomo, string ccc, string nif)
         {
             try
             {
@@ -207,7 +207,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                 List<IDbDataParameter> parametros = new List<IDbDataParameter>();
                 parametros.Add(fachadaDatos.IncluirParametro("@codparte", codparte, DbType.Int64));
 
-                this.IncluirFiltrosClave(sql, parametros, tipoIPF, claveIPF, fechacte, fechabaja, tipo);
+                this.IncluirFiltrosClave(sql, parametros, tipoIPF, claveIPF, fechacte, fechabaja, actereca);
                 if (esAutonomo.HasValue)
                 {
                     if (esAutonomo.Value)

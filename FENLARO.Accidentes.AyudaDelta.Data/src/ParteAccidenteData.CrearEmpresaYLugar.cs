@@ -46,7 +46,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
         {
             try
             {
-                StringBuilder sqlSelect = new StringBuilder("INSERT INTO DATOSEMPRESA ({0}) VALUES ({1})");
+                StringBuilder sqlInsert = new StringBuilder("INSERT INTO DATOSEMPRESA ({0}) VALUES ({1})");
                 StringBuilder campos = new StringBuilder();
                 StringBuilder valores = new StringBuilder();
 
@@ -99,7 +99,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                 // {0} takes the column list and {1} the placeholder list. Both lists must name the
                 // same fields in the same order and count, or the insert fails or writes values
                 // into the wrong columns.
-                fachadaDatos.Sql = string.Format(sqlSelect.ToString(), campos.ToString(), valores.ToString());
+                fachadaDatos.Sql = string.Format(sqlInsert.ToString(), campos.ToString(), valores.ToString());
                 // The SQL text is set before the parameters are attached, and both happen before
                 // the execute call, because all three act on the same shared fachadaDatos
                 // instance.
@@ -126,7 +126,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
         {
             try
             {
-                StringBuilder sqlSelect = new StringBuilder("INSERT INTO DATOSLUGARCENTRO ({0}) VALUES ({1})");
+                StringBuilder sqlInsert = new StringBuilder("INSERT INTO DATOSLUGARCENTRO ({0}) VALUES ({1})");
                 StringBuilder campos = new StringBuilder();
                 StringBuilder valores = new StringBuilder();
 
@@ -175,7 +175,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                     " @PLANTILLACENTRO, @DESCNAECENTRO, @CODCNAECENTRO ");
 
 
-                fachadaDatos.Sql = string.Format(sqlSelect.ToString(), campos.ToString(), valores.ToString());
+                fachadaDatos.Sql = string.Format(sqlInsert.ToString(), campos.ToString(), valores.ToString());
                 fachadaDatos.IncluirParametros(parameters.ToArray());
                 return this.fachadaDatos.ExecuteNonQuery();
             }

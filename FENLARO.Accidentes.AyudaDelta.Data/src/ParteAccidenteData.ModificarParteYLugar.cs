@@ -49,7 +49,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
             {
                 StringBuilder strSql = new StringBuilder("UPDATE PARTES SET ");
                 StringBuilder strSetValues = new StringBuilder();
-                StringBuilder strWithValues = new StringBuilder(" WHERE ");
+                StringBuilder strWhere = new StringBuilder(" WHERE ");
                 List<IDbDataParameter> parametros = new List<IDbDataParameter>();
 
                 // Every column is always set, so a caller passing null or empty overwrites stored
@@ -87,13 +87,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                 strSetValues.Append(" FORMATOREMESA = @FORMATOREMESA ");
                 parametros.Add(this.fachadaDatos.IncluirParametro("@FORMATOREMESA", string.IsNullOrEmpty(formatoRemesa) ? DBNull.Value : (object)formatoRemesa.Trim(), DbType.String, ParameterDirection.Input));
 
-                strWithValues.Append(" codparte = @codparte ");
+                strWhere.Append(" codparte = @codparte ");
                 // The name carries two trailing spaces while the SQL text uses @codparte; whether
                 // they still match depends on how the data facade resolves parameter names, so the
                 // WHERE clause and this name must be kept in step by whoever changes either.
                 parametros.Add(this.fachadaDatos.IncluirParametro("@codparte  ", codparte, DbType.Int64, ParameterDirection.Input));
                 strSql.Append(strSetValues.ToString());
-                strSql.Append(strWithValues.ToString());
+                strSql.Append(strWhere.ToString());
                 // The statement and its parameters are handed to the shared facade instance before
                 // running, so this call is not meant to interleave with other commands on the same
                 // facade.
@@ -168,7 +168,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
             {
                 StringBuilder strSql = new StringBuilder("UPDATE DATOSLUGARCENTRO SET ");
                 StringBuilder strSetValues = new StringBuilder();
-                StringBuilder strWithValues = new StringBuilder(" WHERE ");
+                StringBuilder strWhere = new StringBuilder(" WHERE ");
                 List<IDbDataParameter> parametros = new List<IDbDataParameter>();
 
                 // Every column is always written; null or empty arguments clear the stored value
@@ -227,12 +227,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                 // comma moved here.
                 strSetValues.Append(" CODCNAECENTRO = @CODCNAECENTRO ");
                 parametros.Add(this.fachadaDatos.IncluirParametro("@CODCNAECENTRO", string.IsNullOrEmpty(cnaeCentro) ? DBNull.Value : (object)cnaeCentro.ToString().Trim(), DbType.String, ParameterDirection.Input));
-                strWithValues.Append(" codparte = @codparte ");
+                strWhere.Append(" codparte = @codparte ");
                 // Same parameter name with trailing spaces as in ModificarParte; the WHERE text
                 // below refers to @codparte without them.
                 parametros.Add(this.fachadaDatos.IncluirParametro("@codparte  ", codparte, DbType.Int64, ParameterDirection.Input));
                 strSql.Append(strSetValues.ToString());
-                strSql.Append(strWithValues.ToString());
+                strSql.Append(strWhere.ToString());
                 this.fachadaDatos.Sql = strSql.ToString();
                 this.fachadaDatos.IncluirParametros(parametros.ToArray());
                 // 0 means no location row exists for this codparte; the method does not insert

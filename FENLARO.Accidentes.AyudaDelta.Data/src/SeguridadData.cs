@@ -127,7 +127,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                 // The operation names are column names joined into the SELECT list, for example
                 // {"admu","gest"} becomes "admu, gest". They cannot be sent as parameters, so each
                 // one is checked below.
-                string operacion = string.Join(", ", operaciones);
+                string columnas = string.Join(", ", operaciones);
                 foreach (string op in operaciones)
                 {
                     // Only identifier-shaped names may reach the SQL text. A null entry is skipped
@@ -137,7 +137,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Data
                         throw new ArgumentException("Operación no válida: " + op, "operaciones");
                     }
                 }
-                StringBuilder sql = new StringBuilder().AppendFormat("SELECT {0} FROM Seguridad ", operacion);
+                StringBuilder sql = new StringBuilder().AppendFormat("SELECT {0} FROM Seguridad ", columnas);
                 StringBuilder where = new StringBuilder("WHERE ");
                 List<IDbDataParameter> parametros = new List<IDbDataParameter>();
 
