@@ -439,15 +439,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
         {
             try
             {
-                var consultaParteAccidenteVm = MVVMContainer.Current.Resolve<FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel.ConsultaRelacionSBViewModel>();
-                var res = consultaParteAccidenteVm.InitUI(UIState.Consulta);
+                var consultaRelacionSBVm = MVVMContainer.Current.Resolve<FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel.ConsultaRelacionSBViewModel>();
+                var res = consultaRelacionSBVm.InitUI(UIState.Consulta);
                 // D0027 is shown whenever InitUI reports failure; the view model is then discarded
                 // rather than added as a tab.
                 if (res == false)
                     ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0027"));
 
                 else
-                    LocatorViewModel.Workspaces.Add(consultaParteAccidenteVm);
+                    LocatorViewModel.Workspaces.Add(consultaRelacionSBVm);
             }
             catch (Exception ex)
             {
@@ -488,13 +488,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
         {
             try
             {
-                var consultaParteAccidenteVm = MVVMContainer.Current.Resolve<SeguridadViewModel>();
-                var res = consultaParteAccidenteVm.InitUI(UIState.Consulta);
+                var seguridadVm = MVVMContainer.Current.Resolve<SeguridadViewModel>();
+                var res = seguridadVm.InitUI(UIState.Consulta);
                 if (res == false)
                     ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("D0027"));
 
                 else
-                    LocatorViewModel.Workspaces.Add(consultaParteAccidenteVm);
+                    LocatorViewModel.Workspaces.Add(seguridadVm);
             }
             catch (Exception ex)
             {

@@ -38,15 +38,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Empresa.View
             if (e.FieldChooser.FieldFilters.Count == 0)
             {
                 //Si no existe el filtro de grupos lo creamos
-                Predicate<Field> predicateUltimasVentas = delegate (Field field)
+                Predicate<Field> predicadoCamposEmpresa = delegate (Field field)
                 {
                     // Limits the chooser to the four company columns: account code, tax id, name
                     // and address.
                     return field.Name == "Ccc" || field.Name == "Cif" ||
                         field.Name == "RazonSocial" || field.Name == "Domicilio";
                 };
-                FieldChooserFilter filterUltimasVentas = new FieldChooserFilter("ConsultaEmpresas", predicateUltimasVentas, "ConsultaEmpresas");
-                e.FieldChooser.FieldFilters.Add(filterUltimasVentas);
+                FieldChooserFilter filtroEmpresas = new FieldChooserFilter("ConsultaEmpresas", predicadoCamposEmpresa, "ConsultaEmpresas");
+                e.FieldChooser.FieldFilters.Add(filtroEmpresas);
 
                 e.FieldChooser.CurrentFieldGroup = e.FieldChooser.FieldGroups[1];
             }

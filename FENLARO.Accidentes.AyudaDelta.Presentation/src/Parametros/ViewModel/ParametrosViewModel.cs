@@ -379,8 +379,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                     // change is checked only when the limit did not change.
                     if (detalleClone != null && detalleClone.LimiteMensual != null && detalle.LimiteMensual != null && detalle.LimiteMensual != detalleClone.LimiteMensual)
                     {
-                        var nivelBajo = LocatorViewModel.Workspaces.Where(vm => vm is DetalleParteAccidenteViewModel);
-                        DetalleParteAccidenteViewModel detalleParteAccidenteViewModel = (DetalleParteAccidenteViewModel)nivelBajo.FirstOrDefault();
+                        var abiertos = LocatorViewModel.Workspaces.Where(vm => vm is DetalleParteAccidenteViewModel);
+                        DetalleParteAccidenteViewModel detalleParteAccidenteViewModel = (DetalleParteAccidenteViewModel)abiertos.FirstOrDefault();
                         if (detalleParteAccidenteViewModel != null)
                         {
                             this.ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD204"));
@@ -389,14 +389,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                     else if (detalleClone != null && detalleClone.TipoPresentacion != null && detalle.TipoPresentacion != null 
                         && detalleClone.TipoPresentacion != detalle.TipoPresentacion)
                     {
-                        var nivelBajo = LocatorViewModel.Workspaces.Where(vm => vm is ConsultaParteAccidenteViewModel);
-                        ConsultaParteAccidenteViewModel consultaParteAccidenteViewModel = (ConsultaParteAccidenteViewModel)nivelBajo.FirstOrDefault();
-                        nivelBajo = LocatorViewModel.Workspaces.Where(vm => vm is DetalleParteAccidenteViewModel);
-                        DetalleParteAccidenteViewModel detalleParteAccidenteViewModel = (DetalleParteAccidenteViewModel)nivelBajo.FirstOrDefault();
-                        nivelBajo = LocatorViewModel.Workspaces.Where(vm => vm is ConsultaRelacionSBViewModel);
-                        ConsultaRelacionSBViewModel consultaRelacionSBViewModel = (ConsultaRelacionSBViewModel)nivelBajo.FirstOrDefault();
-                        nivelBajo = LocatorViewModel.Workspaces.Where(vm => vm is DetalleRelacionSBViewModel);
-                        DetalleRelacionSBViewModel detalleRelacionSBViewModel = (DetalleRelacionSBViewModel)nivelBajo.FirstOrDefault();
+                        var abiertos = LocatorViewModel.Workspaces.Where(vm => vm is ConsultaParteAccidenteViewModel);
+                        ConsultaParteAccidenteViewModel consultaParteAccidenteViewModel = (ConsultaParteAccidenteViewModel)abiertos.FirstOrDefault();
+                        abiertos = LocatorViewModel.Workspaces.Where(vm => vm is DetalleParteAccidenteViewModel);
+                        DetalleParteAccidenteViewModel detalleParteAccidenteViewModel = (DetalleParteAccidenteViewModel)abiertos.FirstOrDefault();
+                        abiertos = LocatorViewModel.Workspaces.Where(vm => vm is ConsultaRelacionSBViewModel);
+                        ConsultaRelacionSBViewModel consultaRelacionSBViewModel = (ConsultaRelacionSBViewModel)abiertos.FirstOrDefault();
+                        abiertos = LocatorViewModel.Workspaces.Where(vm => vm is DetalleRelacionSBViewModel);
+                        DetalleRelacionSBViewModel detalleRelacionSBViewModel = (DetalleRelacionSBViewModel)abiertos.FirstOrDefault();
                         if (detalleParteAccidenteViewModel != null || consultaParteAccidenteViewModel != null || detalleRelacionSBViewModel != null || consultaRelacionSBViewModel != null)
                         {
                             this.ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD207"));

@@ -181,9 +181,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         // The matching workspaces are copied to a list first, because this view
                         // is then removed from Workspaces and a lazy query over that same
                         // collection would be enumerated while it changes.
-                        List<ConsultaParteAccidenteViewModel> lstview = viewModels.ToList<ConsultaParteAccidenteViewModel>();
+                        List<ConsultaParteAccidenteViewModel> consultasAbiertas = viewModels.ToList<ConsultaParteAccidenteViewModel>();
                         LocatorViewModel.Workspaces.Remove(this);
-                        foreach (var viewModel in lstview)
+                        foreach (var viewModel in consultasAbiertas)
                         {
                             // Each open report search runs again, so the deleted report no longer
                             // appears in its results.

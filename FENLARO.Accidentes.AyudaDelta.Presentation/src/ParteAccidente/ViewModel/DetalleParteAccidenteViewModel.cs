@@ -247,8 +247,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 // Reading this property has a side effect. When exactly one entry is checked, the
                 // place is filled in from that check on every read. With no entries, a null array,
                 // or more than one checked entry, nothing is set.
-                var isCombo = isLugarCheckedList != null ? isLugarCheckedList.Where(n => n).Count() : 0;
-                if (isCombo == 1)
+                var marcados = isLugarCheckedList != null ? isLugarCheckedList.Where(n => n).Count() : 0;
+                if (marcados == 1)
                 {
                     PonerLugarDesdeCheck();
                 }
@@ -269,8 +269,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
             {
                 // Same rule as the place list. Only a single checked entry fills in the work
                 // centre, and that happens each time the getter runs.
-                var isCombo = isCentroTrabajoCheckedList != null ? isCentroTrabajoCheckedList.Where(n => n).Count() : 0;
-                if (isCombo == 1)
+                var marcados = isCentroTrabajoCheckedList != null ? isCentroTrabajoCheckedList.Where(n => n).Count() : 0;
+                if (marcados == 1)
                 {
                     PonerCentroDesdeCheck();
                 }

@@ -441,47 +441,47 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
         private string VerificarCamposErroneos()
         {
             string camposErroneos = "";
-            bool scHayCamposErroneos = true;
+            bool camposCorrectos = true;
 
             if (String.IsNullOrEmpty(detalle.NombreCompleto))
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
             if (detalle.Naff == null)
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
             // The IPF is treated as missing only when both its type and its key are absent. This
             // is looser than validar_accidentado_IPF, which requires both.
             if (!detalle.IPF.TipoIPF.HasValue && String.IsNullOrEmpty(detalle.IPF.ClaveIPF))
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
             if (detalle.Sexo == null)
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
             if (detalle.Contrato == null)
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
             if (!detalle.FechaAccidente.HasValue)
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
             if (String.IsNullOrEmpty(detalle.FormaLesion.Codigo))
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
             if (String.IsNullOrEmpty(detalle.ParteCuerpo.Codigo))
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
             if (String.IsNullOrEmpty(detalle.Lesion.Codigo))
             {
-                scHayCamposErroneos = false;
+                camposCorrectos = false;
             }
-            if (!scHayCamposErroneos)
+            if (!camposCorrectos)
             {
                 return camposErroneos = MensajesUsuario.ObtenerMensajeFuncional("AD171");
             }
@@ -494,30 +494,30 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 // such as a date range or a NAFSS mismatch.
                 error = "";
                 error = detalle.GetError("NombreCompleto");
-                if (!String.IsNullOrEmpty(error) && detalle.NombreCompleto != null) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.NombreCompleto != null) camposCorrectos = false;
 
                 error = "";
                 error = detalle.GetError("IPF");
-                if (!String.IsNullOrEmpty(error) && detalle.IPF != null) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.IPF != null) camposCorrectos = false;
 
                 error = "";
                 error = detalle.GetError("Sexo");
-                if (!String.IsNullOrEmpty(error) && detalle.Sexo != null) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.Sexo != null) camposCorrectos = false;
 
                 error = "";
                 error = detalle.GetError("Contrato");
-                if (!String.IsNullOrEmpty(error) && detalle.Contrato != null) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.Contrato != null) camposCorrectos = false;
 
                 error = "";
                 error = detalle.GetError("Naff");
-                if (!String.IsNullOrEmpty(error) && detalle.Naff != null) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.Naff != null) camposCorrectos = false;
 
                 #endregion
                 error = "";
                 error = detalle.GetError("FechaAccidente");
                 if (!String.IsNullOrEmpty(error) && detalle.FechaAccidente.HasValue)
                 {
-                    scHayCamposErroneos = false;
+                    camposCorrectos = false;
                 }
 
                 #region Trabajador
@@ -525,25 +525,25 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 // "TipoContrato" is never set by the validators shown; contract errors are
                 // recorded under "Contrato", which is checked above.
                 error = detalle.GetError("TipoContrato");
-                if (!String.IsNullOrEmpty(error) && detalle.TipoContrato != null) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.TipoContrato != null) camposCorrectos = false;
 
                 error = "";
                 // For code fields, an error counts only when a code was typed, so an unresolved
                 // lookup is reported as AD155 and not as a missing field.
                 error = detalle.ParteCuerpo.GetError("Codigo");
-                if (!String.IsNullOrEmpty(error) && detalle.ParteCuerpo != null && !String.IsNullOrEmpty(detalle.ParteCuerpo.Codigo)) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.ParteCuerpo != null && !String.IsNullOrEmpty(detalle.ParteCuerpo.Codigo)) camposCorrectos = false;
 
                 error = "";
                 error = detalle.FormaLesion.GetError("Codigo");
-                if (!String.IsNullOrEmpty(error) && detalle.FormaLesion != null && !String.IsNullOrEmpty(detalle.FormaLesion.Codigo)) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.FormaLesion != null && !String.IsNullOrEmpty(detalle.FormaLesion.Codigo)) camposCorrectos = false;
 
                 error = "";
                 error = detalle.Lesion.GetError("Codigo");
-                if (!String.IsNullOrEmpty(error) && detalle.Lesion != null && !String.IsNullOrEmpty(detalle.Lesion.Codigo)) scHayCamposErroneos = false;
+                if (!String.IsNullOrEmpty(error) && detalle.Lesion != null && !String.IsNullOrEmpty(detalle.Lesion.Codigo)) camposCorrectos = false;
                 #endregion 
 
                 error = "";
-                if (!scHayCamposErroneos)
+                if (!camposCorrectos)
                 {
                     camposErroneos = MensajesUsuario.ObtenerMensajeFuncional("AD155", "la grabación");
                 }

@@ -1004,7 +1004,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         // list's period. For example, year 2021 and month 3 give 1 March 2021. A
                         // null year or month falls back to the current one. Mes must be between 1
                         // and 12 here, or the DateTime constructor throws.
-                        int an = (Detalle.Anio == null) ? DateTime.Now.Year : Detalle.Anio.Value;
+                        int anio = (Detalle.Anio == null) ? DateTime.Now.Year : Detalle.Anio.Value;
                         int mes = (Detalle.Mes == null) ? DateTime.Now.Month : Detalle.Mes.Value;
                         CodigoDescripcionDetail codigodesc =
                             CodigoDescripcionBusiness.ObtenerDescripcion(
@@ -1014,7 +1014,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                                         Tipo =
                                             EnumMapper.DecodeEnumTiposCodigoDescripcion(
                                                 Detalle.CodigoCNAE.Tipo),
-                                        FechaModificacion = new DateTime(an, mes, 1),
+                                        FechaModificacion = new DateTime(anio, mes, 1),
                                     });
                         if (codigodesc != null)
                         {
@@ -1247,12 +1247,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 {
                     // Every open list screen for these lists is refreshed silently, so it shows
                     // the saved state.
-                    IEnumerable<ConsultaRelacionSBViewModel> firstOrDefault = LocatorViewModel.Workspaces
+                    IEnumerable<ConsultaRelacionSBViewModel> consultasAbiertas = LocatorViewModel.Workspaces
                         .Where(op => (op is ConsultaRelacionSBViewModel) && LocatorViewModel.Workspaces.Contains(op))
                         .Select(op => (ConsultaRelacionSBViewModel)op);
-                    var lista = firstOrDefault.ToList();
+                    var consultas = consultasAbiertas.ToList();
 
-                    foreach (var consultaRelacionSBViewModel in lista)
+                    foreach (var consultaRelacionSBViewModel in consultas)
                     {
                         consultaRelacionSBViewModel.MostrarMensaje = false;
                         consultaRelacionSBViewModel.BuscarExecute(false);
@@ -1357,15 +1357,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     else
                     {
                         ShowInfoMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD150"));
-                        IEnumerable<ConsultaRelacionSBViewModel> firstOrDefault = LocatorViewModel.Workspaces
+                        IEnumerable<ConsultaRelacionSBViewModel> consultasAbiertas = LocatorViewModel.Workspaces
                             .Where(op => (op is ConsultaRelacionSBViewModel) && LocatorViewModel.Workspaces.Contains(op))
                             .Select(op => (ConsultaRelacionSBViewModel)op);
-                        var lista = firstOrDefault.ToList();
+                        var consultas = consultasAbiertas.ToList();
 
                         // After a delete this screen closes and the list screens run their
                         // search again.
                         LocatorViewModel.Workspaces.Remove(this);
-                        foreach (var consultaRelacionSBViewModel in lista)
+                        foreach (var consultaRelacionSBViewModel in consultas)
                         {
                             consultaRelacionSBViewModel.BuscarExecute(false);
                         }
@@ -1439,8 +1439,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 // company check therefore runs only for lists identified by CCC.
                 if (Detalle.Plantilla != null)
                 {
-                    var hh = new EmpresasSnapshot();
-                    var parametroEmp1 = hh;
+                    var parametroEmp1 = new EmpresasSnapshot();
                     var parametroEmp1Ccc = new CCC();
                     // All three CCC parts must be present here, because Value throws on a null
                     // part.
@@ -1448,7 +1447,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     parametroEmp1Ccc.Provincia = Detalle.CccCentro.Provincia.Value;
                     parametroEmp1Ccc.Secuencia = Detalle.CccCentro.Secuencia.Value;
                     parametroEmp1.Ccc = parametroEmp1Ccc;
-                    EmpresaDetail empresacalc = CodigoDescripcionBusiness.ObtenerDatosEmpresa(hh);
+                    EmpresaDetail empresacalc = CodigoDescripcionBusiness.ObtenerDatosEmpresa(parametroEmp1);
                     // A null sequence in the result means no company is stored for this CCC. The
                     // user is offered to create one when the list is saved.
                     if (empresacalc.Ccc.Secuencia == null)
@@ -1811,12 +1810,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                             viewModel.Consulta.Tipo = "CNAEE";
                             //Establezco la fecha de validez de la actividad económica para la busqueda de la descripcion
                             //de la actividad
-                            int an = (Detalle.Anio == null) ? DateTime.Now.Year : Detalle.Anio.Value;
-                            int me = (Detalle.Mes == null) ? DateTime.Now.Month : Detalle.Mes.Value;
+                            int anio = (Detalle.Anio == null) ? DateTime.Now.Year : Detalle.Anio.Value;
+                            int mes = (Detalle.Mes == null) ? DateTime.Now.Month : Detalle.Mes.Value;
                             // The activity search uses the same validity date as the lookup: the
                             // first day of the list's period, or the current month when the period
                             // is empty.
-                            viewModel.Consulta.FechaValidez = new DateTime(an, me, 1);
+                            viewModel.Consulta.FechaValidez = new DateTime(anio, mes, 1);
                             bool ret = viewModel.InitUI(UIState.Traer);
 
                             ShowVentanaModal(viewModel, 600, 600, 600, 600, true);

@@ -607,7 +607,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel
                             // The previous error is cleared first, so a corrected user stops
                             // showing the duplicate message.
                             ListaSeguridad[e.NewIndex].SetPropertyError("Usuario", string.Empty);
-                            if (ValidarUsuario(((BindingList<SeguridadSnapshot>)sender)[e.NewIndex]))
+                            if (UsuarioYaExiste(((BindingList<SeguridadSnapshot>)sender)[e.NewIndex]))
                                 ListaSeguridad[e.NewIndex].SetPropertyError("Usuario", "El Usuario introducido ya existe");
 
                             puedeValidar = true;
@@ -666,15 +666,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Seguridad.ViewModel
         /// <summary>
         /// Valida si la propiedad Usuario ya existe.
         /// </summary>
-        private bool ValidarUsuario(SeguridadSnapshot nuevafila)
+        private bool UsuarioYaExiste(SeguridadSnapshot nuevafila)
         {
             if (!String.IsNullOrEmpty(nuevafila.Usuario))
             {
                 // Duplicates are checked against stored users through SeguridadBusiness, not
                 // against other unsaved rows in the grid. A null or empty user never counts as a
                 // duplicate.
-                SeguridadSnapshot usuarioValido = SeguridadBusiness.Obtener(new SeguridadQuery { Usuario = nuevafila.Usuario});
-                return usuarioValido != null;
+                SeguridadSnapshot usuarioExistente = SeguridadBusiness.Obtener(new SeguridadQuery { Usuario = nuevafila.Usuario});
+                return usuarioExistente != null;
             }
             else return false;
         }

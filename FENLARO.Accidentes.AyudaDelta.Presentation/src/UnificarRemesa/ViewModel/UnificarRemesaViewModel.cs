@@ -195,7 +195,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel
                         documento.Ruta = Path.GetFullPath(openFileDialog.FileName);
                         documento.NombreFichero = Path.GetFileName(documento.Contract.FileName);
                         documento.Extension = Path.GetExtension(documento.Contract.FileName);
-                        int totPartes = 0;
+                        int numLinea = 0;
                         int numPartes = 0;
                         string mutua = "";
                         bool esCat365 = false;
@@ -212,11 +212,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel
                                     // Only the first line, or the third line for CAT365, is used
                                     // to read the insurer code. The position of that field depends
                                     // on the extension and on whether the file is CAT365.
-                                    if (totPartes == 0)
+                                    if (numLinea == 0)
                                     {
                                         // A CAT365 file is recognised only by an "[AOC]" first
                                         // line. For those files the insurer is read from the third
-                                        // line (totPartes == 2), not the first.
+                                        // line (numLinea == 2), not the first.
                                         if (l.StartsWith("[AOC]")) esCat365 = true;
                                         if (!esCat365)
                                         {
@@ -238,7 +238,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel
                                     }
                                     if (esCat365)
                                     {
-                                        if (totPartes == 2)
+                                        if (numLinea == 2)
                                         {
                                             string[] lineaAOC = l.Split(TABULADOR);
                                             if (documento.Extension.ToUpper() == EXTENSION_PAT)
@@ -257,7 +257,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel
                                     if (l.StartsWith("000000000000") || l.StartsWith("[PAT]") || l.StartsWith("[CAB]"))
                                         numPartes++;
 
-                                    totPartes++;
+                                    numLinea++;
                                 }
                                 catch (Exception)
                                 {
