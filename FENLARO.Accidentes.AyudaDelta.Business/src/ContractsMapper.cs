@@ -212,7 +212,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 contrato.CodAutoAseguradora = row["codigo"].ToString().Trim();
             }
 
-            char? guion;
             // The nif column takes precedence. The cif column is read only when nif is missing,
             // null or blank.
             if (row.Table.Columns.Contains("nif") && row["nif"] != DBNull.Value && !string.IsNullOrWhiteSpace(row["nif"].ToString().Trim()))
@@ -223,12 +222,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 {
                     // Ten-character layout: position 0 is the letter, 1 to 8 the eight-digit
                     // number, 9 the control character. A blank at 0 or 9 becomes null; for example
-                    // " 12345678Z" gives no letter, number "12345678" and control 'Z'. The
-                    // assignment to guion only gives the conditional a char? type so that a blank
-                    // can become null.
-                    contrato.Cif.Letra = string.IsNullOrWhiteSpace(row["nif"].ToString()[0].ToString()) ? guion = null : row["nif"].ToString()[0];
+                    // " 12345678Z" gives no letter, number "12345678" and control 'Z'.
+                    contrato.Cif.Letra = string.IsNullOrWhiteSpace(row["nif"].ToString()[0].ToString()) ? (char?)null : row["nif"].ToString()[0];
                     contrato.Cif.Numero = row["nif"].ToString().Substring(1, 8);
-                    contrato.Cif.DigitoControl = string.IsNullOrWhiteSpace(row["nif"].ToString()[9].ToString()) ? guion = null : row["nif"].ToString()[9];
+                    contrato.Cif.DigitoControl = string.IsNullOrWhiteSpace(row["nif"].ToString()[9].ToString()) ? (char?)null : row["nif"].ToString()[9];
                 }
                 else if (row["nif"].ToString().Length == 9)
                 {
@@ -264,9 +261,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             {
                 if (row["cif"].ToString().Length == 10)
                 {
-                    contrato.Cif.Letra = string.IsNullOrWhiteSpace(row["cif"].ToString()[0].ToString()) ? guion = null : row["cif"].ToString()[0];
+                    contrato.Cif.Letra = string.IsNullOrWhiteSpace(row["cif"].ToString()[0].ToString()) ? (char?)null : row["cif"].ToString()[0];
                     contrato.Cif.Numero = row["cif"].ToString().Substring(1, 8);
-                    contrato.Cif.DigitoControl = string.IsNullOrWhiteSpace(row["cif"].ToString()[9].ToString()) ? guion = null : row["cif"].ToString()[9];
+                    contrato.Cif.DigitoControl = string.IsNullOrWhiteSpace(row["cif"].ToString()[9].ToString()) ? (char?)null : row["cif"].ToString()[9];
                 }
                 else if (row["cif"].ToString().Length == 9)
                 {
@@ -795,16 +792,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             {
                 contrato.PerteneceOtraEmpresa = row["otraempresa"].ToString().Trim();
             }
-            char? guion;
             if (row["cifotra"] != DBNull.Value && !string.IsNullOrWhiteSpace(row["cifotra"].ToString().Trim()))
             {
                 // The other company's document follows the same 10- and 9-character layouts as the
                 // company CIF; other lengths leave it untouched.
                 if (row["cifotra"].ToString().Length == 10)
                 {
-                    contrato.CIFOtraEmpresa.Letra = string.IsNullOrWhiteSpace(row["cifotra"].ToString()[0].ToString()) ? guion = null : row["cifotra"].ToString()[0];
+                    contrato.CIFOtraEmpresa.Letra = string.IsNullOrWhiteSpace(row["cifotra"].ToString()[0].ToString()) ? (char?)null : row["cifotra"].ToString()[0];
                     contrato.CIFOtraEmpresa.Numero = row["cifotra"].ToString().Substring(1, 8);
-                    contrato.CIFOtraEmpresa.DigitoControl = string.IsNullOrWhiteSpace(row["cifotra"].ToString()[9].ToString()) ? guion = null : row["cifotra"].ToString()[9];
+                    contrato.CIFOtraEmpresa.DigitoControl = string.IsNullOrWhiteSpace(row["cifotra"].ToString()[9].ToString()) ? (char?)null : row["cifotra"].ToString()[9];
                 }
                 else if (row["cifotra"].ToString().Length == 9)
                 {
@@ -1072,7 +1068,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 }
                 else if (row["cccnaf"].ToString().Length == 12)
                 {
-                    row["cccnaf"].ToString().Trim().PadLeft(12, '0');
                     // Each part goes through Convert.ToInt32, so a non-digit in the twelve
                     // characters throws FormatException.
                     contrato.Naff.Provincia = Convert.ToInt32(row["cccnaf"].ToString().Trim().Substring(0, 2));
@@ -1147,14 +1142,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 // The submission format is kept as its raw stored code.
                 contrato.FormatoRemesa = (row["formatoremesa"].ToString().Trim());
             }
-            char? guion2;
             if (row["cif"] != DBNull.Value && !string.IsNullOrWhiteSpace(row["cif"].ToString().Trim()))
             {
                 if (row["cif"].ToString().Length == 10)
                 {
-                    contrato.CIFEmpresa.Letra = string.IsNullOrWhiteSpace(row["cif"].ToString()[0].ToString()) ? guion2 = null : row["cif"].ToString()[0];
+                    contrato.CIFEmpresa.Letra = string.IsNullOrWhiteSpace(row["cif"].ToString()[0].ToString()) ? (char?)null : row["cif"].ToString()[0];
                     contrato.CIFEmpresa.Numero = row["cif"].ToString().Substring(1, 8);
-                    contrato.CIFEmpresa.DigitoControl = string.IsNullOrWhiteSpace(row["cif"].ToString()[9].ToString()) ? guion2 = null : row["cif"].ToString()[9];
+                    contrato.CIFEmpresa.DigitoControl = string.IsNullOrWhiteSpace(row["cif"].ToString()[9].ToString()) ? (char?)null : row["cif"].ToString()[9];
                 }
                 else if (row["cif"].ToString().Length == 9)
                 {
@@ -1191,7 +1185,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 }
                 else if (row["cccnaf"].ToString().Length == 12)
                 {
-                    row["cccnaf"].ToString().Trim().PadLeft(12, '0');
                     contrato.NaffCentro.Provincia = Convert.ToInt32(row["cccnaf"].ToString().Trim().Substring(0, 2));
                     contrato.NaffCentro.Secuencia = Convert.ToInt32(row["cccnaf"].ToString().Trim().Substring(2, 8));
                     contrato.NaffCentro.DigitoControl = Convert.ToInt32(row["cccnaf"].ToString().Trim().Substring(10, 2));
@@ -1344,14 +1337,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             {
                 contrato.TipoEmpresaCAT365 = row["tipoipfempresa"].ToString().Trim();
             }
-            char? guion12;
             if (row["claveipfempresa"] != DBNull.Value && !string.IsNullOrWhiteSpace(row["claveipfempresa"].ToString().Trim()))
             {
                 if (row["claveipfempresa"].ToString().Length == 10)
                 {
-                    contrato.DocuEmpresaCAT365.Letra = string.IsNullOrWhiteSpace(row["claveipfempresa"].ToString()[0].ToString()) ? guion12 = null : row["claveipfempresa"].ToString()[0];
+                    contrato.DocuEmpresaCAT365.Letra = string.IsNullOrWhiteSpace(row["claveipfempresa"].ToString()[0].ToString()) ? (char?)null : row["claveipfempresa"].ToString()[0];
                     contrato.DocuEmpresaCAT365.Numero = row["claveipfempresa"].ToString().Substring(1, 8);
-                    contrato.DocuEmpresaCAT365.DigitoControl = string.IsNullOrWhiteSpace(row["claveipfempresa"].ToString()[9].ToString()) ? guion12 = null : row["claveipfempresa"].ToString()[9];
+                    contrato.DocuEmpresaCAT365.DigitoControl = string.IsNullOrWhiteSpace(row["claveipfempresa"].ToString()[9].ToString()) ? (char?)null : row["claveipfempresa"].ToString()[9];
                 }
                 else if (row["claveipfempresa"].ToString().Length == 9)
                 {
@@ -1386,9 +1378,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             {
                 if (row["claveipfcat365"].ToString().Length == 10)
                 {
-                    contrato.DocuPersonaCAT365.Letra = string.IsNullOrWhiteSpace(row["claveipfcat365"].ToString()[0].ToString()) ? guion12 = null : row["claveipfcat365"].ToString()[0];
+                    contrato.DocuPersonaCAT365.Letra = string.IsNullOrWhiteSpace(row["claveipfcat365"].ToString()[0].ToString()) ? (char?)null : row["claveipfcat365"].ToString()[0];
                     contrato.DocuPersonaCAT365.Numero = row["claveipfcat365"].ToString().Substring(1, 8);
-                    contrato.DocuPersonaCAT365.DigitoControl = string.IsNullOrWhiteSpace(row["claveipfcat365"].ToString()[9].ToString()) ? guion12 = null : row["claveipfcat365"].ToString()[9];
+                    contrato.DocuPersonaCAT365.DigitoControl = string.IsNullOrWhiteSpace(row["claveipfcat365"].ToString()[9].ToString()) ? (char?)null : row["claveipfcat365"].ToString()[9];
                 }
                 else if (row["claveipfcat365"].ToString().Length == 9)
                 {
@@ -1423,9 +1415,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             {
                 if (row["claveipfmutua"].ToString().Length == 10)
                 {
-                    contrato.DocuMutuaCAT365.Letra = string.IsNullOrWhiteSpace(row["claveipfmutua"].ToString()[0].ToString()) ? guion12 = null : row["claveipfmutua"].ToString()[0];
+                    contrato.DocuMutuaCAT365.Letra = string.IsNullOrWhiteSpace(row["claveipfmutua"].ToString()[0].ToString()) ? (char?)null : row["claveipfmutua"].ToString()[0];
                     contrato.DocuMutuaCAT365.Numero = row["claveipfmutua"].ToString().Substring(1, 8);
-                    contrato.DocuMutuaCAT365.DigitoControl = string.IsNullOrWhiteSpace(row["claveipfmutua"].ToString()[9].ToString()) ? guion12 = null : row["claveipfmutua"].ToString()[9];
+                    contrato.DocuMutuaCAT365.DigitoControl = string.IsNullOrWhiteSpace(row["claveipfmutua"].ToString()[9].ToString()) ? (char?)null : row["claveipfmutua"].ToString()[9];
                 }
                 else if (row["claveipfmutua"].ToString().Length == 9)
                 {
@@ -1498,14 +1490,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             {
                 contrato.Ccc = (CCC.StringToCCC(row["ccc"].ToString().Trim()));
             }
-            char? guion33;
             if (row.Table.Columns.Contains("nif") && row["nif"] != DBNull.Value && !string.IsNullOrWhiteSpace(row["nif"].ToString().Trim()))
             {
                 if (row["nif"].ToString().Length == 10)
                 {
-                    contrato.Cif.Letra = string.IsNullOrWhiteSpace(row["nif"].ToString()[0].ToString()) ? guion33 = null : row["nif"].ToString()[0];
+                    contrato.Cif.Letra = string.IsNullOrWhiteSpace(row["nif"].ToString()[0].ToString()) ? (char?)null : row["nif"].ToString()[0];
                     contrato.Cif.Numero = row["nif"].ToString().Substring(1, 8);
-                    contrato.Cif.DigitoControl = string.IsNullOrWhiteSpace(row["nif"].ToString()[9].ToString()) ? guion33 = null : row["nif"].ToString()[9];
+                    contrato.Cif.DigitoControl = string.IsNullOrWhiteSpace(row["nif"].ToString()[9].ToString()) ? (char?)null : row["nif"].ToString()[9];
                 }
                 else if (row["nif"].ToString().Length == 9)
                 {

@@ -521,7 +521,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     // each insert, so the first worker of a new report gets last + 1.
                     codTrab = relacionSBData.ObtenerUltimoCodTrabajadorSB(detail.ClaveRelacion.CodParteSB);
                     trabajador.CodTrabSB = codTrab.Value + 1;
-                    relacionSBData.CrearDatosTrabajadorSB((long)detail.ClaveRelacion.CodParteSB, trabajador.CodTrabSB, trabajador.NombreCompleto.ToString(), trabajador.Naff.ToStringSinBarras(), trabajador.IPF.TipoIPF.ToString(), trabajador.IPF.ClaveIPF, trabajador.Sexo, trabajador.Contrato, trabajador.FechaAccidente, trabajador.FormaLesion.Codigo.ToString(), trabajador.ParteCuerpo.Codigo.ToString(), trabajador.Lesion.Codigo.ToString());
+                    relacionSBData.CrearDatosTrabajadorSB(detail.ClaveRelacion.CodParteSB, trabajador.CodTrabSB, trabajador.NombreCompleto.ToString(), trabajador.Naff.ToStringSinBarras(), trabajador.IPF.TipoIPF.ToString(), trabajador.IPF.ClaveIPF, trabajador.Sexo, trabajador.Contrato, trabajador.FechaAccidente, trabajador.FormaLesion.Codigo.ToString(), trabajador.ParteCuerpo.Codigo.ToString(), trabajador.Lesion.Codigo.ToString());
                 }
 
           
@@ -645,7 +645,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 }
 
                 response.ValidationResults.IsValidResponse = true;
-                response.RelacionSBKey = (new RelacionSBKey { CodParteSB = (long)detail.ClaveRelacion.CodParteSB });
+                response.RelacionSBKey = (new RelacionSBKey { CodParteSB = detail.ClaveRelacion.CodParteSB });
 
                 if (fachadaDatos.TransaccionAbierta) fachadaDatos.Transaccion_TerminarBien();
                 return response;
@@ -726,7 +726,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 response.ValidationResults.IsValidResponse = true;
                 // A delete of a code with no rows still reports success, because nothing here
                 // checks how many rows were affected.
-                response.RelacionSBKey = (new RelacionSBKey { CodParteSB = (long)codpartesb });
+                response.RelacionSBKey = (new RelacionSBKey { CodParteSB = codpartesb });
                 if (fachadaDatos.TransaccionAbierta) fachadaDatos.Transaccion_TerminarBien();
                 return response;
 
@@ -783,8 +783,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             dr = relacionSBData.ObtenerDatosParteSB(key.CodParteSB);
             // Hashtable.Add throws on a duplicate key, so campos must not already contain any of
             // the field names added here.
-            campos.Add("Mes", ((RelacionSBSnapshot)detalle).Mes);
-            campos.Add("Anio", ((RelacionSBSnapshot)detalle).Anio);
+            campos.Add("Mes", detalle.Mes);
+            campos.Add("Anio", detalle.Anio);
             campos.Add("RazonSocial", (detalle.RazonSocial != null && !string.IsNullOrWhiteSpace(detalle.RazonSocial)) ? detalle.RazonSocial.ToString().Trim() : string.Empty);
             campos.Add("cif", (detalle.CIFEmpresa != null && !string.IsNullOrWhiteSpace(detalle.CIFEmpresa.Numero)) ? detalle.CIFEmpresa.ToString().Trim() : string.Empty);
             campos.Add("ccc", (detalle.CccCentro != null && detalle.CccCentro.Secuencia != null) ? detalle.CccCentro.ToString().Trim() : string.Empty);
@@ -792,16 +792,16 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             // The NAF is formatted as provincia/secuencia/control, padded to 2, 8 and 2 digits.
             // For example, provincia 8, secuencia 12345 and control 7 give "08/00012345/07". A
             // blank secuencia yields an empty field.
-            if ((((NumeroAFSS)detalle.NaffCentro).Secuencia != null) && (!string.IsNullOrWhiteSpace(((NumeroAFSS)detalle.NaffCentro).Secuencia.ToString())))
+            if ((detalle.NaffCentro.Secuencia != null) && (!string.IsNullOrWhiteSpace(detalle.NaffCentro.Secuencia.ToString())))
             {
-                numNaf = ((NumeroAFSS)detalle.NaffCentro).Provincia.ToString().PadLeft(2, '0')
+                numNaf = detalle.NaffCentro.Provincia.ToString().PadLeft(2, '0')
                 + "/"
-                + ((NumeroAFSS)detalle.NaffCentro).Secuencia.ToString().PadLeft(8, '0')
+                + detalle.NaffCentro.Secuencia.ToString().PadLeft(8, '0')
                 + "/"
-                + ((NumeroAFSS)detalle.NaffCentro).DigitoControl.ToString().PadLeft(2, '0');
+                + detalle.NaffCentro.DigitoControl.ToString().PadLeft(2, '0');
             }
             campos.Add("naf", numNaf);
-            campos.Add("plantilla", ((RelacionSBSnapshot)detalle).Plantilla != null ? ((RelacionSBSnapshot)detalle).Plantilla.ToString().Trim() : string.Empty);
+            campos.Add("plantilla", detalle.Plantilla != null ? detalle.Plantilla.ToString().Trim() : string.Empty);
             campos.Add("CodProvincia", (detalle.ProvinciaCentro != null && !string.IsNullOrWhiteSpace(detalle.ProvinciaCentro.Codigo)) ? detalle.ProvinciaCentro.Codigo.ToString().Trim() : string.Empty);
             campos.Add("DesProvincia", (detalle.ProvinciaCentro != null && !string.IsNullOrWhiteSpace(detalle.ProvinciaCentro.Descripcion)) ? detalle.ProvinciaCentro.Descripcion.ToString().Trim() : string.Empty);
             campos.Add("CodMunicipio", (detalle.MunicipioCentro != null && !string.IsNullOrWhiteSpace(detalle.MunicipioCentro.Codigo)) ? detalle.MunicipioCentro.Codigo.ToString().Trim() : string.Empty);
@@ -836,7 +836,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                     sexo = EnumMapper.DecodeEnumSexoDes(EnumMapper.CodeEnumSexo(tSB.Sexo));
                 }
                 fila["Sexo"] = sexo;
-                fila["Naf"] = ((NumeroAFSS)tSB.Naff).ToString().Trim();
+                fila["Naf"] = tSB.Naff.ToString().Trim();
                 fila["IPF"] = tSB.IPF.ClaveIPF.ToString().Trim();
                 fila["TipoIPF"] = tSB.IPF.TipoIPF.ToString().Trim();
                 //consultamos los datos del contrato

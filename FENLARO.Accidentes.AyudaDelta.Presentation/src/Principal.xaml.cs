@@ -44,7 +44,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation
                 {
                     object view = xamDockManager.ActivePane.DataContext;
                     PrincipalViewModel viewmodel = DataContext as PrincipalViewModel;
-                    viewmodel.PaneActivo = (object)view;
+                    viewmodel.PaneActivo = view;
                 }
             }
         }

@@ -246,13 +246,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                 {
                     if (sec < 1000000)
                     {
-                        concatenado = (int)(sec.Value + prv.Value * (1000000));
+                        concatenado = sec.Value + prv.Value * (1000000);
                     }
                     // Sequences without a leading zero use a ten-million multiplier instead of one
                     // million.
                     if (sec >= 1000000)
                     {
-                        concatenado = (int)(sec.Value + prv.Value * (10000000));
+                        concatenado = sec.Value + prv.Value * (10000000);
                     }
                     restoAux = concatenado % 97;
 

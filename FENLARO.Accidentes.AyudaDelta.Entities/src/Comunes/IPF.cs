@@ -117,7 +117,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
             IPFValido = EstadoValidacion.Valido;
             claveIPF = string.Empty;
             mensajeErrorIPF = string.Empty;
-            claveIPF = string.Empty;
             EsRequerido = true;
         }
 
@@ -168,7 +167,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
             // type with an empty key, or a key without a type, is invalid. Any exception yields
             // false.
             bool correcto = false;
-            string DniSinLetra = string.Empty;
             try
             {
                 if (tipoIPF.HasValue && tipoIPF != 0 && !string.IsNullOrEmpty(claveIPF) && claveIPF.Trim().Length != 0)

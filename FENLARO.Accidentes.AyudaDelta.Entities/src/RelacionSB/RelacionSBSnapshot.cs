@@ -133,7 +133,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB
         {
             get
             {
-                string ccc1 = this.CccConsulta != null ? this.CccConsulta.ToStringSinBarras() : null;
                 return ccc;
             }
             set

@@ -80,9 +80,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             this.application = application;
             this.openFileDialog = openFileDialog;
 
-            // applicationName is computed from the folder of the assembly containing this class
-            // but is not used further in the constructor.
-            string applicationName = Path.GetDirectoryName(Assembly.GetAssembly(typeof(PrincipalViewModel)).Location);
 
         }
 

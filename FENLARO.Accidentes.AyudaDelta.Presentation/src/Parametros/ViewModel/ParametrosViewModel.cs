@@ -578,7 +578,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                             CodDescConsultaViewModel.Consulta.Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Detalle.Mutua.Tipo);
                             CodDescConsultaViewModel.Consulta.FechaValidez = DateTime.Today;
 
-                            bool inited = CodDescConsultaViewModel.InitUI(UIState.Traer);
+                            CodDescConsultaViewModel.InitUI(UIState.Traer);
 
                             this.ShowVentanaModal(CodDescConsultaViewModel, 600, 600, 600, 600, true);
 

@@ -422,9 +422,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
             this.Lista = new BindingList<FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente.ParteAccidenteSnapshot>();
 
-            // The connection is opened and closed at once to check it; the result is not used
-            // further.
-            bool conexionOk = this.fachadaDatos.Abrir();
+            // The connection is opened and closed at once to check it.
+            this.fachadaDatos.Abrir();
             this.fachadaDatos.Cerrar();
 
             this.Consulta = new FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente.ParteAccidenteQuery();
@@ -746,7 +745,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         def.Consulta.Tipo = EnumMapper.DecodeEnumTiposCodigoDescripcion(Consulta.Mutua.Tipo);
                         def.Consulta.FechaValidez = DateTime.Today;
 
-                        bool hayDatos = def.InitUI(UIState.Traer);
+                        def.InitUI(UIState.Traer);
 
                         this.ShowVentanaModal(def, 600, 600, 600, 600);
                         // A mutua is taken only when both its code and its description are
@@ -1050,7 +1049,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                                     NombreFicheroUsuario=Path.GetFileName(saveFileDialog.FileName)
                                 };
 
-                                FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroResponse respuesta = this.ComunBussiness.GenerarRemesa(fichero);
+                                this.ComunBussiness.GenerarRemesa(fichero);
                                 SplashWindowAsync.CloseSplashWindowWithNoFadeout();
 
                                 UIEnabled = true;
@@ -1134,7 +1133,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                                 NombreFicheroUsuario=Path.GetFileName(saveFileDialog.FileName)
                             };                            
 
-                            FENLARO.Accidentes.AyudaDelta.Entities.Comunes.FicheroResponse respuesta = this.ComunBussiness.GenerarRemesa(fichero);
+                            this.ComunBussiness.GenerarRemesa(fichero);
                             
                             SplashWindowAsync.CloseSplashWindowWithNoFadeout();
 

@@ -167,8 +167,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     // A new report starts with no CCC or CIF and with the default place and centre
                     // options.
                     Detalle = new ParteAccidenteDetail();
-                    ((EmpresasSnapshot)Detalle.DatosEmpresa).Ccc = null;
-                    ((EmpresasSnapshot)Detalle.DatosEmpresa).Cif = null;
+                    Detalle.DatosEmpresa.Ccc = null;
+                    Detalle.DatosEmpresa.Cif = null;
                     this.PonerCheckLugarALugarTrabajo();
                     this.PonerCentroTrabajoAPertecene();
                 }

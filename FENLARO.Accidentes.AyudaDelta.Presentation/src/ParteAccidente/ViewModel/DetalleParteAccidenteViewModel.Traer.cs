@@ -56,7 +56,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The same PAISES catalog also backs PaisLugar below. Both store into
                             // separate fields, so picking one never changes the other.
                             vmCodigoDescripcion.Consulta.Tipo = "PAISES";
-                            var uiStateNacionalidad = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             // The selection is read on the very next line, so this depends on the
                             // call returning only after the dialog has closed.
@@ -82,7 +82,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "CNO";
-                            var uiStateCno = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -99,7 +99,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "CONTRATOS";
-                            var uiStateContrato = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -116,7 +116,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "REGSSOCIAL";
-                            var uiStateRegimenSs = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -136,7 +136,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // workplace CNAE fields use CNAEE instead, so the three lists are not
                             // interchangeable.
                             vmCodigoDescripcion.Consulta.Tipo = "CNAET";
-                            var uiStateCnaet = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -158,7 +158,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // CodigoCNAE.Codigo holds is passed as the filter. Changing the CNAE
                             // later does not clear an occupation already stored here.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosTrabajador.CodigoCNAE.Codigo;
-                            var uiStateOcupacion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -177,7 +177,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Choosing a province here only writes Provincia. A Municipio chosen
                             // earlier under another province is kept as it is.
                             vmCodigoDescripcion.Consulta.Tipo = "PROVINCIAS";
-                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -197,7 +197,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Municipalities are limited to the worker's currently stored province
                             // code, so the province should be set before opening this lookup.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosTrabajador.Provincia.Codigo;
-                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -213,10 +213,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
                     #region "** EMPRESA **"
                     // The company case uses its own lookup view model and copies a block of
-                    // company fields instead of a single code and description. The entries in both
-                    // the selected company and the report's company are treated as
-                    // EmpresasSnapshot. If either is another type, the cast throws and the D0001
-                    // handler logs it. Any fields already copied before the failure stay in place.
+                    // company fields instead of a single code and description. If a copy fails,
+                    // the D0001 handler logs it. Any fields already copied before the failure stay
+                    // in place.
                     case "CCCEmpresa":
                         try
                         {
@@ -224,7 +223,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // validity date and filter set for the other lookups do not apply to
                             // the company search.
                             var vmEmpresa = Fenlaro.Comun.Delta.MVVM.MVVMContainer.Current.Resolve<ConsultarEmpresaViewModel>();
-                            var uiStateEmpresa = vmEmpresa.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmEmpresa.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmEmpresa, 600, 600, 600, 600, true);
 
@@ -232,21 +231,21 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // separators is not empty. Closing without a choice, or choosing a
                             // company with no CCC, leaves all company fields untouched. Only the
                             // CCC is checked here; the other copied fields are taken as they come.
-                            if (vmEmpresa.DetalleEmpresa != null && ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Ccc != null && !string.IsNullOrEmpty(((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Ccc.ToStringSinBarras()))
+                            if (vmEmpresa.DetalleEmpresa != null && vmEmpresa.DetalleEmpresa.Ccc != null && !string.IsNullOrEmpty(vmEmpresa.DetalleEmpresa.Ccc.ToStringSinBarras()))
                             {
-                                ((EmpresasSnapshot)detalle.DatosEmpresa).Ccc = new CCC { Control = ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Ccc.Control, Provincia = ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Ccc.Provincia, Secuencia = ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Ccc.Secuencia };
+                                detalle.DatosEmpresa.Ccc = new CCC { Control = vmEmpresa.DetalleEmpresa.Ccc.Control, Provincia = vmEmpresa.DetalleEmpresa.Ccc.Provincia, Secuencia = vmEmpresa.DetalleEmpresa.Ccc.Secuencia };
                                 // CCC and CIF are rebuilt as new objects from their parts, so the
                                 // report does not hold the selected company's own CCC or CIF
                                 // instances. The simple fields are assigned directly.
                                 detalle.DatosEmpresa.CodigoPostal = vmEmpresa.DetalleEmpresa.CodigoPostal;
-                                ((EmpresasSnapshot)detalle.DatosEmpresa).Cif = new CIF { DigitoControl = ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Cif.DigitoControl, Numero = ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Cif.Numero, Letra = ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Cif.Letra };
+                                detalle.DatosEmpresa.Cif = new CIF { DigitoControl = vmEmpresa.DetalleEmpresa.Cif.DigitoControl, Numero = vmEmpresa.DetalleEmpresa.Cif.Numero, Letra = vmEmpresa.DetalleEmpresa.Cif.Letra };
                                 // The self-insurer flag and its code are copied together, so the
                                 // report never mixes the flag of one company with the code of
                                 // another.
                                 detalle.DatosEmpresa.AutoAseguradora = vmEmpresa.DetalleEmpresa.AutoAseguradora;
                                 detalle.DatosEmpresa.CodAutoAseguradora = vmEmpresa.DetalleEmpresa.CodAutoAseguradora;
 
-                                ((EmpresasSnapshot)detalle.DatosEmpresa).RazonSocial = ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).RazonSocial;
+                                detalle.DatosEmpresa.RazonSocial = vmEmpresa.DetalleEmpresa.RazonSocial;
                                 detalle.DatosEmpresa.DesCNAE = vmEmpresa.DetalleEmpresa.DesCNAE;
                                 // CNAE, province and municipality are copied only when the
                                 // selected company has them. When the source is null, the report
@@ -259,7 +258,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                                     detalle.DatosEmpresa.CodigoCNAE.Descripcion = vmEmpresa.DetalleEmpresa.CodigoCNAE.Descripcion;
                                 }
                                 detalle.DatosEmpresa.Plantilla = vmEmpresa.DetalleEmpresa.Plantilla;
-                                ((EmpresasSnapshot)detalle.DatosEmpresa).Domicilio = ((EmpresasSnapshot)vmEmpresa.DetalleEmpresa).Domicilio;
+                                detalle.DatosEmpresa.Domicilio = vmEmpresa.DetalleEmpresa.Domicilio;
                                 // A company without a province leaves the report's province as it
                                 // was, even though the rest of the company block has been
                                 // replaced.
@@ -294,7 +293,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // CNAEE is the same catalog used for the workplace CNAE further down.
                             // The worker's CNAE uses CNAET.
                             vmCodigoDescripcion.Consulta.Tipo = "CNAEE";
-                            var uiStateCnaee = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -313,7 +312,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This writes only the company's province. A company municipality
                             // chosen under another province is left as it is.
                             vmCodigoDescripcion.Consulta.Tipo = "PROVINCIAS";
-                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -333,7 +332,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The company's municipality list is filtered by the company's stored
                             // province code, not the worker's or the accident place's.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosEmpresa.Provincia.Codigo;
-                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -354,7 +353,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This is the country of the accident place. It shares the PAISES
                             // catalog with the worker's nationality but is stored separately.
                             vmCodigoDescripcion.Consulta.Tipo = "PAISES";
-                            var uiStatePais = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -373,7 +372,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This sets the province of the accident place. A municipality already
                             // chosen for the place is not cleared.
                             vmCodigoDescripcion.Consulta.Tipo = "PROVINCIAS";
-                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -393,7 +392,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Municipalities for the accident place are filtered by the place's
                             // province, which should be set first.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosLugar.Provincia.Codigo;
-                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -412,7 +411,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The centre province is kept apart from the accident place province.
                             // Each has its own municipality lookup.
                             vmCodigoDescripcion.Consulta.Tipo = "PROVINCIAS";
-                            var uiStateProvincia = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -432,7 +431,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This filter uses ProvinciaCentro, not the place's Provincia. A
                             // centre municipality therefore depends only on the centre province.
                             vmCodigoDescripcion.Consulta.Filtro = Detalle.DatosLugar.ProvinciaCentro.Codigo;
-                            var uiStateMunicipio = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -451,7 +450,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The workplace CNAE uses the CNAEE catalog, the same one used for the
                             // company's CNAE.
                             vmCodigoDescripcion.Consulta.Tipo = "CNAEE";
-                            var uiStateCnaee = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -474,7 +473,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // name do not always match, so the Tipo string is the reference for
                             // which list is shown.
                             vmCodigoDescripcion.Consulta.Tipo = "TPLUGAR";
-                            var uiStateTipoLugar = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -491,7 +490,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "TPTRABAJO";
-                            var uiStateTipoTrabajo = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -508,7 +507,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "ACTFISICA";
-                            var uiStateActividad = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -527,7 +526,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // AGENTES backs three separate fields: TipoAgenteAF, TipoAgenteD and
                             // TipoCausante. The same code can be stored in each one independently.
                             vmCodigoDescripcion.Consulta.Tipo = "AGENTES";
-                            var uiStateAgente = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -545,7 +544,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // The DESVIACION catalog fills CodAccDes.
                             vmCodigoDescripcion.Consulta.Tipo = "DESVIACION";
-                            var uiStateDesviacion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -565,7 +564,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // to CodAgenteMaterialDesv. The two selections do not affect each
                             // other.
                             vmCodigoDescripcion.Consulta.Tipo = "AGENTES";
-                            var uiStateAgenteD = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -583,7 +582,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // The FRCONTACTO catalog fills CodFormaLesion.
                             vmCodigoDescripcion.Consulta.Tipo = "FRCONTACTO";
-                            var uiStateFrContacto = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -602,7 +601,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // This is the third use of AGENTES. The result goes to
                             // CodAgenteCausante only.
                             vmCodigoDescripcion.Consulta.Tipo = "AGENTES";
-                            var uiStateAgente = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -621,7 +620,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Injury description and body part are stored under
                             // DatosAsistenciales, not DatosAccidente.
                             vmCodigoDescripcion.Consulta.Tipo = "DESCLESION";
-                            var uiStateLesion = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -638,7 +637,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         try
                         {
                             vmCodigoDescripcion.Consulta.Tipo = "PRTCUERPO";
-                            var uiStateParteCuerpo = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 
@@ -657,7 +656,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // The signing entity is picked from the MUTUAS catalog and stored
                             // under DatosFirma.
                             vmCodigoDescripcion.Consulta.Tipo = "MUTUAS";
-                            var uiStateMutua = vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
+                            vmCodigoDescripcion.InitUI(Fenlaro.Comun.Delta.MVVM.ViewModel.UIState.Traer);
 
                             this.ShowVentanaModal(vmCodigoDescripcion, 600, 600, 600, 600, true);
 

@@ -20,8 +20,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 if(this.Detalle.DatosTrabajador.Situacion == "3" || this.Detalle.DatosTrabajador.Situacion == "4")
                 {
                     // A missing tax ID object and an empty number are treated the same.
-                    if (((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).Cif == null || string.IsNullOrEmpty(((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).Cif.Numero)){           
-                        ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Cif", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El CIF"));
+                    if (this.Detalle.DatosEmpresa.Cif == null || string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Cif.Numero)){           
+                        this.Detalle.DatosEmpresa.SetPropertyError("Cif", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El CIF"));
                     }                    
                 }                
             }                        
@@ -30,14 +30,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
         public void detalle_datosEmpresas_CNAE()
         {
             // This resets the error first, so a corrected code stops showing the previous message.
-            ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("CodigoCNAE", null);
+            this.Detalle.DatosEmpresa.SetPropertyError("CodigoCNAE", null);
             if (this.Detalle.DatosEmpresa.CodigoCNAE != null)
             {
                 this.Detalle.DatosEmpresa.CodigoCNAE.SetPropertyError("Codigo", null);
             }
             if (this.Detalle.DatosEmpresa.CodigoCNAE == null)
             {
-                ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("CodigoCNAE", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El Código de la Actividad Económica Ppal."));
+                this.Detalle.DatosEmpresa.SetPropertyError("CodigoCNAE", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El Código de la Actividad Económica Ppal."));
             }
             else if (string.IsNullOrEmpty(this.Detalle.DatosEmpresa.CodigoCNAE.Codigo))
             {
@@ -56,14 +56,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
             // This clears any earlier error so that at most one message remains after this check.
             // The branches below are exclusive, so missing, unresolved and "99" each give a single
             // message.
-            ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Provincia", null);
+            this.Detalle.DatosEmpresa.SetPropertyError("Provincia", null);
             if (this.Detalle.DatosEmpresa.Provincia != null)
             {
                 this.Detalle.DatosEmpresa.Provincia.SetPropertyError("Codigo", null);
             }
             if (this.Detalle.DatosEmpresa.Provincia == null)
             {
-                ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Provincia", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "La Provincia"));
+                this.Detalle.DatosEmpresa.SetPropertyError("Provincia", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "La Provincia"));
             }
             else if (string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Provincia.Codigo))
             {
@@ -102,14 +102,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
         public void detalle_datosEmpresas_Municipio()
         {
-            ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Municipio", null);
+            this.Detalle.DatosEmpresa.SetPropertyError("Municipio", null);
             if (this.Detalle.DatosEmpresa.Municipio != null)
             {
                 this.Detalle.DatosEmpresa.Municipio.SetPropertyError("Codigo", null);
             }
             if (this.Detalle.DatosEmpresa.Municipio == null)
             {
-                ((EmpresasSnapshot)(this.Detalle.DatosEmpresa)).SetPropertyError("Municipio", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El Municipio"));
+                this.Detalle.DatosEmpresa.SetPropertyError("Municipio", base.MensajesUsuario.ObtenerMensajeFuncional("D0015", "El Municipio"));
             }
             else if (string.IsNullOrEmpty(this.Detalle.DatosEmpresa.Municipio.Codigo))
             {

@@ -154,7 +154,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 {
                     // The splash window is closed on both paths before any message box is shown.
                     SplashWindowAsync.CloseSplashWindowWithNoFadeout();
-                    bool shouldThrowing = !this.HandleException(e.Error, "Accidentes.AyudaDelta.Presentation Policy", "D0001", "Borrar", "DetalleParteAccidenteViewModel.Borrar");
+                    this.HandleException(e.Error, "Accidentes.AyudaDelta.Presentation Policy", "D0001", "Borrar", "DetalleParteAccidenteViewModel.Borrar");
                     this.UIEnabled = true;
                 }
                 else

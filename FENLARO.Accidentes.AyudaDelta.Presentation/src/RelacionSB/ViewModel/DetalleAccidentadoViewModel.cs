@@ -684,7 +684,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         try
                         {
                             ventana.Consulta.Tipo = "DESCLESION";
-                            bool inicializadoCorrecto = ventana.InitUI(UIState.Consulta);
+                            ventana.InitUI(UIState.Consulta);
                             this.ShowVentanaModal(ventana, 600, 600, 600, 600, true);
                             if (ventana.CodigoDescripcionSeleccionado != null)
                             {
@@ -708,7 +708,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         try
                         {
                             ventana.Consulta.Tipo = "PRTCUERPO";
-                            bool inicializadoCorrecto = ventana.InitUI(UIState.Consulta);
+                            ventana.InitUI(UIState.Consulta);
                             this.ShowVentanaModal(ventana, 600, 600, 600, 600, true);
                             if (ventana.CodigoDescripcionSeleccionado != null)
                             {
@@ -729,7 +729,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         try
                         {
                             ventana.Consulta.Tipo = "FRCONTACTO";
-                            bool inicializadoCorrecto = ventana.InitUI(UIState.Consulta);
+                            ventana.InitUI(UIState.Consulta);
                             this.ShowVentanaModal(ventana, 600, 600, 600, 600, true);
 
                             if (ventana.CodigoDescripcionSeleccionado != null)

@@ -1339,7 +1339,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     SplashWindowAsync.CloseSplashWindowWithNoFadeout();
                     string[] param = new string[] { "Borrar", "DetalleParteAccidenteViewModel.Borrar" };
 
-                    bool rethrow = HandleException(e.Error, "Accidentes.AyudaDelta.Presentation Policy", "D0001", param);
+                    HandleException(e.Error, "Accidentes.AyudaDelta.Presentation Policy", "D0001", param);
                     UIEnabled = true;
                 }
                 else
@@ -1492,7 +1492,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
             // A list needs at least one of the two identifiers, the CCC or the NAFF, before it can
             // be saved.
-            if ((detalle.CccCentro == null) && (string.IsNullOrEmpty(((NumeroAFSS)detalle.NaffCentro).ToStringSinBarras())))
+            if ((detalle.CccCentro == null) && (string.IsNullOrEmpty(detalle.NaffCentro.ToStringSinBarras())))
             {
                 return MensajesUsuario.ObtenerMensajeFuncional("AD196");
             }
@@ -1985,13 +1985,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 // The dialog receives the live collection, so it can check the new worker against
                 // the ones already listed.
                 viewModel.ListaAccidentados = detalle.Accidentados;
-                if (((RelacionSBSnapshot)detalle).Anio != null) viewModel.AnioRelacion = ((RelacionSBSnapshot)detalle).Anio;
+                if (detalle.Anio != null) viewModel.AnioRelacion = detalle.Anio;
                 else viewModel.AnioRelacion = null;
-                if (((RelacionSBSnapshot)detalle).Mes != null) viewModel.MesRelacion = ((RelacionSBSnapshot)detalle).Mes;
+                if (detalle.Mes != null) viewModel.MesRelacion = detalle.Mes;
                 else viewModel.MesRelacion = null;
                 
                 //Pasar las NAFF/CCC
-                if (!((NumeroAFSS)detalle.NaffCentro).EstaIncompleto()) 
+                if (!detalle.NaffCentro.EstaIncompleto()) 
                     viewModel.NaffRelacion = detalle.NaffCentro;
                 else
                      viewModel.NaffRelacion = new NAFSS();
@@ -2028,11 +2028,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             {
                 var viewModel = MVVMContainer.Current.Resolve<DetalleAccidentadoViewModel>();
                 viewModel.ListaAccidentados = detalle.Accidentados;
-                if (((RelacionSBSnapshot)detalle).Anio != null) viewModel.AnioRelacion = ((RelacionSBSnapshot)detalle).Anio;
+                if (detalle.Anio != null) viewModel.AnioRelacion = detalle.Anio;
                 else viewModel.AnioRelacion = null;
-                if (((RelacionSBSnapshot)detalle).Mes != null) viewModel.MesRelacion = ((RelacionSBSnapshot)detalle).Mes;
+                if (detalle.Mes != null) viewModel.MesRelacion = detalle.Mes;
                 else viewModel.MesRelacion = null;
-                if (!((NumeroAFSS)detalle.NaffCentro).EstaIncompleto()) 
+                if (!detalle.NaffCentro.EstaIncompleto()) 
                     viewModel.NaffRelacion = detalle.NaffCentro;
                 else
                     viewModel.NaffRelacion = new NAFSS();
