@@ -19,7 +19,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
         /// The field defaults to false, so an unset value is indistinguishable from an explicit
         /// "no".
         /// </summary>
-        private bool autoAseguradora; // AD-116:	Es una AutoAseguradora?
+        private bool autoAseguradora; // Es una AutoAseguradora?
 
         [DataMember]
         public bool AutoAseguradora
@@ -37,7 +37,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private string codAutoAseguradora; // AD-117:	Cod/ident de la (Auto-) aseguradora
+        private string codAutoAseguradora; // Cod/ident de la (Auto-) aseguradora
 
         [DataMember]
         public string CodAutoAseguradora
@@ -55,7 +55,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private string desCNAE; // AD-119:	CNAE en formato extendido [de 9 digitos]
+        private string desCNAE; // CNAE en formato extendido [de 9 digitos]
 
         [DataMember]
         public string DesCNAE
@@ -71,7 +71,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private CodigoDescripcionDetail codigoCNAE; // AD-118:	CNAE en formato reducido [de 5 digitos]
+        private CodigoDescripcionDetail codigoCNAE; // CNAE en formato reducido [de 5 digitos]
 
         [DataMember]
         public CodigoDescripcionDetail CodigoCNAE
@@ -90,7 +90,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
     
-        private int? plantilla; // AD-121:	Plantilla media
+        private int? plantilla; // Plantilla media
 
         [DataMember]
         public int? Plantilla
@@ -108,7 +108,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
        
-        private CodigoDescripcionDetail provincia; // AD-122:	Provincia del domicilio
+        private CodigoDescripcionDetail provincia; // Provincia del domicilio
 
         [DataMember]
         public CodigoDescripcionDetail Provincia
@@ -124,7 +124,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private CodigoDescripcionDetail municipio; // AD-123: Municipio del domicilio
+        private CodigoDescripcionDetail municipio; // Municipio del domicilio
 
         [DataMember]
         public CodigoDescripcionDetail Municipio
@@ -140,7 +140,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private string codigoPostal; // AD-124: Codigo Postal
+        private string codigoPostal; // Codigo Postal
 
         [DataMember]
         public string CodigoPostal
@@ -156,7 +156,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private string telefono; // AD-127:	Telefono
+        private string telefono; // Telefono
 
         [DataMember]
         public string Telefono
@@ -175,7 +175,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
         /// <summary>
         /// Nullable so that "not answered" stays apart from false; a null value is kept as is.
         /// </summary>
-        private bool? contrataSubcontrata; // AD-129:	Es un contrata?
+        private bool? contrataSubcontrata; // Es un contrata?
 
         [DataMember]
         public bool? ContrataSubcontrata
@@ -191,7 +191,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
     
-        private bool? eTT; // AD-130:	Es una ETT?
+        private bool? eTT; // Es una ETT?
 
         [DataMember]
         public bool? ETT
@@ -207,7 +207,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private bool pAsucionPersonal; // AD-131:	Seguridad: Asunción personal
+        private bool pAsucionPersonal; // Seguridad: Asunción personal
 
         [DataMember]
         public bool PAsucionPersonal
@@ -223,7 +223,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private bool pPropia; // AD-132:	Seguridad: Propia
+        private bool pPropia; // Seguridad: Propia
 
         [DataMember]
         public bool PPropia
@@ -239,7 +239,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private bool pAjena; // AD-133:	Seguridad: Ajena
+        private bool pAjena; // Seguridad: Ajena
 
         [DataMember]
         public bool PAjena
@@ -255,7 +255,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
     
-        private bool pTrabajadorDesignado; // AD-134:	Seguridad: Trabajador Designado
+        private bool pTrabajadorDesignado; // Seguridad: Trabajador Designado
 
         [DataMember]
         public bool PTrabajadorDesignado
@@ -271,7 +271,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private bool pMancomunado; // AD-135:	Seguridad: Servicio Mancomunado /Otros
+        private bool pMancomunado; // Seguridad: Servicio Mancomunado /Otros
 
         [DataMember]
         public bool PMancomunado
@@ -287,7 +287,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Empresas
             }
         }
 
-        private bool pninguna; // AD-136:	Seguridad: Ninguna
+        private bool pninguna; // Seguridad: Ninguna
 
         [DataMember]
         public bool PNinguna

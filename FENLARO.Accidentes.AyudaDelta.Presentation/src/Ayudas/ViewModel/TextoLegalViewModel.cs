@@ -9,7 +9,7 @@ using FENLARO.Accidentes.AyudaDelta.Presentation.Properties;
 namespace FENLARO.Accidentes.AyudaDelta.Presentation.Ayudas.ViewModel
 {
     // <summary>
-    // REQ 22 - declaración legal aplicación
+    // Declaración legal de la aplicación
     // </summary>
     public class TextoLegalViewModel : DetalleViewModelBase<string, string>
     {

@@ -102,17 +102,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
 
             if (securityProfile.OperacionPermitida("GEST"))
             {
-                mnu.Add(new MenuViewModel(string.Format("_{0}.- {1}", i++, Properties.Resources.PrincipalViewModel_MenuItem_PartesAccidentes), //#5902
+                mnu.Add(new MenuViewModel(string.Format("_{0}.- {1}", i++, Properties.Resources.PrincipalViewModel_MenuItem_PartesAccidentes),
                     new RelayCommand(VerConsultaParteAccidentes)));
 
-                mnu.Add(new MenuViewModel(string.Format("_{0}.- {1}", i++, Properties.Resources.PrincipalViewModel_MenuItem_PartesAccidentesSB), //#6079, pestaña de partes sin baja
+                mnu.Add(new MenuViewModel(string.Format("_{0}.- {1}", i++, Properties.Resources.PrincipalViewModel_MenuItem_PartesAccidentesSB),
                     new RelayCommand(VerConsultaParteSB)));
             }
 
             // Seguridad is added without any permission check, so every profile sees it, and it is
             // the only Opciones entry when neither GEST nor CONFP is granted.
             mnu.Add(new MenuViewModel(string.Format("_{0}.- {1}", i++, Properties.Resources.PrincipalViewModel_MenuItem_Seguridad),
-                   new RelayCommand(VerSeguridad))); //#5999
+                   new RelayCommand(VerSeguridad)));
 
             if (securityProfile.OperacionPermitida("CONFP"))
             {
@@ -151,7 +151,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
                 mnu.Add(new MenuViewModel(string.Format("_{0}.- {1}", i++, Properties.Resources.PrincipalViewModel_MenuItem_ImportarFicherosRSB),
                     new RelayCommand(VerImportarRSB)));
 
-                mnu.Add(new MenuViewModel(string.Format("_{0}.- {1}", i++, Properties.Resources.PrincipalViewModel_MenuItem_ImportarFicherosCSV), //#6037
+                mnu.Add(new MenuViewModel(string.Format("_{0}.- {1}", i++, Properties.Resources.PrincipalViewModel_MenuItem_ImportarFicherosCSV),
                     new RelayCommand(VerImportarCSV)));
             }
            
@@ -218,7 +218,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
             //Mostramos un mensaje de confirmación antes de expirar la sesión del usuario
             try
             {
-                string message = MensajesUsuario.ObtenerMensajeFuncional("D0544"); //#5908
+                string message = MensajesUsuario.ObtenerMensajeFuncional("D0544");
 
                 // base.Close runs only on an explicit Yes; any other answer, or an exception while
                 // asking, leaves the application open.
@@ -480,7 +480,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Comun.ViewModel
         /// <summary>
         /// Muestra la pantalla de Seguridad
         /// </summary>
-        [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")] //#5999
+        [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         public void VerSeguridad()
         {
             try

@@ -704,7 +704,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
         #endregion
 
-        #region "Estados USD::4729 : integrando los trabajos del 2018"
+        #region "Valor auxiliar del promedio de la base B"
 
         /// <summary>
         /// Almacena el valor que pudiera haber en Calculado, cuando este se deshabilita, para poder reestablecer su valor

@@ -15,7 +15,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
         #endregion
 
-        #region AD
+        #region Comprobaciones de los comandos
 
         /// <summary>
         /// This is always allowed, whatever the parameter.

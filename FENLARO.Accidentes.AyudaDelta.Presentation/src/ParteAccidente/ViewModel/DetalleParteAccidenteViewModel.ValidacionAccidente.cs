@@ -88,14 +88,14 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         if (detalle.DatosAccidente.FechaAccidente.HasValue ? detalle.DatosAccidente.FechaAccidente.Value.Date >= DateTime.Now.AddYears(-55).Date ? detalle.DatosAccidente.FechaBaja.HasValue ? detalle.DatosAccidente.FechaAccidente.Value >= detalle.DatosAccidente.FechaBaja.Value : false : true : false)
                             Detalle.DatosAccidente.SetPropertyError("FechaAccidente", MensajesUsuario.ObtenerMensajeFuncional("AD202"));
 
-                    #region HALLAZGO FRF00233 [INI]
+                    #region Validación de los datos que dependen de esta fecha
                     //Valida datos de trabajador.
                     detalle_datosTrabajador_ValidarPropertyChanged("FechaNacimiento");
                     //Valida fecha de accidente con respecto a la fecha de ingreso en trabajador.
                     validar_DatosTrabajador_FechaIngreso();
                     //Valida regimen para fecha de accidente.
                     validar_DatosTrabajador_RegimenSS_CON_Fecha_Accidente();
-                    #endregion HALLAZGO FRF00233
+                    #endregion
 
                     break;
 
@@ -140,7 +140,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     if (detalle.DatosAccidente.FechaBaja.HasValue && (detalle.DatosAccidente.FechaBaja.Value > DateTime.Now || detalle.DatosAccidente.FechaBaja.Value < new DateTime(2003, 1, 1)))
                         Detalle.DatosAccidente.SetPropertyError("FechaBaja", MensajesUsuario.ObtenerMensajeFuncional("AD072"));
 
-                    #region HALLAZGO FRF00233 [INI]
+                    #region Validación de los datos que dependen de esta fecha
                     //Valida campos dependientes de esta.
                     detalle_datosTrabajador_ValidarPropertyChanged("FechaIngreso");
                     // These calls revalidate the fields whose rules depend on FechaBaja. The
@@ -151,7 +151,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     detalle_datosTrabajador_CNAE_ValidarPropertyChanged("Codigo");
                     detalle_datosTrabajador_CNO_ValidarPropertyChanged("Codigo");
                     detalle_datosEmpresas_CNAE_ValidarPropertyChanged("Codigo");
-                    #endregion HALLAZGO FRF00233
+                    #endregion
 
                     break;
                 case "HoraDia":

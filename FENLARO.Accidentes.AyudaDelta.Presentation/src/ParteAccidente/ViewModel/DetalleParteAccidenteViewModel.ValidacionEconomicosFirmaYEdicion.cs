@@ -326,8 +326,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 // data.
                 Detalle = parteAccidenteBusiness.Obtener(clave);
 
-                #region AD-498: Gestión del check de Lugar del accidente
-                //AD-498:Modificación selcción check
+                #region Gestión del check de Lugar del accidente
                 switch (Detalle.DatosLugar.Lugar)
                 {
                     // Place codes: "1" workplace, "3" travel during the working day, "4"
@@ -351,8 +350,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 
                 #endregion
 
-                #region AD-498: Gestión del check de Centro de trabajo
-                //AD-498:Nueva selcción check
+                #region Gestión del check de Centro de trabajo
                 switch (Detalle.DatosLugar.PerteneceEmpresa)
                 {
                     // "0" selects the centre that belongs to the company and "1" the one that does
