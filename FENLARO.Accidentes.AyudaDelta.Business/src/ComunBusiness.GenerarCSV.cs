@@ -24,8 +24,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
         #region Métodos privados
         /// <summary>
         /// Builds the whole semicolon-separated export in memory for the given report type. For
-        /// PRAT, it writes one header line and then one line per accident report in
-        /// lstDetallePartes. For RelacionEventos, it writes a block for each monthly relation: a
+        /// PAT, it writes one header line and then one line per accident report in
+        /// lstDetallePartes. For RelacionSB, it writes a block for each monthly relation: a
         /// header line and a company line, then a header line and one line per injured worker, and
         /// finally a blank line. Any other TipoParte value gives an empty builder. Each column ends
         /// with ";", so the value order must stay exactly in step with the CABECERA_* header
@@ -43,7 +43,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                 switch (tipo)
                 {
                     case TipoParte.ParteConBaja:
-                        // The PRAT header is built from the section constants in the same order as
+                        // The PAT header is built from the section constants in the same order as
                         // the row sections below: worker, company, place, accident, medical,
                         // economic, signature, final.
                         strCSV.Append(CABECERA_DATOS_TRABAJADOR_PAT);
@@ -549,7 +549,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             // Ends the report row. The header line has no trailing separator.
                             strCSV.Append(Environment.NewLine);
                         }
-                        // Leaves the PRAT case after every report is written.
+                        // Leaves the PAT case after every report is written.
                         break;
                     // In the relations export, each relation repeats its own company header, so
                     // the file is a series of blocks rather than one table.
@@ -571,7 +571,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             if (!string.IsNullOrEmpty(oRSB.Estado))
                             {
                                 // Relation states use short mixed-case wording, unlike the full
-                                // uppercase used in the PRAT export.
+                                // uppercase used in the PAT export.
                                 if (oRSB.Estado.ToString().Trim() == "PDTE. VALIDAR")
                                 {
                                     // This is the short validation-pending text.
@@ -590,7 +590,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                                 else
                                 {
                                     // Other states are copied trimmed as they stand, with no enum
-                                    // mapping, unlike PRAT.
+                                    // mapping, unlike PAT.
                                     strCSV.Append(oRSB.Estado.ToString().Trim() + ";");
                                 }
                             }

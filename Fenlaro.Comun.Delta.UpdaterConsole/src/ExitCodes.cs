@@ -26,7 +26,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
 	    // thrown when the flag passed in the configuration file is 0 ( Launch type = 0)
 	     InvalidFlagToStart = 6,
 
-	     //trown when the afectoriginadordelta is active in the configuration file ( Updated variable )
+	     //thrown when the UPDATER environment variable is not set to SI
 	     UpdatedDisabled = 7
     }
 }

@@ -684,7 +684,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                         detalle_ValidarPropertyChanged("TipoMutuaCAT365");
                         detalle_ValidarPropertyChanged("TipoEmpresaCAT365");
                         detalle_ValidarPropertyChanged("TipoPersonaCAT365");
-                        // A Deltancial presentation carries no representation, so the value is
+                        // A DELTA presentation carries no representation, so the value is
                         // cleared instead of reporting an error. Any other presentation requires
                         // one (D0017).
                         if (this.Detalle.TipoPresentacion == Presentacion.DELTA)
@@ -726,7 +726,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                     {
                         this.Detalle.SetPropertyError("TipoPersonaCAT365", "");
                         // The person type applies to every representation. It is cleared only for
-                        // Deltancial or a missing representation.
+                        // DELTA or a missing representation.
                         if ( this.Detalle.TipoPresentacion == Presentacion.DELTA || this.Detalle.TipoRepresentacion == null)
                             this.Detalle.TipoPersonaCAT365 = "";
                         else if (string.IsNullOrEmpty(this.Detalle.TipoPersonaCAT365))
