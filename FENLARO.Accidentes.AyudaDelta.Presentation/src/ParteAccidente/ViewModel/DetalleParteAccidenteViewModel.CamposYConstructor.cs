@@ -160,7 +160,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
         {
             // Nationality is locked only when an IPF is present with TipoIPF equal to 1. A null
             // IPF, or a TipoIPF that is null or any other value, leaves nationality editable.
-            get { return (DatosTrabajadorEditable) && (Detalle != null) && (Detalle.DatosTrabajador != null) && (Detalle.DatosTrabajador.IPF == null || !Detalle.DatosTrabajador.IPF.TipoIPF.HasValue || Detalle.DatosTrabajador.IPF.TipoIPF.Value != 1) ; }
+            get { return (DatosTrabajadorEditable) && (Detalle != null) && (Detalle.DatosTrabajador != null) && (Detalle.DatosTrabajador.IPF == null || !Detalle.DatosTrabajador.IPF.TipoIPF.HasValue || Detalle.DatosTrabajador.IPF.TipoIPF.Value != (int)FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.TipoIPF.NIF) ; }
         }
 
         /// <summary>

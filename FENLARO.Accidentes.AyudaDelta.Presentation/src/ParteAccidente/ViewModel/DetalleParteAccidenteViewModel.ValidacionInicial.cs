@@ -235,11 +235,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
 					//Tipo IPF 	   -	Nacionalidad
 					//6	Temporal	-	No española
 					//2	Definitivo	-	No española
-					if (Detalle.DatosTrabajador.IPF.TipoIPF.Value == Int32.Parse("6"))
+					if (Detalle.DatosTrabajador.IPF.TipoIPF.Value == (int)FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.TipoIPF.NIE)
 					{
 						Detalle.DatosTrabajador.Nacionalidad.SetPropertyError("Codigo", MensajesUsuario.ObtenerMensajeFuncional("AD117"));
 					}
-					else if (Detalle.DatosTrabajador.IPF.TipoIPF.Value == Int32.Parse("2"))
+					else if (Detalle.DatosTrabajador.IPF.TipoIPF.Value == (int)FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones.TipoIPF.PAS)
 					{
 						Detalle.DatosTrabajador.Nacionalidad.SetPropertyError("Codigo", MensajesUsuario.ObtenerMensajeFuncional("AD118"));
 					}

@@ -157,7 +157,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     // The TipoIPF value 1 forces the nationality code to the Spanish constant. The
                     // nationality object is created first when it is null, so the assignment
                     // cannot throw.
-                    if (Detalle.DatosTrabajador.IPF != null && Detalle.DatosTrabajador.IPF.TipoIPF.HasValue && Detalle.DatosTrabajador.IPF.TipoIPF == Int32.Parse("1"))
+                    if (Detalle.DatosTrabajador.IPF != null && Detalle.DatosTrabajador.IPF.TipoIPF.HasValue && Detalle.DatosTrabajador.IPF.TipoIPF == (int)TipoIPF.NIF)
                     {                      
                         // Si es tipo comun hay que informar la nacionalidad por defecto Esp. de forma automatica.
                         if (Detalle.DatosTrabajador.Nacionalidad == null)

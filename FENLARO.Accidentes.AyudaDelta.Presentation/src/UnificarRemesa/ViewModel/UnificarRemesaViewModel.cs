@@ -480,7 +480,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.UnificarRemesa.ViewModel
                             // as ddMMyyyy, for example 05032024, and field 8 gets the volume's
                             // record count. The template must have at least nine fields, or the
                             // write is stopped by the catch below.
-                            string[] datos = cabeceracat365.Split('\u0009');
+                            string[] datos = cabeceracat365.Split(TABULADOR);
                             datos[7] = DateTime.Now.Day.ToString().PadLeft(2, '0') + DateTime.Now.Month.ToString().PadLeft(2, '0') + DateTime.Now.Year;
                             datos[8] = numLineas.ToString();
 
