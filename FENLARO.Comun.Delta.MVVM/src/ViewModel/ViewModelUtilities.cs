@@ -164,7 +164,7 @@ namespace Fenlaro.Comun.Delta.MVVM.ViewModel
             }
             catch (Exception ex)
             {
-                System.Windows.MessageBox.Show(ex.Message, "Excel", MessageBoxButton.OK, MessageBoxImage.Error);
+                Utilities.ApplicationHelper.ShowTopErrorMessageBox(ex.Message, "Excel");
             }
         }
 
