@@ -59,11 +59,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                         foreach (ParteAccidenteDetail oParte in lstDetallePartes)
                         {
                             //Apellido1
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Apellido1) ? oParte.DatosTrabajador.Apellido1.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Apellido1) ? EntrecomillarCSV(oParte.DatosTrabajador.Apellido1.ToString().Trim()) + ";" : ";");
                             //Apellido2
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Apellido2) ? oParte.DatosTrabajador.Apellido2.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Apellido2) ? EntrecomillarCSV(oParte.DatosTrabajador.Apellido2.ToString().Trim()) + ";" : ";");
                             //Nombre
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Nombre) ? oParte.DatosTrabajador.Nombre.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Nombre) ? EntrecomillarCSV(oParte.DatosTrabajador.Nombre.ToString().Trim()) + ";" : ";");
                             //NAFF
                             string strNAFFTrab = string.Empty;
                             // The NAFF column stays empty unless the sequence part has non-blank
@@ -97,7 +97,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             // terminating semicolon.
                             strCSV.Append(strIPF + ";");
                             //Ocupacion
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.TextoOcupacion) ? oParte.DatosTrabajador.TextoOcupacion.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.TextoOcupacion) ? EntrecomillarCSV(oParte.DatosTrabajador.TextoOcupacion.ToString().Trim()) + ";" : ";");
                             //CodOcupacion
                             strCSV.Append(oParte.DatosTrabajador.CodigoOcupacion != null && !string.IsNullOrEmpty(oParte.DatosTrabajador.CodigoOcupacion.Codigo) ? oParte.DatosTrabajador.CodigoOcupacion.Codigo.ToString().Trim() + ";" : ";");
                             //Antiguedad
@@ -125,15 +125,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //Regimen seguridad SOCIAL
                             strCSV.Append(oParte.DatosTrabajador.RegimenSS != null && !string.IsNullOrEmpty(oParte.DatosTrabajador.RegimenSS.Codigo) ? oParte.DatosTrabajador.RegimenSS.Codigo + ";" : ";");
                             //Convenio
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.TextoConvenio) ? oParte.DatosTrabajador.TextoConvenio.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.TextoConvenio) ? EntrecomillarCSV(oParte.DatosTrabajador.TextoConvenio.ToString().Trim()) + ";" : ";");
                             //CNAE
                             strCSV.Append(oParte.DatosTrabajador.CodigoCNAE != null && !string.IsNullOrEmpty(oParte.DatosTrabajador.CodigoCNAE.Codigo) ? oParte.DatosTrabajador.CodigoCNAE.Codigo.ToString().Trim() + ";" : ";");
                             //Ocupacion
                             strCSV.Append(oParte.DatosTrabajador.Ocupacion != null && !string.IsNullOrEmpty(oParte.DatosTrabajador.Ocupacion.Codigo) ? oParte.DatosTrabajador.Ocupacion.Codigo.ToString().Trim() + ";" : ";");
                             //DOMICILIO
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Domicilio) ? oParte.DatosTrabajador.Domicilio.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Domicilio) ? EntrecomillarCSV(oParte.DatosTrabajador.Domicilio.ToString().Trim()) + ";" : ";");
                             //Telefono
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Telefono) ? oParte.DatosTrabajador.Telefono.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosTrabajador.Telefono) ? EntrecomillarCSV(oParte.DatosTrabajador.Telefono.ToString().Trim()) + ";" : ";");
                             //PROVINCIA
                             strCSV.Append(oParte.DatosTrabajador.Provincia != null && !string.IsNullOrEmpty(oParte.DatosTrabajador.Provincia.Codigo) ? oParte.DatosTrabajador.Provincia.Codigo.ToString().Trim() + ";" : ";");
                             //MUNICIPIO
@@ -150,15 +150,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //CodAutoAseg
                             strCSV.Append(!string.IsNullOrEmpty(oParte.DatosEmpresa.CodAutoAseguradora) ? oParte.DatosEmpresa.CodAutoAseguradora.ToString() + ";" : ";");
                             //RazonSocial
-                            strCSV.Append(!string.IsNullOrWhiteSpace(oParte.DatosEmpresa.RazonSocial) ? oParte.DatosEmpresa.RazonSocial.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrWhiteSpace(oParte.DatosEmpresa.RazonSocial) ? EntrecomillarCSV(oParte.DatosEmpresa.RazonSocial.ToString().Trim()) + ";" : ";");
                             //CNAE
                             strCSV.Append(oParte.DatosEmpresa.CodigoCNAE != null && !string.IsNullOrEmpty(oParte.DatosEmpresa.CodigoCNAE.Codigo) ? oParte.DatosEmpresa.CodigoCNAE.Codigo.ToString().Trim() + ";" : ";");
                             //DesCNAE
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosEmpresa.DesCNAE) ? oParte.DatosEmpresa.DesCNAE.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosEmpresa.DesCNAE) ? EntrecomillarCSV(oParte.DatosEmpresa.DesCNAE.ToString().Trim()) + ";" : ";");
                             //Plantilla
                             strCSV.Append(oParte.DatosEmpresa.Plantilla != null ? oParte.DatosEmpresa.Plantilla.Value.ToString().Trim() + ";" : ";");
                             //Domicilio
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosEmpresa.Domicilio) ? oParte.DatosEmpresa.Domicilio.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosEmpresa.Domicilio) ? EntrecomillarCSV(oParte.DatosEmpresa.Domicilio.ToString().Trim()) + ";" : ";");
                             //Provincia
                             strCSV.Append(oParte.DatosEmpresa.Provincia != null && !string.IsNullOrEmpty(oParte.DatosEmpresa.Provincia.Codigo) ? oParte.DatosEmpresa.Provincia.Codigo.ToString().Trim() + ";" : ";");
                             //Municipio
@@ -166,7 +166,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //CodPostal
                             strCSV.Append(!string.IsNullOrEmpty(oParte.DatosEmpresa.CodigoPostal) ? oParte.DatosEmpresa.CodigoPostal.ToString().Trim() + ";" : ";");
                             //Telefono
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosEmpresa.Telefono) ? oParte.DatosEmpresa.Telefono.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosEmpresa.Telefono) ? EntrecomillarCSV(oParte.DatosEmpresa.Telefono.ToString().Trim()) + ";" : ";");
                             //ContrataSubcontrata
                             strCSV.Append(oParte.DatosEmpresa.ContrataSubcontrata == null ? ";" : oParte.DatosEmpresa.ContrataSubcontrata.Value ? "Si;" : "No;");
                             //ETT
@@ -222,11 +222,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //Municipio
                             strCSV.Append(oParte.DatosLugar.Municipio != null && !string.IsNullOrEmpty(oParte.DatosLugar.Municipio.Codigo) ? oParte.DatosLugar.Municipio.Codigo.ToString().Trim() + ";" : ";");
                             //CALLE
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.CalleNumero) ? oParte.DatosLugar.CalleNumero.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.CalleNumero) ? EntrecomillarCSV(oParte.DatosLugar.CalleNumero.ToString().Trim()) + ";" : ";");
                             //VIA PUBLICA
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.ViaPublica) ? oParte.DatosLugar.ViaPublica.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.ViaPublica) ? EntrecomillarCSV(oParte.DatosLugar.ViaPublica.ToString().Trim()) + ";" : ";");
                             //OtroLugar
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.OtroLugar) ? oParte.DatosLugar.OtroLugar.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.OtroLugar) ? EntrecomillarCSV(oParte.DatosLugar.OtroLugar.ToString().Trim()) + ";" : ";");
                             //PerteneceEmpresa
                             strCSV.Append(oParte.DatosLugar.PerteneceEmpresa == "1" ? "1;" : "0;");
                             //CoincideDatosEmpresa
@@ -280,9 +280,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //Ccc
                             strCSV.Append(oParte.DatosLugar.CccCentro != null ? oParte.DatosLugar.CccCentro.ToStringSinBarras().Trim() + ";" : ";");
                             //RazonSocial
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.RazonSocialCentro) ? oParte.DatosLugar.RazonSocialCentro.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.RazonSocialCentro) ? EntrecomillarCSV(oParte.DatosLugar.RazonSocialCentro.ToString().Trim()) + ";" : ";");
                             //Domicilio
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.DomicilioCentro) ? oParte.DatosLugar.DomicilioCentro.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.DomicilioCentro) ? EntrecomillarCSV(oParte.DatosLugar.DomicilioCentro.ToString().Trim()) + ";" : ";");
                             //Provincia
                             strCSV.Append(oParte.DatosLugar.ProvinciaCentro != null && !string.IsNullOrEmpty(oParte.DatosLugar.ProvinciaCentro.Codigo) ? oParte.DatosLugar.ProvinciaCentro.Codigo.ToString().Trim() + ";" : ";");
                             //Municipio
@@ -290,11 +290,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //CodPostal
                             strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.CodigoPostalCentro) ? oParte.DatosLugar.CodigoPostalCentro.ToString().Trim() + ";" : ";");
                             //Telefono
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.TelefonoCentro) ? oParte.DatosLugar.TelefonoCentro.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.TelefonoCentro) ? EntrecomillarCSV(oParte.DatosLugar.TelefonoCentro.ToString().Trim()) + ";" : ";");
                             //Plantilla
                             strCSV.Append(oParte.DatosLugar.PlantillaCentro != null ? oParte.DatosLugar.PlantillaCentro.Value.ToString().Trim() + ";" : ";");
                             //DesCNAE
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.DesCNAECentro) ? oParte.DatosLugar.DesCNAECentro.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosLugar.DesCNAECentro) ? EntrecomillarCSV(oParte.DatosLugar.DesCNAECentro.ToString().Trim()) + ";" : ";");
                             //CNAE
                             strCSV.Append(oParte.DatosLugar.CodCNAECentro != null && !string.IsNullOrEmpty(oParte.DatosLugar.CodCNAECentro.Codigo) ? oParte.DatosLugar.CodCNAECentro.Codigo.ToString().Trim() + ";" : ";");
 
@@ -350,33 +350,33 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //EvaluacionRiesgos
                             strCSV.Append(oParte.DatosAccidente.EvaluacionRiesgos == null ? ";" : oParte.DatosAccidente.EvaluacionRiesgos.Value ? "Si;" : "No;");
                             //DesAccidente
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.DesAccidente) ? oParte.DatosAccidente.DesAccidente.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.DesAccidente) ? EntrecomillarCSV(oParte.DatosAccidente.DesAccidente.ToString()) + ";" : ";");
                             //TipoLugar
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.TipoLugar) ? oParte.DatosAccidente.TipoLugar.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.TipoLugar) ? EntrecomillarCSV(oParte.DatosAccidente.TipoLugar.ToString()) + ";" : ";");
                             //CodLugar
                             strCSV.Append(oParte.DatosAccidente.CodTipoLugar != null && !string.IsNullOrEmpty(oParte.DatosAccidente.CodTipoLugar.Codigo) ? oParte.DatosAccidente.CodTipoLugar.Codigo.ToString() + ";" : ";");
                             //TipoTrabajo
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.TipoTrabajo) ? oParte.DatosAccidente.TipoTrabajo.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.TipoTrabajo) ? EntrecomillarCSV(oParte.DatosAccidente.TipoTrabajo.ToString()) + ";" : ";");
                             //CodTipoTrabajo
                             strCSV.Append(oParte.DatosAccidente.CodTipoTrabajo != null && !string.IsNullOrEmpty(oParte.DatosAccidente.CodTipoTrabajo.Codigo) ? oParte.DatosAccidente.CodTipoTrabajo.Codigo.ToString() + ";" : ";");
                             //ActFisica
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.ActFisica) ? oParte.DatosAccidente.ActFisica.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.ActFisica) ? EntrecomillarCSV(oParte.DatosAccidente.ActFisica.ToString()) + ";" : ";");
                             //CodActFisica
                             strCSV.Append(oParte.DatosAccidente.CodActFisica != null && !string.IsNullOrEmpty(oParte.DatosAccidente.CodActFisica.Codigo) ? oParte.DatosAccidente.CodActFisica.Codigo.ToString() + ";" : ";");
                             //MatUsado1
                             strCSV.Append(oParte.DatosAccidente.CodAgenteMaterialAF != null && !string.IsNullOrEmpty(oParte.DatosAccidente.CodAgenteMaterialAF.Codigo) ? oParte.DatosAccidente.CodAgenteMaterialAF.Codigo.ToString() + ";" : ";");
                             //Desvinc
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.Desviacion) ? oParte.DatosAccidente.Desviacion.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.Desviacion) ? EntrecomillarCSV(oParte.DatosAccidente.Desviacion.ToString()) + ";" : ";");
                             //CodDesv
                             strCSV.Append(oParte.DatosAccidente.CodAccDes != null && !string.IsNullOrEmpty(oParte.DatosAccidente.CodAccDes.Codigo) ? oParte.DatosAccidente.CodAccDes.Codigo.ToString() + ";" : ";");
                             //MatUsado2
                             strCSV.Append(oParte.DatosAccidente.CodAgenteMaterialDesv != null && !string.IsNullOrEmpty(oParte.DatosAccidente.CodAgenteMaterialDesv.Codigo) ? oParte.DatosAccidente.CodAgenteMaterialDesv.Codigo.ToString() + ";" : ";");
                             //FormaLesion
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.FormaLesion) ? oParte.DatosAccidente.FormaLesion.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.FormaLesion) ? EntrecomillarCSV(oParte.DatosAccidente.FormaLesion.ToString()) + ";" : ";");
                             //CodFomaLesion
                             strCSV.Append(oParte.DatosAccidente.CodFormaLesion != null && !string.IsNullOrEmpty(oParte.DatosAccidente.CodFormaLesion.Codigo) ? oParte.DatosAccidente.CodFormaLesion.Codigo.ToString() + ";" : ";");
                             //AgenteCausante
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.AgenteCausante) ? oParte.DatosAccidente.AgenteCausante.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.AgenteCausante) ? EntrecomillarCSV(oParte.DatosAccidente.AgenteCausante.ToString()) + ";" : ";");
                             //CodAgCausa
                             strCSV.Append(oParte.DatosAccidente.CodAgenteCausante != null && !string.IsNullOrEmpty(oParte.DatosAccidente.CodAgenteCausante.Codigo) ? oParte.DatosAccidente.CodAgenteCausante.Codigo.ToString() + ";" : ";");
                             //AltaMasUnTrabajador
@@ -384,7 +384,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //ExisteTestigos
                             strCSV.Append(oParte.DatosAccidente.Testigos == null ? ";" : oParte.DatosAccidente.Testigos.Value ? "Si;" : "No;");
                             //DatosTestigos
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.DatosTestigos) ? oParte.DatosAccidente.DatosTestigos.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAccidente.DatosTestigos) ? EntrecomillarCSV(oParte.DatosAccidente.DatosTestigos.ToString()) + ";" : ";");
 
                             //natureza de la lesion
                             strCSV.Append(oParte.DatosAsistenciales.Lesion != null && !string.IsNullOrEmpty(oParte.DatosAsistenciales.Lesion.Codigo) ? oParte.DatosAsistenciales.Lesion.Codigo.ToString() + ";" : ";");
@@ -426,17 +426,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //ParteCuerpo
                             strCSV.Append(oParte.DatosAsistenciales.ParteCuerpo != null && !string.IsNullOrEmpty(oParte.DatosAsistenciales.ParteCuerpo.Codigo) ? oParte.DatosAsistenciales.ParteCuerpo.Codigo.ToString() + ";" : ";");
                             //NomMedProxVis
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAsistenciales.NombreMedico) ? oParte.DatosAsistenciales.NombreMedico.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAsistenciales.NombreMedico) ? EntrecomillarCSV(oParte.DatosAsistenciales.NombreMedico.ToString()) + ";" : ";");
                             //DomMedProxVis
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAsistenciales.DomicilioMedico) ? oParte.DatosAsistenciales.DomicilioMedico.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAsistenciales.DomicilioMedico) ? EntrecomillarCSV(oParte.DatosAsistenciales.DomicilioMedico.ToString()) + ";" : ";");
                             //TfMedProxVis
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAsistenciales.TlfMedico) ? oParte.DatosAsistenciales.TlfMedico.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAsistenciales.TlfMedico) ? EntrecomillarCSV(oParte.DatosAsistenciales.TlfMedico.ToString()) + ";" : ";");
                             //TipoAsistencia
                             strCSV.Append(string.IsNullOrEmpty(oParte.DatosAsistenciales.TipoAsistencia) ? ";" : oParte.DatosAsistenciales.TipoAsistencia == "1" ? "0;" : "1;");
                             //Hospitalizado
                             strCSV.Append(oParte.DatosAsistenciales.Hospitalizado == null ? ";" : oParte.DatosAsistenciales.Hospitalizado.Value ? "Si;" : "No;");
                             //LugarHosp
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAsistenciales.LugarHospitalizacion) ? oParte.DatosAsistenciales.LugarHospitalizacion.ToString() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosAsistenciales.LugarHospitalizacion) ? EntrecomillarCSV(oParte.DatosAsistenciales.LugarHospitalizacion.ToString()) + ";" : ";");
                             //BaseCotizacionANterior
                             strCSV.Append(oParte.DatosEconomicos.BaseAMensualAnterior == null ? ";" : oParte.DatosEconomicos.BaseAMensualAnterior.Value.ToString() + ";");
                             //DiasCotizados
@@ -461,17 +461,17 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             strCSV.Append(oParte.DatosEconomicos.Subsidio75 == null ? ";" : oParte.DatosEconomicos.Subsidio75.Value.ToString() + ";");
 
                             //FIRMANTE
-                            strCSV.Append(string.IsNullOrEmpty(oParte.DatosFirma.Nombre) ? ";" : oParte.DatosFirma.Nombre.ToString().Trim() + ";");
+                            strCSV.Append(string.IsNullOrEmpty(oParte.DatosFirma.Nombre) ? ";" : EntrecomillarCSV(oParte.DatosFirma.Nombre.ToString().Trim()) + ";");
                             //CALIDAD
-                            strCSV.Append(string.IsNullOrEmpty(oParte.DatosFirma.EnCalidad) ? ";" : oParte.DatosFirma.EnCalidad.ToString().Trim() + ";");
+                            strCSV.Append(string.IsNullOrEmpty(oParte.DatosFirma.EnCalidad) ? ";" : EntrecomillarCSV(oParte.DatosFirma.EnCalidad.ToString().Trim()) + ";");
                             //LGAR_EXPEDICION
-                            strCSV.Append(string.IsNullOrEmpty(oParte.DatosFirma.LugarExpedicion) ? ";" : oParte.DatosFirma.LugarExpedicion.ToString().Trim() + ";");
+                            strCSV.Append(string.IsNullOrEmpty(oParte.DatosFirma.LugarExpedicion) ? ";" : EntrecomillarCSV(oParte.DatosFirma.LugarExpedicion.ToString().Trim()) + ";");
                             //FECHA_EXPEDICION
                             strCSV.Append(oParte.DatosFirma.FechaExpedicion == null ? ";" : oParte.DatosFirma.FechaExpedicion.Value.ToShortDateString() + ";");
                             //ENTIDAD
                             strCSV.Append(oParte.DatosFirma.Entidad != null && !string.IsNullOrEmpty(oParte.DatosFirma.Entidad.Codigo) ? oParte.DatosFirma.Entidad.Codigo + ";" : ";");
                             //NUMEXPEDIENTE
-                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosFirma.NumExpediente) ? oParte.DatosFirma.NumExpediente.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oParte.DatosFirma.NumExpediente) ? EntrecomillarCSV(oParte.DatosFirma.NumExpediente.ToString().Trim()) + ";" : ";");
 
                             //ESTADOPARTE
                             if (!string.IsNullOrEmpty(oParte.DatosCabecera.EstadoParte))
@@ -606,7 +606,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //CIFEmpresa
                             strCSV.Append(oRSB.CIFEmpresa != null && !string.IsNullOrWhiteSpace(oRSB.CIFEmpresa.Numero) ? oRSB.CIFEmpresa.ToStringSinGuiones().Trim() + ";" : ";");
                             //RazonSocial
-                            strCSV.Append(!string.IsNullOrEmpty(oRSB.RazonSocial) ? oRSB.RazonSocial.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oRSB.RazonSocial) ? EntrecomillarCSV(oRSB.RazonSocial.ToString().Trim()) + ";" : ";");
                             //CCCempresa
                             strCSV.Append(oRSB.CccCentro != null && oRSB.CccCentro.Secuencia.HasValue ? oRSB.CccCentro.ToStringSinBarras() + ";" : ";");
                             //PlantillaEmpresa
@@ -619,15 +619,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             //CodMunicipio
                             strCSV.Append(oRSB.MunicipioCentro != null ? oRSB.MunicipioCentro.Codigo.ToString().Trim() + ";" : ";");
                             //DescripcionCNAE
-                            strCSV.Append(!string.IsNullOrEmpty(oRSB.DesCNAE) ? oRSB.DesCNAE.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oRSB.DesCNAE) ? EntrecomillarCSV(oRSB.DesCNAE.ToString().Trim()) + ";" : ";");
                             //CNAE
                             strCSV.Append(oRSB.CodigoCNAE != null ? oRSB.CodigoCNAE.Codigo.ToString().Trim() + ";" : ";");
                             //Representante
-                            strCSV.Append(!string.IsNullOrEmpty(oRSB.NombreCompleto) ? oRSB.NombreCompleto.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oRSB.NombreCompleto) ? EntrecomillarCSV(oRSB.NombreCompleto.ToString().Trim()) + ";" : ";");
                             //Calidad
-                            strCSV.Append(!string.IsNullOrEmpty(oRSB.EnCalidad) ? oRSB.EnCalidad.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oRSB.EnCalidad) ? EntrecomillarCSV(oRSB.EnCalidad.ToString().Trim()) + ";" : ";");
                             //LugarExpediciones
-                            strCSV.Append(!string.IsNullOrEmpty(oRSB.LugarExpedicion) ? oRSB.LugarExpedicion.ToString().Trim() + ";" : ";");
+                            strCSV.Append(!string.IsNullOrEmpty(oRSB.LugarExpedicion) ? EntrecomillarCSV(oRSB.LugarExpedicion.ToString().Trim()) + ";" : ";");
                             //FechaEmision
                             strCSV.Append(oRSB.FechaExpedicion != null ? oRSB.FechaExpedicion.Value.ToShortDateString() + ";" : ";");
                             //MutuaCP
@@ -643,7 +643,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
                             foreach (TrabajadorSB oTrab in oRSB.Accidentados)
                             {
                                 //NOMBRE_COMPLETO
-                                strCSV.Append(!string.IsNullOrEmpty(oTrab.NombreCompleto) ? oTrab.NombreCompleto.ToString().Trim() + ";" : ";");
+                                strCSV.Append(!string.IsNullOrEmpty(oTrab.NombreCompleto) ? EntrecomillarCSV(oTrab.NombreCompleto.ToString().Trim()) + ";" : ";");
                                 //Sexo
                                 strCSV.Append(!string.IsNullOrEmpty(oTrab.Sexo) ? oTrab.Sexo.ToString().Trim() + ";" : ";");
                                 //Naff                    
@@ -702,6 +702,15 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             // Returned only on success. A failure raises an exception instead of giving back a
             // partial result.
             return strCSV;
+        }
+
+        /// <summary>
+        /// Texto libre como columna del CSV: si lleva el separador, comillas o saltos de línea va
+        /// entre comillas, con las comillas interiores dobladas, para no partir la columna ni la fila.
+        /// </summary>
+        private static string EntrecomillarCSV(string texto)
+        {
+            return texto.IndexOfAny(new char[] { ';', '"', '\r', '\n' }) < 0 ? texto : "\"" + texto.Replace("\"", "\"\"") + "\"";
         }
         #endregion
     }

@@ -13,6 +13,7 @@ using FENLARO.Accidentes.AyudaDelta.Entities.Enumeraciones;
 using FENLARO.Accidentes.AyudaDelta.Entities.ParteAccidente;
 using FENLARO.Comun.Delta.Fachada.MensajesUsuario;
 using FENLARO.Comun.Exceptions.Business;
+using Microsoft.VisualBasic.FileIO;
 using Xunit;
 
 namespace AyudaDelta.Tests.Negocio
@@ -201,22 +202,33 @@ namespace AyudaDelta.Tests.Negocio
             }
         }
 
+        /// <summary>
+        /// Una descripción con el separador y un salto de línea sigue siendo una sola columna de la
+        /// única fila del parte.
+        /// </summary>
         [Fact]
         public void ObtenerCSV_CabeceraYUnaFilaPorParte()
         {
             using (BaseDatosPrueba bd = new BaseDatosPrueba())
             {
                 ParteAccidenteBusiness partes = new ParteAccidenteBusiness(bd.Fachada, MensajesUsuario.Current);
-                ParteAccidenteKey clave = partes.GrabarNuevo(DatosNegocio.NuevoParte("GARCIA", new DateTime(2025, 3, 11), false)).ParteAccidenteKey;
+                ParteAccidenteDetail parte = DatosNegocio.NuevoParte("GARCIA", new DateTime(2025, 3, 11), false);
+                parte.DatosAccidente.DesAccidente = "RESBALO; CAYO\r\nAL SUELO";
+                ParteAccidenteKey clave = partes.GrabarNuevo(parte).ParteAccidenteKey;
                 ComunBusiness comun = new ComunBusiness(bd.Fachada, MensajesUsuario.Current);
 
                 FicheroCSV csv = comun.ObtenerCSV(new FicheroCSV { TipoParte = TipoParte.ParteConBaja, ListaPartes = new BindingList<ParteAccidenteKey> { clave } });
 
-                string[] lineas = csv.Contenido.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
-                Assert.Equal(2, lineas.Length);
-                Assert.StartsWith("Apellido 1º;Apellido 2º;Nombre;NAF;", lineas[0]);
-                Assert.StartsWith("GARCIA;RUIZ;ANA;", lineas[1]);
-                Assert.Equal(lineas[0].Split(';').Length, lineas[1].Split(';').Length);
+                using (TextFieldParser lector = new TextFieldParser(new StringReader(csv.Contenido.ToString())) { Delimiters = new[] { ";" } })
+                {
+                    string[] cabecera = lector.ReadFields();
+                    string[] fila = lector.ReadFields();
+                    Assert.True(lector.EndOfData);
+                    Assert.Equal(new[] { "Apellido 1º", "Apellido 2º", "Nombre", "NAF" }, cabecera.Take(4));
+                    Assert.Equal(new[] { "GARCIA", "RUIZ", "ANA" }, fila.Take(3));
+                    Assert.Equal(cabecera.Length, fila.Length);
+                    Assert.Contains(fila, c => c.StartsWith("RESBALO; CAYO") && c.EndsWith("AL SUELO"));
+                }
             }
         }
 
