@@ -432,13 +432,16 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.RelacionSB
             return dest;
         }
         /// <summary>
-        /// Copies one worker. The NAF is shared with the source, while the identity document fields
+        /// Copies one worker, with its code and new-worker mark, so the copy can take the worker's
+        /// place in the list. The NAF is shared with the source, while the identity document fields
         /// are written into the new worker's own IPF object, so the destination IPF must already
         /// exist.
         /// </summary>
         public static TrabajadorSB ClonarTRSB(TrabajadorSB detalle)
         {
             TrabajadorSB dest = new TrabajadorSB();
+            dest.CodTrabSB = detalle.CodTrabSB;
+            dest.Nuevo = detalle.Nuevo;
             dest.NombreCompleto = detalle.NombreCompleto;
             dest.Naff = detalle.Naff;
             dest.IPF.TipoIPF = detalle.IPF.TipoIPF;

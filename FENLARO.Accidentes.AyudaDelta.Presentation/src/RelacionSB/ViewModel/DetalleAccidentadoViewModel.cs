@@ -577,8 +577,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
 
         #region Comportamiento
         /// <summary>
-        /// In Editable mode, cancelling restores the copy taken in InitUI(estado, trabajador), so
-        /// edits made to the shared TrabajadorSB are undone. detalleClone is only set by that
+        /// In Editable mode, cancelling hands back the copy taken in InitUI(estado, trabajador),
+        /// which the caller puts in the list in place of the edited TrabajadorSB, so the edits are
+        /// undone. detalleClone is only set by that
         /// overload. In Adicion mode the workspace is removed before closing.
         /// </summary>
         protected override void CancelarExecute()

@@ -2044,6 +2044,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 ShowVentanaModal(viewModel, 650, 650, 275, 275,false);
                 if (viewModel.Detalle != null)
                 {
+                    // Al cancelar, el diálogo devuelve la copia tomada antes de editar: ocupa en la
+                    // lista el lugar del trabajador, que conserva lo editado.
+                    detalle.Accidentados[detalle.Accidentados.IndexOf(this.AccidentadoSeleccionado)] = viewModel.Detalle;
                     this.AccidentadoSeleccionado = viewModel.Detalle;
                     // The edited worker is marked as modified so the save updates it.
                     AccidentadoSeleccionado.EstadoLogico = EstadoLogico.Modificado;
