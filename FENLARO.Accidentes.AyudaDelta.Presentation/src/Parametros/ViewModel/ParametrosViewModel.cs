@@ -892,10 +892,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.Parametros.ViewModel
                         }
                         else
                         {
-                            // An unknown code replaces Mutua with a new object. The handler
-                            // attached in the Detalle setter stays on the old object, so edits to
-                            // the new Mutua no longer reach this method.
+                            // An unknown code replaces Mutua with a new object, which gets this
+                            // handler again, so edits to the new Mutua still reach this method.
                             this.Detalle.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
+                            this.Detalle.Mutua.ValidarPropertyChanged += detalle_mutua_ValidarPropertyChanged;
                         }
                     }
                     break;

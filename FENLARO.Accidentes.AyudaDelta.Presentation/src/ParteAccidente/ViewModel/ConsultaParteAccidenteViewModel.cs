@@ -509,9 +509,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             // An unknown mutua code resets the filter to an empty Mutuas entry.
-                            // This replaces the object, so change subscriptions on the old mutua
-                            // no longer apply.
+                            // This replaces the object, so the mutua handler is attached to the
+                            // new one.
                             Consulta.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
+                            Consulta.Mutua.ValidarPropertyChanged += consulta_mutua_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -548,8 +549,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             // An unknown code resets the mutua to an empty MUTUAS entry. The new
-                            // object has no change subscription attached.
+                            // object gets the same change subscription.
                             this.Consulta.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
+                            this.Consulta.Mutua.ValidarPropertyChanged += consulta_mutua_ValidarPropertyChanged;
                         }
                     }
                     break;

@@ -422,6 +422,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // AD058. Anything holding a reference to the old object keeps the
                             // stale value.
                             Detalle.DatosAccidente.CodAccDes = new CodigoDescripcionDetail(TiposCodigoDescripcion.DESVIACION);
+                            Detalle.DatosAccidente.CodAccDes.ValidarPropertyChanged += detalle_datosAccidente_CodAccDes_ValidarPropertyChanged;
 
                         }
                     }
@@ -465,6 +466,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown code is replaced by an empty CODIGOTIPOTRABAJOHABITUAL
                             // detail, which discards the entered code.
                             Detalle.DatosAccidente.CodTipoTrabajo = new CodigoDescripcionDetail(TiposCodigoDescripcion.TPTRABAJO);
+                            Detalle.DatosAccidente.CodTipoTrabajo.ValidarPropertyChanged += detalle_datosAccidente_CodTipoTrabajo_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -506,6 +508,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         {
                             // An unknown code is replaced by an empty CODIGOFORMALESION detail.
                             Detalle.DatosAccidente.CodFormaLesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.FRCONTACTO);
+                            Detalle.DatosAccidente.CodFormaLesion.ValidarPropertyChanged += detalle_datosAccidente_CodFormaLesion_ValidarPropertyChanged;
 
                         }
                     }
@@ -550,6 +553,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Both material-agent fields use the AGENTEMATERIAL code type when
                             // they are reset.
                             Detalle.DatosAccidente.CodAgenteMaterialDesv = new CodigoDescripcionDetail(TiposCodigoDescripcion.AGENTES);
+                            Detalle.DatosAccidente.CodAgenteMaterialDesv.ValidarPropertyChanged += detalle_datosAccidente_CodAgenteMaterialDesv_ValidarPropertyChanged;
 
                         }
                     }
@@ -594,6 +598,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown code is replaced by an empty AGENTEMATERIAL detail, the
                             // same reset as the deviation agent.
                             Detalle.DatosAccidente.CodAgenteMaterialAF = new CodigoDescripcionDetail(TiposCodigoDescripcion.AGENTES);
+                            Detalle.DatosAccidente.CodAgenteMaterialAF.ValidarPropertyChanged += detalle_datosAccidente_CodAgenteMaterialAF_ValidarPropertyChanged;
 
                         }
                     }

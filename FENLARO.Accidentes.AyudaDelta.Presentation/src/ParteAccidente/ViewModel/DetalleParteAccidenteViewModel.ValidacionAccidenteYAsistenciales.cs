@@ -50,10 +50,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         }
                         else
                         {
-                            // This replaces the object instead of clearing its fields, so any
-                            // handlers attached to the previous instance no longer see its
-                            // changes.
+                            // This replaces the object instead of clearing its fields, so the
+                            // handler is attached again to the new instance.
                             Detalle.DatosAccidente.CodAgenteCausante = new CodigoDescripcionDetail(TiposCodigoDescripcion.AGENTES);
+                            Detalle.DatosAccidente.CodAgenteCausante.ValidarPropertyChanged += detalle_datosAccidente_CodAgenteCausante_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -90,6 +90,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             Detalle.DatosAccidente.CodActFisica = new CodigoDescripcionDetail(TiposCodigoDescripcion.ACTFISICA);
+                            Detalle.DatosAccidente.CodActFisica.ValidarPropertyChanged += detalle_datosAccidente_CodActFisica_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -126,6 +127,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             Detalle.DatosAccidente.CodTipoLugar = new CodigoDescripcionDetail(TiposCodigoDescripcion.TPLUGAR);
+                            Detalle.DatosAccidente.CodTipoLugar.ValidarPropertyChanged += detalle_datosAccidente_CodTipoLugar_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -251,6 +253,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             Detalle.DatosAsistenciales.ParteCuerpo = new CodigoDescripcionDetail(TiposCodigoDescripcion.PRTCUERPO);
+                            Detalle.DatosAsistenciales.ParteCuerpo.ValidarPropertyChanged += detalle_datosAsistenciales_parteCuerpo_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -288,6 +291,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             Detalle.DatosAsistenciales.Lesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.DESCLESION);
+                            Detalle.DatosAsistenciales.Lesion.ValidarPropertyChanged += detalle_datosAsistenciales_lesion_ValidarPropertyChanged;
                         }
                     }
                     break;

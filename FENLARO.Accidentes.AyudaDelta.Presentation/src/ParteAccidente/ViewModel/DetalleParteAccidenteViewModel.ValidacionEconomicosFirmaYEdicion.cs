@@ -294,6 +294,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unresolved code replaces the whole entity with an empty MUTUAS
                             // one, which drops the typed code.
                             Detalle.DatosFirma.Entidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
+                            Detalle.DatosFirma.Entidad.ValidarPropertyChanged += detalle_datosfirma_entidad_ValidarPropertyChanged;
                         }
                     }
                     break;

@@ -421,6 +421,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // which discards the typed code. As a result the required error shows
                             // instead of AD058.
                             Detalle.DatosEmpresa.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAEE);                            
+                            Detalle.DatosEmpresa.CodigoCNAE.ValidarPropertyChanged += detalle_datosEmpresas_CNAE_ValidarPropertyChanged;
                         }
 
                     }
@@ -455,6 +456,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown province is replaced by an empty object, so the code is
                             // discarded and the required error shows.
                             Detalle.DatosEmpresa.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
+                            Detalle.DatosEmpresa.Provincia.ValidarPropertyChanged += detalle_datosEmpresas_Provincia_ValidarPropertyChanged;
                         }
 
                     }
@@ -489,6 +491,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown municipality, or one from another province, is replaced
                             // by an empty object, discarding the code typed.
                             Detalle.DatosEmpresa.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
+                            Detalle.DatosEmpresa.Municipio.ValidarPropertyChanged += detalle_datosEmpresas_Municipio_ValidarPropertyChanged;
                         }
 
                     }

@@ -45,6 +45,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         // An unknown code replaces the whole field with an empty one of the same
                         // type, so the typed code is wiped too, not just the description.
                         Detalle.DatosLugar.Pais = new CodigoDescripcionDetail(TiposCodigoDescripcion.PAISES);
+                        Detalle.DatosLugar.Pais.ValidarPropertyChanged += detalle_datosLugar_Pais_ValidarPropertyChanged;
                     }
                     break;
                 default:
@@ -86,6 +87,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         // up with the old province code keeps its description until its own code
                         // changes.
                         Detalle.DatosLugar.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
+                        Detalle.DatosLugar.Provincia.ValidarPropertyChanged += detalle_datosLugar_Provincia_ValidarPropertyChanged;
                     }
                     break;
                 default:
@@ -125,6 +127,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     else
                     {
                         Detalle.DatosLugar.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
+                        Detalle.DatosLugar.Municipio.ValidarPropertyChanged += detalle_datosLugar_Municipio_ValidarPropertyChanged;
                     }
                     break;
                 default:
@@ -162,6 +165,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     else
                     {
                         Detalle.DatosLugar.ProvinciaCentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
+                        Detalle.DatosLugar.ProvinciaCentro.ValidarPropertyChanged += detalle_datosLugar_ProvinciaCentro_ValidarPropertyChanged;
                     }
                     break;
                 default:
@@ -199,6 +203,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     else
                     {
                         Detalle.DatosLugar.MunicipioCentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
+                        Detalle.DatosLugar.MunicipioCentro.ValidarPropertyChanged += detalle_datosLugar_MunicipioCentro_ValidarPropertyChanged;
                     }
                     break;
                 default:
@@ -234,10 +239,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     }
                     else
                     {
-                        // Unlike the other handlers, the reset uses the parameterless constructor,
-                        // so the replacement carries no explicit type. A later lookup on this
-                        // field decodes whatever Tipo that constructor leaves.
-                        Detalle.DatosLugar.CodCNAECentro = new CodigoDescripcionDetail();
+                        // Like the other handlers, the reset keeps the field's type and handler,
+                        // so a later code is looked up in the same catalogue.
+                        Detalle.DatosLugar.CodCNAECentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAEE);
+                        Detalle.DatosLugar.CodCNAECentro.ValidarPropertyChanged += detalle_datosLugar_CNAE_ValidarPropertyChanged;
                     }
                     break;
                 default:

@@ -453,6 +453,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             Detalle.DatosTrabajador.Nacionalidad = new CodigoDescripcionDetail(TiposCodigoDescripcion.PAISES);
+                            Detalle.DatosTrabajador.Nacionalidad.ValidarPropertyChanged += detalle_datosTrabajador_nacionalidad_ValidarPropertyChanged;
                         }
                     }
 
@@ -491,6 +492,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown occupation code resets the whole object. The CNO rule
                             // then reports it as required.
                             Detalle.DatosTrabajador.CodigoOcupacion = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNO);
+                            Detalle.DatosTrabajador.CodigoOcupacion.ValidarPropertyChanged += detalle_datosTrabajador_CNO_ValidarPropertyChanged;
                         }
                     }
 
@@ -527,6 +529,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown contract code resets the object, and the TipoContrato
                             // rule then re-evaluates whether it is required.
                             Detalle.DatosTrabajador.TipoContrato = new CodigoDescripcionDetail(TiposCodigoDescripcion.CONTRATOS);
+                            Detalle.DatosTrabajador.TipoContrato.ValidarPropertyChanged += detalle_datosTrabajador_tipoContrato_ValidarPropertyChanged;
                         }
                     }
 
@@ -563,6 +566,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // An unknown scheme code resets the object. The RegimenSS rule that
                             // follows also clears the situation.
                             Detalle.DatosTrabajador.RegimenSS = new CodigoDescripcionDetail(TiposCodigoDescripcion.REGSSOCIAL);
+                            Detalle.DatosTrabajador.RegimenSS.ValidarPropertyChanged += detalle_datosTrabajador_regimenSS_ValidarPropertyChanged;
                         }
                     }
 

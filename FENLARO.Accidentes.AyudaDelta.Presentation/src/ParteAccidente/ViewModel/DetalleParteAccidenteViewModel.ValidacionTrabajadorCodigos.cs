@@ -50,6 +50,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                             // Creating a new object, rather than clearing the fields, also drops
                             // the code the user typed, so an unknown code never stays on screen.
                             Detalle.DatosTrabajador.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAET);
+                            Detalle.DatosTrabajador.CodigoCNAE.ValidarPropertyChanged += detalle_datosTrabajador_CNAE_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -93,6 +94,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             Detalle.DatosTrabajador.Ocupacion = new CodigoDescripcionDetail(TiposCodigoDescripcion.OCUPACION);
+                            Detalle.DatosTrabajador.Ocupacion.ValidarPropertyChanged += detalle_datosTrabajador_ocupacion_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -133,6 +135,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             Detalle.DatosTrabajador.Provincia = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
+                            Detalle.DatosTrabajador.Provincia.ValidarPropertyChanged += detalle_datosTrabajador_provincia_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -174,6 +177,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                         else
                         {
                             Detalle.DatosTrabajador.Municipio = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
+                            Detalle.DatosTrabajador.Municipio.ValidarPropertyChanged += detalle_datosTrabajador_municipio_ValidarPropertyChanged;
                         }
                     }
                     break;

@@ -323,10 +323,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     else
                     {
                         // An unknown code replaces the whole detail with an empty one of the same
-                        // type. The new instance does not get the ValidarPropertyChanged handler
-                        // that the Detalle setter attached to the old one, so later edits to it
-                        // are not validated until Detalle is assigned again.
+                        // type. The new instance gets the same ValidarPropertyChanged handler
+                        // that the Detalle setter attached to the old one.
                         Detalle.ParteCuerpo = new CodigoDescripcionDetail(TiposCodigoDescripcion.PRTCUERPO);
+                        Detalle.ParteCuerpo.ValidarPropertyChanged += detalle_accidentado_parteCuerpo_ValidarPropertyChanged;
                     }
                     break;
             }
@@ -374,9 +374,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     }
                     else
                     {
-                        // Same as for ParteCuerpo: the new empty detail carries no handler from
-                        // this view model.
+                        // Same as for ParteCuerpo: the new empty detail gets this handler
+                        // again.
                         Detalle.FormaLesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.FRCONTACTO);
+                        Detalle.FormaLesion.ValidarPropertyChanged += detalle_accidentado_formaLesion_ValidarPropertyChanged;
                     }
                     break;
             }
@@ -422,9 +423,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     }
                     else
                     {
-                        // Same as for ParteCuerpo: the new empty detail carries no handler from
-                        // this view model.
+                        // Same as for ParteCuerpo: the new empty detail gets this handler
+                        // again.
                         Detalle.Lesion = new CodigoDescripcionDetail(TiposCodigoDescripcion.DESCLESION);
+                        Detalle.Lesion.ValidarPropertyChanged += detalle_accidentado_Lesion_ValidarPropertyChanged;
                     }
                     break;
             }

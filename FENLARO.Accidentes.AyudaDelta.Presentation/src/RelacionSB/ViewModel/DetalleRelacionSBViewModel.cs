@@ -946,6 +946,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         else
                         {
                             Detalle.ProvinciaCentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.PROVINCIAS);
+                            Detalle.ProvinciaCentro.ValidarPropertyChanged += detalle_provinciaCentro_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -982,6 +983,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         else
                         {
                             Detalle.MunicipioCentro = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUNICIPIOS);
+                            Detalle.MunicipioCentro.ValidarPropertyChanged += detalle_municipioCentro_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -1023,6 +1025,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         else
                         {
                             Detalle.CodigoCNAE = new CodigoDescripcionDetail(TiposCodigoDescripcion.CNAEE);
+                            Detalle.CodigoCNAE.ValidarPropertyChanged += detalle_CNAE_ValidarPropertyChanged;
                         }
                     }
                     break;
@@ -1057,6 +1060,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                         else
                         {
                             Detalle.Mutua = new CodigoDescripcionDetail(TiposCodigoDescripcion.MUTUAS);
+                            Detalle.Mutua.ValidarPropertyChanged += detalle_mutua_ValidarPropertyChanged;
                         }
                     }
                     break;
