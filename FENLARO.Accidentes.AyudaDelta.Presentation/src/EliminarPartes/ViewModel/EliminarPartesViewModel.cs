@@ -258,7 +258,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
             try
             {
                 // Starts the deletion on a worker thread and returns at once. The loop itself runs
-                // in BgwBorrarDatos_DoWork.
+                // in BgwBorrarDatos_DoWork, which enables the screen again when it ends.
                 _borrarDatosBGWorker.RunWorkerAsync();
             }
             catch (Exception ex)
@@ -266,8 +266,6 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
                 UIEnabled = true;
                 HandleException(ex, "Accidentes.AyudaDelta.Presentation Policy", "D0001", "BorrarExecute", "EliminarPartesViewModel.BorrarExecute");
             }
-
-            UIEnabled = true;
         }
 
         /// <summary>
@@ -309,6 +307,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
                         SplashWindowAsync.CloseSplashWindowWithNoFadeout();
                         // Los diálogos se abren en el hilo de la interfaz, no en el del BackgroundWorker
                         System.Windows.Application.Current.Dispatcher.Invoke(() => ShowErrorMessageBox(MensajesUsuario.ObtenerMensajeFuncional("AD162")));
+                        UIEnabled = true;
                         return;
                     }
                 }
@@ -369,14 +368,19 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
                     : MensajesUsuario.ObtenerMensajeFuncional("AD170", new string[] { lstPartes.Count.ToString() }));
 
                 // Any answer other than Yes leaves the data untouched.
+                // The deletion keeps the screen disabled until it ends.
                 if (resultado == System.Windows.MessageBoxResult.Yes)
                 {
                     BorrarExecute(string.Empty);
                 }
-                UIEnabled = true;
+                else
+                {
+                    UIEnabled = true;
+                }
             }
             catch (Exception ex)
             {
+                UIEnabled = true;
                 HandleException(ex, "Accidentes.AyudaDelta.Presentation Policy", "D0001", "Aceptar", "AceptarExecute");
             }
         }

@@ -1185,6 +1185,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
             }
             catch (Exception exc)
             {
+                UIEnabled = true;
                 SplashWindowAsync.CloseSplashWindowWithNoFadeout();
                 string[] param = { "ImprimirPDFExecute", "ConsultaParteAccidenteViewModel.ImprimirPDFExecute" };
                 base.HandleException(exc, "Accidentes.AyudaDelta.Presentation Policy", "D0001", param);
