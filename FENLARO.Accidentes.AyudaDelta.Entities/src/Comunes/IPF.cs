@@ -223,8 +223,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                 string inicioCadena = string.Empty;
                 // Padding then trimming zeros removes leading zeros, e.g. "00X1234567L" becomes
                 // "X1234567L". An all-zero or empty result makes Substring throw and the method
-                // return false.
-                string DniSinTLetra = claveIPF.PadLeft(10, '0');
+                // return false. Upper case first, so a lowercase x, y or z prefix is recognised.
+                string DniSinTLetra = claveIPF.ToUpper().PadLeft(10, '0');
                 string letraDefinitiva = string.Empty;
                 var expReg = new Regex(@"^[xX]\d{8}[a-zA-Z]$");
                 var expReg2 = new Regex(@"^[YzZ]\d{7}[a-zA-Z]$");
@@ -592,8 +592,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Entities.Comunes
                     letraFinal = clave.Substring(clave.Length - 1, 1);
                     break;
                 case (int)Enumeraciones.TipoIPF.NIE:
-                    letraInicial = clave.Substring((clave.Length - 9), 1);
-                    numero = clave.Substring((clave.Length - 8), 7).TrimStart(new char[] { '0' });
+                    // An X NIE may carry 8 digits, e.g. "X12345678L": the key then ends in 10
+                    // characters.
+                    int largo = clave.Length > 9 && char.IsLetter(clave, clave.Length - 10) ? 10 : 9;
+                    letraInicial = clave.Substring((clave.Length - largo), 1);
+                    numero = clave.Substring((clave.Length - largo + 1), largo - 2).TrimStart(new char[] { '0' });
                     letraFinal = clave.Substring(clave.Length - 1, 1);
                     break;
                 case (int)Enumeraciones.TipoIPF.PAS:

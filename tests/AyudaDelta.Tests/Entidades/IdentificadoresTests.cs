@@ -21,6 +21,7 @@ namespace AyudaDelta.Tests.Entidades
         [InlineData(6, "X1234567", "X1234567L", true)]   // NIE X sin letra
         [InlineData(6, "1234567L", "X1234567L", true)]   // NIE sin prefijo: se toma como X
         [InlineData(6, "Y1234567", "Y1234567X", true)]   // NIE Y: cuenta como un 1 inicial
+        [InlineData(6, "x1234567l", "X1234567L", true)]  // NIE con el prefijo en minúscula
         [InlineData(2, "AB123", "00000AB123", true)]     // pasaporte: relleno a 10 por la izquierda
         [InlineData(1, "ABC", "ABC", false)]             // NIF sin dígitos: incorrecto
         public void IPF_NormalizaYValidaSegunTipo(int tipo, string clave, string claveEsperada, bool valido)
@@ -32,6 +33,15 @@ namespace AyudaDelta.Tests.Entidades
             Assert.Equal(claveEsperada, ipf.ClaveIPF);
             Assert.Equal(valido ? EstadoValidacion.Valido : EstadoValidacion.Invalido, ipf.IPFValido);
             Assert.Equal(valido ? string.Empty : "El IPF es un dato incorrecto", ipf["ClaveIPF"]);
+        }
+
+        /// <summary>
+        /// Un NIE X de 8 cifras, que la validación admite, se descompone en su letra, número y letra.
+        /// </summary>
+        [Fact]
+        public void FormatearIPF_NIEDeOchoCifras()
+        {
+            Assert.Equal(new[] { "X", "12345678", "L" }, IPF.FormatearIPF(6, "X12345678L"));
         }
 
         #endregion
