@@ -37,9 +37,9 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
         private MensajesUsuario mensajesUsuario;
         private FachadaDatosRelacionalBase fachadaDatos;
         /// <summary>
-        /// Each call to SustitucionCampos adds a table named "Accidentados" to this shared DataSet.
-        /// A second call on the same instance throws DuplicateNameException, because DataSet table
-        /// names must be unique.
+        /// Each call to SustitucionCampos adds a table named "Accidentados" to this shared DataSet,
+        /// which is replaced first when it already holds one, because DataSet table names must be
+        /// unique.
         /// </summary>
         private DataSet Accidentados = new DataSet();
         /// <summary>
@@ -877,6 +877,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Business
             }
             // The table goes into the instance-level DataSet rather than into campos, so document
             // generation reads the worker rows from Accidentados.
+            if (Accidentados.Tables.Contains("Accidentados"))
+                Accidentados = new DataSet();
             Accidentados.Tables.Add(dt);
 
             //Recogemos los datos de Datos_Sb_Parte
