@@ -102,18 +102,35 @@ namespace Fenlaro.Comun.Delta.MVVM.Dialogs
          var element = target as FrameworkElement;
          if (element != null)
          {
-            // Setting true registers the view and setting false unregisters it. The view must
-            // already sit inside a Window at that moment, or Register throws.
+            // Setting true registers the view and setting false unregisters it. A view not yet
+            // inside a Window (the flag set in its own XAML) registers once it is loaded.
             var isRegistered = (bool)e.NewValue;
-            if (isRegistered)
+            if (isRegistered && !(element is Window) && Window.GetWindow(element) == null)
+            {
+               element.Loaded += RegisterWhenLoaded;
+            }
+            else if (isRegistered)
             {
                MVVMContainer.Current.Resolve<IDialogService>().Register(element);
             }
             else
             {
+               element.Loaded -= RegisterWhenLoaded;
                MVVMContainer.Current.Resolve<IDialogService>().Unregister(element);
             }
          }
+      }
+
+      /// <summary>
+      /// Registers, once, a view that was not yet inside a Window when its flag was set.
+      /// </summary>
+      /// <param name="sender">the view</param>
+      /// <param name="e">the args</param>
+      private static void RegisterWhenLoaded(object sender, RoutedEventArgs e)
+      {
+         var element = (FrameworkElement)sender;
+         element.Loaded -= RegisterWhenLoaded;
+         MVVMContainer.Current.Resolve<IDialogService>().Register(element);
       }
       #endregion
 
@@ -356,10 +373,11 @@ namespace Fenlaro.Comun.Delta.MVVM.Dialogs
       public bool? ShowVentanaModal(ViewModelBase viewModel, int width, int minwidth, int height, int minHeight, bool VisibleCloseButton)
       {
          var viewModalMessageBox = new VentanaModal(viewModel, VisibleCloseButton) { Width = width, MinWidth = minwidth, Height = height, MinHeight = minHeight };
-         // The modal window registers itself, so a dialog opened later with this view model is
-         // placed over it. It is unregistered by OwnerClosed when it closes.
-         this.Register(viewModalMessageBox);
+         // The owner is found before the modal window registers itself, so it is never its own
+         // owner. Registered, a dialog opened later with this view model is placed over it. It
+         // is unregistered by OwnerClosed when it closes.
          viewModalMessageBox.Owner = this.FindOwnerWindow();
+         this.Register(viewModalMessageBox);
          return viewModalMessageBox.ShowDialog();
       }
 
@@ -373,8 +391,8 @@ namespace Fenlaro.Comun.Delta.MVVM.Dialogs
          var viewModalMessageBox = new Traer(viewModel);
          // Same pattern as ShowVentanaModal: registering the window lets nested dialogs find it
          // through its view model.
-         this.Register(viewModalMessageBox);
          viewModalMessageBox.Owner = this.FindOwnerWindow();
+         this.Register(viewModalMessageBox);
          return viewModalMessageBox.ShowDialog();
       }
       #endregion
