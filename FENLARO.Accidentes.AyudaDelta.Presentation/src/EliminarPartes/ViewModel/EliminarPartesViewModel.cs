@@ -367,8 +367,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.EliminarPartes.ViewModel
                     ? MensajesUsuario.ObtenerMensajeFuncional("AD160",new string[]{lstPartes.Count.ToString()})
                     : MensajesUsuario.ObtenerMensajeFuncional("AD170", new string[] { lstPartes.Count.ToString() }));
 
-                // Any answer other than Yes leaves the data untouched.
-                // The deletion keeps the screen disabled until it ends.
+                // Any answer other than Yes leaves the data untouched and enables the screen
+                // again; the deletion keeps it disabled until it ends.
                 if (resultado == System.Windows.MessageBoxResult.Yes)
                 {
                     BorrarExecute(string.Empty);
