@@ -100,6 +100,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                 UIEnabled = false;
                 // The same backgroundworker cannot start again while it is busy. Keeping the
                 // screen disabled prevents a second save from starting before this one ends.
+                // A plain save never sends, even after a rejected save-and-send left the flag set.
+                Detalle.GuardarRemesar = false;
                 _grabarBGWorker.RunWorkerAsync();
             }
             catch (Exception ex)

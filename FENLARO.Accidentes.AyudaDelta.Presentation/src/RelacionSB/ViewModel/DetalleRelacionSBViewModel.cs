@@ -1004,10 +1004,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     {
                         // The activity description is looked up as valid on the first day of the
                         // list's period. For example, year 2021 and month 3 give 1 March 2021. A
-                        // null year or month falls back to the current one. Mes must be between 1
-                        // and 12 here, or the DateTime constructor throws.
-                        int anio = (Detalle.Anio == null) ? DateTime.Now.Year : Detalle.Anio.Value;
-                        int mes = (Detalle.Mes == null) ? DateTime.Now.Month : Detalle.Mes.Value;
+                        // null or out-of-range year or month falls back to the current one, so the
+                        // DateTime constructor never throws.
+                        int anio = (Detalle.Anio == null || Detalle.Anio < DateTime.MinValue.Year || Detalle.Anio > DateTime.MaxValue.Year) ? DateTime.Now.Year : Detalle.Anio.Value;
+                        int mes = (Detalle.Mes == null || Detalle.Mes < 1 || Detalle.Mes > 12) ? DateTime.Now.Month : Detalle.Mes.Value;
                         CodigoDescripcionDetail codigodesc =
                             CodigoDescripcionBusiness.ObtenerDescripcion(
                                 new CodigoDescripcionKey
@@ -1163,6 +1163,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 // Input stays off while the worker runs. Starting a second save while one is busy
                 // would make RunWorkerAsync throw.
                 UIEnabled = false;
+                // A plain save never sends, even after a rejected save-and-send left the flag set.
+                Detalle.GuardarRemesar = false;
                 _grabarBGWorker.RunWorkerAsync();
 
             }
@@ -1279,10 +1281,10 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
             string msj = "";
 
             // All five objects must be valid and the list must hold at least one injured worker.
-            // Count includes workers marked as deleted, because they stay in the collection.
+            // Workers marked as deleted stay in the collection but are not counted.
             if (!(Detalle.IsValid && Detalle.ProvinciaCentro.IsValid && Detalle.MunicipioCentro.IsValid &&
                   Detalle.CodigoCNAE.IsValid && Detalle.Mutua.IsValid) ||
-                Detalle.Accidentados.Count == 0)
+                !Detalle.Accidentados.Any(a => a.EstadoLogico != EstadoLogico.Borrado))
             {
                 msj = MensajesUsuario.ObtenerMensajeFuncional("AD155", new string[] { "la grabación para remesar" });
             }
@@ -1479,7 +1481,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     }
                 }
                 // GuardarRemesar stays set on the detail. The background save reads it to move the
-                // list to pending validation.
+                // list to pending batching.
                 _grabarBGWorker.RunWorkerAsync();
             }
             catch (Exception ex)
@@ -1508,12 +1510,12 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 // Each check here fails the save only when the field has an error and the user has
                 // also typed something into it. Empty required fields still allow a plain save.
                 // They block sending through VerificarCampos instead.
-                if ((!string.IsNullOrEmpty(mensajeerror)) && (detalle.Mes == 0))
+                if ((!string.IsNullOrEmpty(mensajeerror)) && (detalle.Mes != null))
                     valido = false;
 
                 mensajeerror = "";
                 mensajeerror = detalle.GetError("Anio");
-                if ((!string.IsNullOrEmpty(mensajeerror)) && (detalle.Anio == 0)) valido = false;
+                if ((!string.IsNullOrEmpty(mensajeerror)) && (detalle.Anio != null)) valido = false;
 
                 mensajeerror = "";
                 mensajeerror = detalle.GetError("CIFEmpresa");
@@ -1814,11 +1816,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                             viewModel.Consulta.Tipo = "CNAEE";
                             //Establezco la fecha de validez de la actividad económica para la busqueda de la descripcion
                             //de la actividad
-                            int anio = (Detalle.Anio == null) ? DateTime.Now.Year : Detalle.Anio.Value;
-                            int mes = (Detalle.Mes == null) ? DateTime.Now.Month : Detalle.Mes.Value;
+                            int anio = (Detalle.Anio == null || Detalle.Anio < DateTime.MinValue.Year || Detalle.Anio > DateTime.MaxValue.Year) ? DateTime.Now.Year : Detalle.Anio.Value;
+                            int mes = (Detalle.Mes == null || Detalle.Mes < 1 || Detalle.Mes > 12) ? DateTime.Now.Month : Detalle.Mes.Value;
                             // The activity search uses the same validity date as the lookup: the
                             // first day of the list's period, or the current month when the period
-                            // is empty.
+                            // is empty or out of range.
                             viewModel.Consulta.FechaValidez = new DateTime(anio, mes, 1);
                             bool ret = viewModel.InitUI(UIState.Traer);
 
@@ -2073,7 +2075,7 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 // the save can send the removal.
                 accidentadoSeleccionado.EstadoLogico = EstadoLogico.Borrado;
                 //Control de guardar para remesar no permitido si no hay accidentados
-                if (Detalle.Accidentados.Count > 0)
+                if (Detalle.Accidentados.Any(a => a.EstadoLogico != EstadoLogico.Borrado))
                     remesarOK = true;
                 else
                 {
