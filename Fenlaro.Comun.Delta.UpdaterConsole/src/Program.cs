@@ -286,7 +286,7 @@ namespace Fenlaro.Comun.Delta.UpdaterConsole
                                 Process[] procesos = Process.GetProcesses();
                                 for (int i = 0; i < procesos.Length; i++ )
                                 {
-                                    if (procesos[i].ProcessName.Contains(Path.GetFileNameWithoutExtension(arguments.AppExe)))
+                                    if (string.Equals(procesos[i].ProcessName, Path.GetFileNameWithoutExtension(arguments.AppExe), StringComparison.OrdinalIgnoreCase))
                                     {                                      
                                         procesos[i].Kill();                                  
                                     }
