@@ -95,13 +95,13 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.ParteAccidente.ViewModel
                     return;
                 }
 
+                // A plain save never sends, even after a rejected save-and-send left the flag set.
+                Detalle.GuardarRemesar = false;
                 // The screen stays disabled until the completed handler runs. Only its error
                 // branches turn it back on.
                 UIEnabled = false;
                 // The same backgroundworker cannot start again while it is busy. Keeping the
                 // screen disabled prevents a second save from starting before this one ends.
-                // A plain save never sends, even after a rejected save-and-send left the flag set.
-                Detalle.GuardarRemesar = false;
                 _grabarBGWorker.RunWorkerAsync();
             }
             catch (Exception ex)

@@ -581,8 +581,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
         /// <summary>
         /// In Editable mode, cancelling hands back the copy taken in InitUI(estado, trabajador),
         /// which the caller puts in the list in place of the edited TrabajadorSB, so the edits are
-        /// undone. detalleClone is only set by that
-        /// overload. In Adicion mode the workspace is removed before closing.
+        /// undone. detalleClone is only set by that overload. In Adicion mode the workspace is
+        /// removed before closing.
         /// </summary>
         protected override void CancelarExecute()
         {

@@ -1160,11 +1160,11 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                     return;
                 }
 
+                // A plain save never sends, even after a rejected save-and-send left the flag set.
+                Detalle.GuardarRemesar = false;
                 // Input stays off while the worker runs. Starting a second save while one is busy
                 // would make RunWorkerAsync throw.
                 UIEnabled = false;
-                // A plain save never sends, even after a rejected save-and-send left the flag set.
-                Detalle.GuardarRemesar = false;
                 _grabarBGWorker.RunWorkerAsync();
 
             }
@@ -2050,8 +2050,8 @@ namespace FENLARO.Accidentes.AyudaDelta.Presentation.RelacionSB.ViewModel
                 ShowVentanaModal(viewModel, 650, 650, 275, 275,false);
                 if (viewModel.Detalle != null)
                 {
-                    // Al cancelar, el diálogo devuelve la copia tomada antes de editar: ocupa en la
-                    // lista el lugar del trabajador, que conserva lo editado.
+                    // El diálogo devuelve el mismo trabajador al aceptar y, al cancelar, la copia
+                    // tomada antes de editar; lo devuelto ocupa en la lista el lugar del editado.
                     detalle.Accidentados[detalle.Accidentados.IndexOf(this.AccidentadoSeleccionado)] = viewModel.Detalle;
                     this.AccidentadoSeleccionado = viewModel.Detalle;
                     // The edited worker is marked as modified so the save updates it.
